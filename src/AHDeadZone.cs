@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class AHDeadZone : MonoBehaviour
+{
+	public AHPlayer player;
+
+	void Start()
+	{
+	}
+
+	void Update()
+	{
+	}
+
+	/// <summary>
+	/// Draws the collider's size at the object's position, so an offset on the collider is ignored.
+	/// </summary>
+	private void OnDrawGizmos()
+	{
+		var bounds = GetComponent<BoxCollider2D>();
+		Gizmos.DrawWireCube(transform.position, new Vector3(bounds.size.x, bounds.size.y));
+	}
+}

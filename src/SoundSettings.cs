@@ -1,0 +1,73 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Audio;
+
+/// <summary>
+/// Reads and writes the saved music and effect volumes, mapping each slider to a mixer level and
+/// previewing effect changes with a frog sound.
+/// </summary>
+public class SoundSettings : MonoBehaviour
+{
+	const float delaySfxTestTime=0.1f;
+
+	public Slider bgmSlider;
+	public Slider sfxSlider;
+
+	public AudioMixer mixer;
+	bool firstFrog=false;
+	float lastTime=0;
+
+	void Start()
+	{
+		bgmSlider.value = PlayerPrefs.GetFloat( PlayerPrefsKeys.bgmVolume, 1.0f );
+		sfxSlider.value = PlayerPrefs.GetFloat( PlayerPrefsKeys.sfxVolume, 1.0f );
+	}
+	
+	public void ChangeBgmVolume()
+	{
+		// Slider 0..1 maps linearly to -48..0 dB, e.g. 0.5 gives -24 dB.
+		mixer.SetFloat("bgmVolume", Mathf.Lerp(-48.0f, 0, bgmSlider.value));
+		PlayerPrefs.SetFloat(PlayerPrefsKeys.bgmVolume, bgmSlider.value);
+	}
+	
+	public void ChangeSfxVolume()
+	{
+		// Skips the preview on the first call, which Start triggers by assigning the saved value.
+		if (firstFrog)
+		{
+			FrogSound();
+		}
+
+		else firstFrog = true;
+		mixer.SetFloat("sfxVolume", Mathf.Lerp(-48.0f, 0, sfxSlider.value));
+		PlayerPrefs.SetFloat(PlayerPrefsKeys.sfxVolume, sfxSlider.value);
+	}
+
+	public void FrogSound()
+	{
+		// Throttles previews so dragging the slider plays at most one sound per 0.1 seconds.
+		if (lastTime + delaySfxTestTime < Time.time) {
+			lastTime = Time.time;
+			// The upper bound is exclusive, so this yields 1 to 4.
+			int randFrog = Random.Range (1, 5);
+			switch (randFrog) {
+			case 1:
+				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten1 (555f);
+				break;
+			case 2:
+				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten2 (555f);
+				break;
+			case 3:
+				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten3 (555f);
+				break;
+			case 4:
+				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten4 (555f);
+				break;
+			default:
+				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten1 (555f);
+				break;
+			}
+		}
+	}
+
+}
