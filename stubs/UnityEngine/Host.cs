@@ -98,6 +98,10 @@ namespace UnityEngine
 			Resources.Reset();
 			Random.InitState(Random.DefaultSeed);
 			Physics2D.Reset();
+			Social.Active = new SocialPlatforms.Local();
+			GooglePlayGames.PlayGamesPlatform.Reset();
+			UnityAdsHelper.Reset();
+			ECPDataStore.Reset();
 			Application.platform = RuntimePlatform.Android;
 			Log.Clear();
 			Exceptions.Clear();
