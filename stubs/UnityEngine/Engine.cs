@@ -102,6 +102,34 @@ namespace UnityEngine
 			if (buildDepth == 0) foreach (var b in behaviours.ToArray()) Sync(b);
 		}
 
+		/// <summary>What the engine's serializer gives a new component: serialized strings, arrays, lists and
+		/// [Serializable] objects are never null.</summary>
+		internal static void SerializedDefaults(object target, int depth)
+		{
+			if (depth > 7) return;
+			for (Type t = target.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+			{
+				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
+					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+					if (f.GetValue(target) != null) continue;
+					Type ft = f.FieldType;
+					object value = null;
+					if (ft == typeof(string)) value = "";
+					else if (ft.IsArray && ft.GetArrayRank() == 1) value = Array.CreateInstance(ft.GetElementType(), 0);
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
+					else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+						&& ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						value = Activator.CreateInstance(ft);
+						SerializedDefaults(value, depth + 1);
+					}
+					if (value != null) f.SetValue(target, value);
+				}
+			}
+		}
+
 		// ---------------------------------------------------------------- messages
 
 		static MethodInfo FindMethod(Type type, string name)
@@ -264,6 +292,9 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			Input.NewFrame();
+			// A load asked for while a scene was being built (an additive scene in an Awake) is done
+			// before the frame's Start calls.
+			RunLoads();
 			if (Time.deltaTime > 0f)
 			{
 				ForEachActive("FixedUpdate");

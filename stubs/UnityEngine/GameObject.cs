@@ -73,6 +73,7 @@ namespace UnityEngine
 				return rt;
 			}
 			c = (Component)Activator.CreateInstance(type, true);
+			Engine.SerializedDefaults(c, 0);
 			c.Attach(this);
 			components.Add(c);
 			Engine.ComponentAdded(c);

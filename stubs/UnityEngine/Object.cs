@@ -53,6 +53,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Engine.SerializedDefaults(so, 0);
 			Engine.SendMessage(so, "Awake");
 			Engine.SendMessage(so, "OnEnable");
 			return so;
