@@ -190,6 +190,8 @@ namespace UnityEngine
 		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
 		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
 		public void Play(string stateName) { Enter(stateName); }
+		/// <summary>The blend itself is art: the state is entered at once, as Play does.</summary>
+		public void CrossFade(string stateName, float normalizedTransitionDuration) { Enter(stateName); }
 		/// <summary>The trigger that brought the animator into its current state, or the state played.</summary>
 		internal string currentStateName { get { return currentState; } }
 

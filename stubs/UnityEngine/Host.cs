@@ -99,6 +99,7 @@ namespace UnityEngine
 			Random.InitState(Random.DefaultSeed);
 			Physics2D.Reset();
 			Application.platform = RuntimePlatform.Android;
+			Social.Active = new SocialPlatforms.Local();
 			Log.Clear();
 			Exceptions.Clear();
 			LoadedScenes.Clear();

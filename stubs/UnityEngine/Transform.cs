@@ -131,6 +131,12 @@ namespace UnityEngine
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
 	}
 
 	public sealed class RectTransform : Transform
@@ -139,5 +145,27 @@ namespace UnityEngine
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+		/// <summary>The lower left corner relative to the lower left anchor; setting it moves that corner only.</summary>
+		public Vector2 offsetMin
+		{
+			get { return new Vector2(anchoredPosition.x - sizeDelta.x * pivot.x, anchoredPosition.y - sizeDelta.y * pivot.y); }
+			set
+			{
+				Vector2 d = value - offsetMin;
+				sizeDelta -= d;
+				anchoredPosition += new Vector2(d.x * (1f - pivot.x), d.y * (1f - pivot.y));
+			}
+		}
+		/// <summary>The upper right corner relative to the upper right anchor; setting it moves that corner only.</summary>
+		public Vector2 offsetMax
+		{
+			get { return new Vector2(anchoredPosition.x + sizeDelta.x * (1f - pivot.x), anchoredPosition.y + sizeDelta.y * (1f - pivot.y)); }
+			set
+			{
+				Vector2 d = value - offsetMax;
+				sizeDelta += d;
+				anchoredPosition += new Vector2(d.x * pivot.x, d.y * pivot.y);
+			}
+		}
 	}
 }

@@ -109,6 +109,11 @@ namespace UnityEngine.UI
 		}
 	}
 
+	public class InputField : Selectable
+	{
+		public string text = "";
+	}
+
 	public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
 
 	public class Toggle : Selectable
