@@ -1,0 +1,7 @@
+/// <summary>
+/// Buttons reported to analytics by name.
+/// </summary>
+public enum ButtonPress
+{
+	Rematch
+}

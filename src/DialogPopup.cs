@@ -1,0 +1,7 @@
+/// <summary>
+/// Dialogs reported to analytics by name.
+/// </summary>
+public enum DialogPopup
+{
+	SecretsDialog
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Normal, the default, takes the flippers' input; Wait ignores it.
+/// </summary>
+public enum PIPlayerState
+{
+	Normal,
+	Wait
+}
