@@ -221,7 +221,7 @@ public class BIUPlayer : MonoBehaviour {
 	
 	public bool IsPlayable ()
 	{
-		if (state == BIUPlayerState.Normal && SingletonMonobehaviour<BIULogic>.Instance.state == BIUState.Normal)
+		if (state == BIUPlayerState.Normal && SingletonMonobehaviour<BIULogic>.Instance.state == BIULogicState.Playing)
 		{
 			return true;
 		}

@@ -173,7 +173,7 @@ public class CameraControl : SingletonMonobehaviour<CameraControl> {
 	/// Flash the screen for flashOpacity (max 1).
 	/// </summary>
 	/// <param name="flashOpacity"></param>
-	public void FlashOnce(float flashOpacity)
+	public void FlashOnce(float flashOpacity = 1f)
 	{
 		// The string overload only stops coroutines started by name, and this one is started by
 		// enumerator.

@@ -38,7 +38,7 @@ public class EasterEgg : MonoBehaviour {
 	
 	IEnumerator EasterEggRoutine () {
 		while (true) {
-			if (InputUtility.GetTouchStateInSprite(sr) == InputUtility.TouchState.Press) {
+			if (InputUtility.GetTouchStateInSprite(sr) == TouchState.Press) {
 				eggAnimation.Stop();
 				eggAnimation.Play("EasterEgg");
 				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFlowerDrop();

@@ -64,17 +64,17 @@ public class IntermediateScreen : MonoBehaviour
 						animation.gameObject.SetActive(false);
 					}
 
-					this.phoneSpinIn.FastForwardAnimation(string.Empty);
-					this.phoneBurst.FastForwardAnimation("PhoneBurst");
-					this.phoneBurst.FastForwardAnimation("PhoneBlink");
+					Tools.FastForwardAnimation(this.phoneSpinIn, string.Empty);
+					Tools.FastForwardAnimation(this.phoneBurst, "PhoneBurst");
+					Tools.FastForwardAnimation(this.phoneBurst, "PhoneBlink");
 
 					foreach (var animation in this.handsUp)
 					{
-						animation.FastForwardAnimation(string.Empty);
+						Tools.FastForwardAnimation(animation, string.Empty);
 					}
 					foreach (var animation in this.howToHold2)
 					{
-						animation.FastForwardAnimation(string.Empty);
+						Tools.FastForwardAnimation(animation, string.Empty);
 					}
 					
 					finishMainRoutine = true;

@@ -33,7 +33,7 @@ public class JoinTwoPlayerButton : MonoBehaviour {
 	
 	IEnumerator UpdateRoutine () {
 		while (true) {
-			if (InputUtility.GetTouchStateInSprite(sr) == InputUtility.TouchState.Press) {
+			if (InputUtility.GetTouchStateInSprite(sr) == TouchState.Press) {
 				playing2p = true;
 				SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
 				SoundEffectSource<SoundEffectPlayer>.Instance.PlayPhang();

@@ -92,7 +92,7 @@ public class MatchResultScreen : MonoBehaviour {
 	IEnumerator CRTouchCheckRoutine () {
 		while (true) {
 			if (state == 2) {
-				if (InputUtility.GetTouchStateInSprite(toTitle1PArea) == InputUtility.TouchState.Press) {
+				if (InputUtility.GetTouchStateInSprite(toTitle1PArea) == TouchState.Press) {
 					toTitle1PAnim.Play("ButtonPress");
 					// Set before the first yield so a second tap during the fade cannot start
 					// another transition.
@@ -105,7 +105,7 @@ public class MatchResultScreen : MonoBehaviour {
 					}else{
 						SceneTransitionManager.ToAdsAndTitle();
 					}
-				} else if (InputUtility.GetTouchStateInSprite(toTitle2PArea) == InputUtility.TouchState.Press && !MatchManager.isAi) {
+				} else if (InputUtility.GetTouchStateInSprite(toTitle2PArea) == TouchState.Press && !MatchManager.isAi) {
 					toTitle2PAnim.Play("ButtonPress");
 					state = 3;
 					SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
@@ -116,7 +116,7 @@ public class MatchResultScreen : MonoBehaviour {
 					}else{
 						SceneTransitionManager.ToAdsAndTitle();
 					}
-				} else if (InputUtility.GetTouchStateInSprite(rematch1PArea) == InputUtility.TouchState.Press) {
+				} else if (InputUtility.GetTouchStateInSprite(rematch1PArea) == TouchState.Press) {
 					MobileAnalytics.Rematch();
 					state = 3;
 					// Both rematch branches run the same sequence; a timing change in one needs
@@ -160,7 +160,7 @@ public class MatchResultScreen : MonoBehaviour {
 					// Set before BeginMatch so the next match can tell it is a rematch.
 					MatchManager.isRematched = true;
 					MatchManager.BeginMatch(MatchManager.isAi);
-				} else if (InputUtility.GetTouchStateInSprite(rematch2PArea) == InputUtility.TouchState.Press && !MatchManager.isAi) {
+				} else if (InputUtility.GetTouchStateInSprite(rematch2PArea) == TouchState.Press && !MatchManager.isAi) {
 					state = 3;
 					SingletonMonobehaviour<MusicPlayer>.Instance.Stop();
 					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();

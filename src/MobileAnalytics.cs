@@ -1,5 +1,6 @@
 using Amazon.MobileAnalytics;
-using DOAWS;
+using MobileAnalyticsManager = Amazon.MobileAnalytics.MobileAnalyticsManager;
+using static DOAWS;
 using Parse;
 using UnityEngine;
 public static class MobileAnalytics {

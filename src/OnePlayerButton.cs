@@ -21,7 +21,7 @@ public class OnePlayerButton : MonoBehaviour {
 	
 	IEnumerator UpdateRoutine () {
 		while (true) {
-			if (InputUtility.GetTouchStateInSprite(sr) == InputUtility.TouchState.Press) {
+			if (InputUtility.GetTouchStateInSprite(sr) == TouchState.Press) {
 				ig.SetInteractable(false);
 				foreach(GameObject g in turnOffs) g.SetActive(false);
 				// Iterates the animation's states to rewind every clip on a to the start.

@@ -42,8 +42,8 @@ public class SBAIManager : SingletonMonobehaviour<SBAIManager>
 
         // These overwrite the field defaults each run, so the defaults above only show the
         // intended ranges.
-        kWrongMin = new AiValue(0.05f).value;
-        kWrongMax = new AiValue(0.4f, 0.1f).value;
+        kWrongMin = new AiValue(0.05f, 0.05f, 0.05f).value;
+        kWrongMax = new AiValue(0.4f, 0.1f, 0.1f).value;
         kBeginWeak = new AiValue(1.5f, 0.4f, 0.4f, 0.3f, 0.1f, 0.08f).value;
         kBeginPerfect = new AiValue(0.5f, 0.15f, 0.1f, 0.1f, 0.04f, 0.02f).value;
         kIntervalClickWeak = new AiValue(0.3f, 0.09f, 0.07f, 0.06f, 0.03f, 0.02f).value;

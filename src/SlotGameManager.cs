@@ -72,7 +72,7 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 				if(skip == false)
 				{
 					Vector3 pos;
-					if(InputUtility.GetTouchStateAnywhere(out pos) == InputUtility.InputEvent.Tap)
+					if(InputUtility.GetTouchStateAnywhere(out pos) == TouchState.Begin)
 					{
 						skip = true;
 						Time.timeScale = kTimescale;
