@@ -31,9 +31,9 @@ namespace Example
 			return new Vector3((screenX - Screen.width / 2f) / PixelsPerUnit, (screenY - Screen.height / 2f) / PixelsPerUnit, 0f);
 		}
 
-		public static Sprite BlankSprite(string name)
+		public static UnityEngine.Sprite BlankSprite(string name)
 		{
-			var s = Sprite.Create(null, new Rect(0f, 0f, PixelsPerUnit, PixelsPerUnit), new Vector2(0.5f, 0.5f), PixelsPerUnit);
+			var s = UnityEngine.Sprite.Create(null, new Rect(0f, 0f, PixelsPerUnit, PixelsPerUnit), new Vector2(0.5f, 0.5f), PixelsPerUnit);
 			s.name = name;
 			return s;
 		}
@@ -92,7 +92,7 @@ namespace Example
 		{
 			if (type == typeof(GameObject)) return Obj(name, parent);
 			if (type == typeof(Camera)) return Camera.main;
-			if (type == typeof(Sprite)) return BlankSprite(name);
+			if (type == typeof(UnityEngine.Sprite)) return BlankSprite(name);
 			if (type == typeof(AudioClip)) return AudioClip.Create(name, 0, 1, 44100, false);
 			if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract) { var so = ScriptableObject.CreateInstance(type); so.name = name; return so; }
 			if (type == typeof(UnityEngine.Audio.AudioMixer)) return new UnityEngine.Audio.AudioMixer { name = name };
@@ -110,6 +110,18 @@ namespace Example
 			var c = go.AddComponent(type);
 			if (!(c is Animation)) go.AddComponent<Animation>();
 			return c;
+		}
+
+		/// <summary>A dialog panel (V2Panel) on a RectTransform, with its texts, animator, blackout and
+		/// interactable group, under the given parent; it hides itself in its Awake.</summary>
+		public static V2Panel Panel(string name, Transform parent = null)
+		{
+			var go = Obj(name, parent);
+			go.AddComponent<RectTransform>();
+			go.AddComponent<InteractableGroup>();
+			var panel = Fill(go.AddComponent<V2Panel>());
+			panel.blackOut.AddComponent<RectTransform>();
+			return panel;
 		}
 
 		/// <summary>What nearly every scene holds: the camera and its effects, the music and sound players.</summary>

@@ -29,7 +29,7 @@ namespace Example
 				else scene = args[i];
 			}
 			Host.Output = Console.WriteLine;
-			Scenes.RegisterAll();
+			SceneBuilders.RegisterAll();
 			Host.LoadScene(scene);
 			int held = -1;
 			foreach (var tap in taps.OrderBy(t => t.Item1))

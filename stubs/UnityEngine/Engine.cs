@@ -26,7 +26,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			foreach (var go in objects.ToArray()) if (!go.destroyed) DestroyNow(go, false);
+			foreach (var go in objects.ToArray()) if (!go.destroyed) DestroyNow(go);
 			objects.Clear();
 			behaviours.Clear();
 			coroutines.Clear();
@@ -358,15 +358,13 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void DestroyNow(Object obj) { DestroyNow(obj, true); }
-
-		static void DestroyNow(Object obj, bool messages)
+		internal static void DestroyNow(Object obj)
 		{
 			var go = obj as GameObject;
 			if (go != null)
 			{
-				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject, messages);
-				foreach (var c in go.components.ToArray()) DestroyComponent(c, messages);
+				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+				foreach (var c in go.components.ToArray()) DestroyComponent(c);
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 				go.destroyed = true;
 				objects.Remove(go);
@@ -375,14 +373,14 @@ namespace UnityEngine
 			var comp = obj as Component;
 			if (comp != null && !(comp is Transform))
 			{
-				DestroyComponent(comp, messages);
+				DestroyComponent(comp);
 				comp.gameObject.components.Remove(comp);
 				return;
 			}
 			if (obj != null && !(comp is Transform)) obj.destroyed = true;
 		}
 
-		static void DestroyComponent(Component c, bool messages)
+		static void DestroyComponent(Component c)
 		{
 			var b = c as Behaviour;
 			if (b != null)
@@ -393,8 +391,8 @@ namespace UnityEngine
 					StopCoroutines(mb, x => true);
 					invokes.RemoveAll(i => i.owner == mb);
 				}
-				if (messages && b.enableDelivered) { b.enableDelivered = false; b.EngineDisable(); }
-				if (messages && b.awakened) b.EngineDestroy();
+				if (b.enableDelivered) { b.enableDelivered = false; b.EngineDisable(); }
+				if (b.awakened) b.EngineDestroy();
 				behaviours.Remove(b);
 			}
 			c.destroyed = true;

@@ -83,7 +83,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool finished;
-		internal Action onActivate;
 		bool allow = true;
 
 		public bool isDone { get { return finished; } }
@@ -93,7 +92,7 @@ namespace UnityEngine
 		public bool allowSceneActivation
 		{
 			get { return allow; }
-			set { allow = value; if (value && !finished && onActivate != null) onActivate(); }
+			set { allow = value; }
 		}
 	}
 }

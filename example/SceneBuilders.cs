@@ -6,11 +6,11 @@ using UnityEngine;
 
 namespace Example
 {
-	public static class Scenes
+	public static class SceneBuilders
 	{
 		public static void RegisterAll()
 		{
-			foreach (var type in typeof(Scenes).Assembly.GetTypes().Where(t => t.Namespace == "Example.Scenes" && t.IsAbstract && t.IsSealed))
+			foreach (var type in typeof(SceneBuilders).Assembly.GetTypes().Where(t => t.Namespace == "Example.Scenes" && t.IsAbstract && t.IsSealed))
 			{
 				var build = type.GetMethod("Build", BindingFlags.Public | BindingFlags.Static);
 				var names = type.GetField("Names", BindingFlags.Public | BindingFlags.Static);

@@ -1,0 +1,39 @@
+// The game's own shared types as the jobs use them: touch states that buttons wait for, and play counts.
+using Example;
+using UnityEngine;
+using Xunit;
+
+public class OwnTypesTests : GameTest
+{
+	[Fact]
+	public void ATouchDownOnALinkButtonOpensItsLink()
+	{
+		Host.Build(() =>
+		{
+			Kit.Common();
+			var button = Kit.Sprite("Link", 360, 640).gameObject.AddComponent<LinkButton>();
+			Kit.Fill(button).link = "https://example.org/page";
+		});
+
+		Host.Tap(360, 640);
+		Host.Run(0.5f);
+
+		Assert.Equal(new[] { "https://example.org/page" }, Host.OpenedUrls);
+	}
+
+	[Fact]
+	public void APlayedGameRaisesThePlayCountThatTheDialogShows()
+	{
+		MatchManager.BeginMatch(true);
+		MatchManager.RegisterCustomGame("Pulley");
+		MatchManager.IncreasePlayCountOfLastGame();
+		MatchManager.BeginMatch(false);
+		MatchManager.RegisterCustomGame("Pulley");
+		MatchManager.IncreasePlayCountOfLastGame();
+		var dialogGame = Kit.Fill(new GameObject("Game").AddComponent<PlayCountDialogGame>());
+
+		dialogGame.AssociateGameInfo(GameInfoList.Instance.GetInfoWithName("Pulley"));
+
+		Assert.StartsWith("002 ", dialogGame.playCountText.text);
+	}
+}
