@@ -30,6 +30,8 @@ namespace Example
 			}
 			Host.Output = Console.WriteLine;
 			SceneBuilders.RegisterAll();
+			// A minigame's scene started by name plays that game, as when it is opened in the editor.
+			MatchManager.RegisterCustomGame(scene);
 			Host.LoadScene(scene);
 			int held = -1;
 			foreach (var tap in taps.OrderBy(t => t.Item1))
