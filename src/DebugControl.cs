@@ -27,15 +27,12 @@ public class DebugControl: ECPData<DebugControl>
         SettingsManager.alreadyShowAds = false;
         SceneTransitionManager.ToAdsAndTitle();
     }
-    /// <summary>
-    /// Despite the label, this goes through the same transition as Ads -&gt; Title.
-    /// </summary>
     [ECPMethod("Ads -> GameSelector")]
     public void AdsToGameSelector()
     {
         SettingsManager.willShowAds = true;
         SettingsManager.alreadyShowAds = false;
-        SceneTransitionManager.ToAdsAndTitle();
+        SceneTransitionManager.ToAdsAndGameSelector();
     }
     /// <summary>
     /// The number passed to ECPToggleGroup matches the number passed to ECPRadioButton for the

@@ -165,9 +165,8 @@ public class MatchManager {
 			gamesPlayed[gamesPlayed.Count - 1].p2ScoreHistory = p2Score;
 		}
 
-		// The isAi branch reports a two-player finish and the other branch a training finish at a
-		// difficulty.
-		if (isAi)
+		// A duel reports a two-player finish and an AI match a training finish at its difficulty.
+		if (!isAi)
 		{
 			MobileAnalytics.TwoPlayersGameFinished(CurrentGame);
 		}
