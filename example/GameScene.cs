@@ -99,6 +99,7 @@ namespace Example
 			{
 				scrollers[i] = Kit.Add<HorizontalScroller>(name + i, parent);
 				scrollers[i].spawnPosition = scrollers[i].transform;
+				scrollers[i].thingsToScroll = new[] { Kit.Obj(name + "Item" + i, scrollers[i].transform).transform };
 				scrollers[i].spritesForEffects = new[] { Kit.Sprite(name + "Sprite" + i, 360, 640, 100f, scrollers[i].transform) };
 			}
 			return scrollers;

@@ -130,6 +130,7 @@ namespace Example
 			var cam = MainCamera();
 			var control = Fill(cam.gameObject.AddComponent<CameraControl>());
 			control.cam = cam;
+			control.whiteFlash.AddComponent<SpriteRenderer>();
 			var music = Obj("MusicPlayer");
 			music.AddComponent<IntroloopPlayer>();
 			Fill(music.AddComponent<MusicPlayer>());

@@ -29,6 +29,8 @@ namespace Amazon.MobileAnalytics.MobileAnalyticsManager
 		public readonly List<CustomEvent> RecordedEvents = new List<CustomEvent>();
 		public bool SessionPaused { get; private set; }
 
+		internal static void Reset() { instances.Clear(); }
+
 		public static MobileAnalyticsManager GetOrCreateInstance(Amazon.Runtime.AWSCredentials credentials, RegionEndpoint regionEndpoint, string appId)
 		{
 			MobileAnalyticsManager m;

@@ -102,6 +102,7 @@ namespace UnityEngine
 			GooglePlayGames.PlayGamesPlatform.Reset();
 			UnityAdsHelper.Reset();
 			ECPDataStore.Reset();
+			Amazon.MobileAnalytics.MobileAnalyticsManager.MobileAnalyticsManager.Reset();
 			Application.platform = RuntimePlatform.Android;
 			Log.Clear();
 			Exceptions.Clear();
