@@ -1,0 +1,67 @@
+// Card grab: a tap on the pink card scores for the lower player, on the green one for the upper player, a wrong
+// card disappears, and seven scoring rounds end the game.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CardGrabTests : GameTest
+{
+	static CACardSlot Card(CACardSlot.CACardType type)
+	{
+		return Object.FindObjectOfType<CACardPattern>().cardSlotList.First(s => s.GetCardType() == type);
+	}
+
+	static void TapCard(CACardSlot card)
+	{
+		Vector3 screen = Camera.main.WorldToScreenPoint(card.transform.position);
+		Host.Tap(screen.x, screen.y);
+	}
+
+	static void RunUntilPlaying()
+	{
+		Assert.True(Host.RunUntil(() => CALogic.Instance.state == CALogic.CALogicState.Playing, 5f));
+		Host.Run(0.2f);
+	}
+
+	static void StartGame()
+	{
+		MatchManager.BeginMatch(false);
+		Host.Step();
+		MatchManager.RegisterCustomGame("CardGrab");
+		Host.LoadScene("CardGrab");
+	}
+
+	[Fact]
+	public void SevenGrabbedRoundsEndOnTheResultWithTheirScores()
+	{
+		StartGame();
+		for (int round = 0; round < 7; round++)
+		{
+			RunUntilPlaying();
+			TapCard(Card(round < 4 ? CACardSlot.CACardType.Pink : CACardSlot.CACardType.Green));
+		}
+
+		Assert.True(RunUntilScene("Result", 4f));
+		Assert.Equal(4, MatchManager.CurrentGame.p1ScoreHistory);
+		Assert.Equal(3, MatchManager.CurrentGame.p2ScoreHistory);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void AWrongCardOnlyDisappearsAndCardsDontCountBeforeThePlay()
+	{
+		StartGame();
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<CACardPattern>() != null, 2f));
+		Host.Run(0.5f);
+		TapCard(Object.FindObjectOfType<CACardPattern>().cardSlotList[0]);
+
+		RunUntilPlaying();
+		var wrong = Card(CACardSlot.CACardType.Wrong);
+		TapCard(wrong);
+		Host.Run(0.2f);
+
+		Assert.Equal(0, ScoreManager.Instance.ScoreSum);
+		Assert.Equal(Vector3.zero, wrong.cardWrongSprite.transform.localScale - new Vector3(0f, 0f, 1f));
+		Assert.Equal(CALogic.CALogicState.Playing, CALogic.Instance.state);
+	}
+}
