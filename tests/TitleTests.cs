@@ -1,0 +1,137 @@
+// The title screen: the start tap, the intro with the news panel, the review prompt and its button, the
+// Facebook and memorial-hall buttons, and the volume sliders.
+using Example.Scenes;
+using UnityEngine;
+using Xunit;
+
+public class TitleTests : GameTest
+{
+	/// <summary>The title as a match's end brings it back: no intro, no swipe.</summary>
+	static void TitleStart()
+	{
+		SceneTransitionManager.ToTitleScreen();
+		Host.Run(1f);
+	}
+
+	static void Plays(int count)
+	{
+		for (int i = 0; i < count; i++) PlayerData.Local.IncrementMinigamePlayCount(PlayStyle.TwoPlayers, "Pulley");
+	}
+
+	[Fact]
+	public void ATapOnTheStartSpriteKeepsTheMusicAndGoesToModeSelect()
+	{
+		TitleStart();
+		MusicPlayer music = MusicPlayer.Instance;
+
+		Tap(TitleScene.Start);
+		Host.Run(0.8f);
+		Assert.Equal("Title", Application.loadedLevelName);
+
+		Assert.True(RunUntilScene("ModeSelect", 0.1f));
+		Assert.False(music == null);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void TheIntroOpensTheNewsThenThePromptAndInputComesBackWhenTheNewsCloses()
+	{
+		Plays(3);
+		Host.LoadScene("Title");
+		Host.Run(0.1f);
+		Assert.DoesNotContain("Getting last updated date of news", Host.Log);
+		Host.Run(0.15f);
+		Assert.Contains("Getting last updated date of news", Host.Log);
+
+		GameObject news = TitleLogic.Instance.newsDialog.gameObject;
+		Assert.True(Host.RunUntil(() => news.activeSelf, 8.5f));
+		Assert.False(TitleLogic.Instance.pleaseReview.activeSelf);
+		Host.Run(0.6f);
+		Assert.True(TitleLogic.Instance.pleaseReview.activeSelf);
+
+		Tap(TitleScene.Start);
+		Host.Run(1f);
+		Assert.Equal("Title", Application.loadedLevelName);
+		Tap(TitleScene.CloseNews);
+		Assert.False(InputUtility.disabledInput);
+		Tap(TitleScene.Start);
+		Assert.True(RunUntilScene("ModeSelect", 1f));
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void ThePromptComesAtThreePlaysAndItsButtonOpensTheStoreThenItStaysAway()
+	{
+		Plays(2);
+		TitleStart();
+		Assert.False(TitleLogic.Instance.pleaseReview.activeSelf);
+
+		Plays(1);
+		TitleStart();
+		Assert.True(TitleLogic.Instance.pleaseReview.activeSelf);
+
+		// Where the prompt lies over the start sprite, the prompt takes the tap.
+		Tap(new Vector2(490, 400));
+		Host.Run(0.5f);
+		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.Dalrera.DuelOtters&reviewId=0" }, Host.OpenedUrls);
+		Host.Run(3f);
+		Assert.Equal("Y", PlayerPrefs.GetString("Review"));
+		Assert.False(TitleLogic.Instance.pleaseReview.activeSelf);
+		Assert.Equal("Title", Application.loadedLevelName);
+
+		TitleStart();
+		Assert.False(TitleLogic.Instance.pleaseReview.activeSelf);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void TheFacebookButtonOpensTheFanPageAndGivesInputBack()
+	{
+		TitleStart();
+
+		Tap(TitleScene.Facebook);
+		Assert.Empty(Host.OpenedUrls);
+		Host.Run(0.5f);
+
+		Assert.Equal(new[] { "https://www.facebook.com/FACEBOOK_PAGE_ID" }, Host.OpenedUrls);
+		Assert.False(InputUtility.disabledInput);
+	}
+
+	[Fact]
+	public void TheMemorialHallButtonOpensTheNewsPanel()
+	{
+		TitleStart();
+		Assert.False(TitleLogic.Instance.newsDialog.gameObject.activeSelf);
+
+		Tap(TitleScene.MemorialHall);
+
+		Assert.True(TitleLogic.Instance.newsDialog.gameObject.activeSelf);
+		Assert.True(InputUtility.disabledInput);
+	}
+
+	[Fact]
+	public void AMovedSliderSetsTheMixerAndTheNextTitleStartAppliesIt()
+	{
+		TitleStart();
+		Tap(TitleScene.Settings);
+		Host.Step();
+		var sound = Object.FindObjectOfType<SoundSettings>();
+
+		sound.bgmSlider.value = 0.5f;
+		sound.sfxSlider.value = 0.25f;
+
+		Assert.Equal(new[] { -24f, -36f }, Mixer(sound.mixer));
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("bgmVolume"));
+		TitleStart();
+		Assert.Equal(new[] { -24f, -36f }, Mixer(TitleLogic.Instance.mixer));
+		AssertNoExceptions();
+	}
+
+	static float[] Mixer(UnityEngine.Audio.AudioMixer mixer)
+	{
+		float bgm, sfx;
+		mixer.GetFloat("bgmVolume", out bgm);
+		mixer.GetFloat("sfxVolume", out sfx);
+		return new[] { bgm, sfx };
+	}
+}
