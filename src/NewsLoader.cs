@@ -105,6 +105,7 @@ public class NewsLoader : MonoBehaviour
 			// UPDATE CACHE
 			
 			// unload embedded
+			foreach (News n in newsList) Destroy(n.GetNews.gameObject);
 			newsList.Clear();
 			// The list is rebuilt from embedded news so downloaded items are not listed twice.
 			LoadNewsEmbedded();

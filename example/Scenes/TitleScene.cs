@@ -1,7 +1,7 @@
 // Builder of the "Title" scene: TitleLogic with its intro pieces, the touch-to-start sprite in the lower middle
 // with the review prompt over its right corner, the Facebook, link and memorial-hall sprites along the top, the
-// news dialog and its loader, and the volume panel behind a uGUI settings button. uGUI elements sit on an
-// overlay canvas, so their positions are screen pixels.
+// news dialog with its loader and embedded news, and the volume panel behind a uGUI settings button. uGUI
+// elements sit on an overlay canvas, so their positions are screen pixels.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -15,7 +15,9 @@ namespace Example.Scenes
 		/// <summary>Screen pixels of the sprites' and buttons' centres.</summary>
 		public static readonly Vector2 Start = new Vector2(360, 300), Review = new Vector2(560, 440),
 			Facebook = new Vector2(60, 1220), Link = new Vector2(180, 1220), Settings = new Vector2(540, 1220),
-			MemorialHall = new Vector2(660, 1220), CloseNews = new Vector2(640, 1040), CloseSettings = new Vector2(640, 900);
+			MemorialHall = new Vector2(660, 1220), CloseNews = new Vector2(640, 1040), CloseSettings = new Vector2(640, 900),
+			NewsArea = new Vector2(360, 850), ReadMore = new Vector2(360, 720);
+		public static readonly Vector2[] Thumbnails = { new Vector2(120, 600), new Vector2(240, 600), new Vector2(360, 600), new Vector2(480, 600), new Vector2(600, 600) };
 
 		public static void Build()
 		{
@@ -71,25 +73,58 @@ namespace Example.Scenes
 			settings.onClick.AddListener(soundPanel.ShowPanel);
 		}
 
-		/// <summary>The news panel: a NewsDialog with five thumbnail slots, its close button, and the embedded news prefab.</summary>
+		/// <summary>The news panel: a NewsDialog with five thumbnail toggles (the first on) whose news show in one
+		/// area, its close button, and the embedded news prefab.</summary>
 		static V2Panel NewsDialog(NewsLoader loader, Selectable behind)
 		{
 			var panel = Kit.Panel("NewsDialog");
 			panel.GetComponent<InteractableGroup>().interactables = new[] { behind };
 			var dialog = panel.gameObject.AddComponent<NewsDialog>();
+			var group = panel.content.AddComponent<ToggleGroup>();
 			dialog.thumbnails = new NewsNavigation[5];
 			for (int i = 0; i < 5; i++)
 			{
-				var slot = Kit.Obj("Thumbnail" + i, panel.transform).AddComponent<NewsNavigation>();
-				slot.newsParent = Kit.Obj("NewsParent", slot.transform).AddComponent<RectTransform>();
-				slot.thumbnailImage = Kit.Add<Image>("ThumbnailImage", slot.transform);
+				var go = Kit.Obj("Thumbnail" + i, panel.content.transform, new Vector3(Thumbnails[i].x, Thumbnails[i].y, 0f));
+				go.AddComponent<RectTransform>();
+				go.AddComponent<Image>();
+				var toggle = go.AddComponent<Toggle>();
+				toggle.group = group;
+				toggle.isOn = i == 0;
+				var frame = go.AddComponent<ToggleFrame>();
+				frame.toggle = toggle;
+				toggle.onValueChanged.AddListener(on => frame.ClickEnableImage());
+				var slot = go.AddComponent<NewsNavigation>();
+				slot.newsParent = Kit.Obj("NewsParent", go.transform, new Vector3(NewsArea.x, NewsArea.y, 0f)).AddComponent<RectTransform>();
+				slot.thumbnailImage = Kit.Add<Image>("ThumbnailImage", go.transform);
 				dialog.thumbnails[i] = slot;
 			}
 			UIButton("CloseButton", panel.dialogButtons.transform, CloseNews).onClick.AddListener(panel.HidePanel);
 			loader.newsDialog = dialog;
 			loader.newsEmbedded = Host.Prefab("NewsEmbedded");
 			loader.newsEmbedded.AddComponent<NewsBundle>();
+			EmbeddedNews(loader.newsEmbedded.transform, "Jan12", "12/1/2016 10:00");
+			EmbeddedNews(loader.newsEmbedded.transform, "Mar3", "3/3/2016 9:00");
 			return panel;
+		}
+
+		/// <summary>One news of the embedded prefab: its text in each language (named e.g. "Mar3EN"), each with a
+		/// button under it that opens the news's link.</summary>
+		static void EmbeddedNews(Transform bundle, string name, string date)
+		{
+			var news = Kit.Obj(name, bundle).AddComponent<News>();
+			news.date = date;
+			news.hyperlink = "https://www.example.com/news/" + name;
+			news.newsThumbnail = Kit.BlankSprite(name + "Thumbnail");
+			var texts = new RectTransform[3];
+			string[] codes = { "EN", "TH", "JP" };
+			for (int i = 0; i < 3; i++)
+			{
+				texts[i] = Kit.Obj(name + codes[i], news.transform).AddComponent<RectTransform>();
+				UIButton("ReadMore", texts[i], ReadMore - NewsArea).onClick.AddListener(news.OpenHyperlink);
+			}
+			news.englishNews = texts[0];
+			news.thaiNews = texts[1];
+			news.japaneseNews = texts[2];
 		}
 
 		/// <summary>A 100 px square uGUI button (with the game's click sound) centred on a screen pixel.</summary>

@@ -114,7 +114,15 @@ namespace UnityEngine.UI
 		public string text = "";
 	}
 
-	public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
+	public class ToggleGroup : UIBehaviour
+	{
+		public bool allowSwitchOff;
+		/// <summary>Switches off every other live toggle of the group.</summary>
+		public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
+		{
+			foreach (var other in FindObjectsOfType<Toggle>()) if (other != toggle && other.group == this) other.isOn = false;
+		}
+	}
 
 	public class Toggle : Selectable
 	{
@@ -125,7 +133,7 @@ namespace UnityEngine.UI
 		public bool isOn
 		{
 			get { return on; }
-			set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
+			set { if (on == value) return; on = value; if (value && group != null) group.NotifyToggleOn(this); onValueChanged.Invoke(value); }
 		}
 	}
 }
