@@ -43,6 +43,7 @@ namespace Example
 				Host.TouchUp(held);
 			}
 			RunUntil(seconds);
+			Host.Quit();
 			return Host.Exceptions.Count == 0 ? 0 : 1;
 		}
 

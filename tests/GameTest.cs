@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>The application starts again on the same data folder: engine, prefs in memory and game statics.</summary>
 	protected static void Relaunch()
 	{
+		Host.Quit();
 		Host.Reset();
 		ResetGameStatics();
 		Example.SceneBuilders.RegisterAll();

@@ -22,8 +22,6 @@ namespace Example.Scenes
 		public static void Build()
 		{
 			Kit.Common();
-			// The white flash that TouchToStart fires is a sprite.
-			Camera.main.GetComponent<CameraControl>().whiteFlash.AddComponent<SpriteRenderer>();
 			Kit.Add<EventSystem>("EventSystem");
 			var title = Kit.Obj("TitleLogic").AddComponent<TitleLogic>();
 			title.hardClouds = new[] { Kit.Add<Animation>("Cloud1"), Kit.Add<Animation>("Cloud2") };

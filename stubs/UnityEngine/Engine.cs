@@ -491,6 +491,8 @@ namespace UnityEngine
 				Object mapped;
 				return map.TryGetValue(obj, out mapped) ? mapped : obj;
 			}
+			var remapped = value as Events.IRemappedOnClone;
+			if (remapped != null) return remapped.CloneFor(o => o is Object && map.ContainsKey((Object)o) ? map[(Object)o] : o);
 			if (shallow) return value;
 			Type type = value.GetType();
 			if (type.IsArray)

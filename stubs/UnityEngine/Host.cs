@@ -88,6 +88,13 @@ namespace UnityEngine
 			Engine.Broadcast("OnApplicationFocus", !paused);
 		}
 
+		/// <summary>The application quits: OnApplicationQuit, and the prefs are written, as the engine does.</summary>
+		public static void Quit()
+		{
+			Engine.Broadcast("OnApplicationQuit");
+			PlayerPrefs.Save();
+		}
+
 		/// <summary>Everything back to a fresh start: objects, scenes, time, input, prefs in memory, random seed.</summary>
 		public static void Reset()
 		{

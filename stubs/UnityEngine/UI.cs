@@ -9,10 +9,32 @@ namespace UnityEngine.Events
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 
+	/// <summary>A copy made by Instantiate calls the copies of the objects that the original's listeners call.</summary>
+	internal interface IRemappedOnClone { object CloneFor(Func<object, object> map); }
+
+	internal static class IRemappedOnCloneListeners
+	{
+		internal static void Copy<D>(List<D> from, List<D> to, Func<object, object> map) where D : Delegate
+		{
+			foreach (var l in from)
+			{
+				object target = map(l.Target);
+				to.Add(target == l.Target ? l : (D)Delegate.CreateDelegate(typeof(D), target, l.Method));
+			}
+		}
+	}
+
 	[Serializable]
-	public class UnityEvent
+	public class UnityEvent : IRemappedOnClone
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
+
+		object IRemappedOnClone.CloneFor(Func<object, object> map)
+		{
+			var copy = (UnityEvent)Activator.CreateInstance(GetType());
+			IRemappedOnCloneListeners.Copy(listeners, copy.listeners, map);
+			return copy;
+		}
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void RemoveAllListeners() { listeners.Clear(); }
@@ -20,9 +42,16 @@ namespace UnityEngine.Events
 	}
 
 	[Serializable]
-	public class UnityEvent<T0>
+	public class UnityEvent<T0> : IRemappedOnClone
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+
+		object IRemappedOnClone.CloneFor(Func<object, object> map)
+		{
+			var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType());
+			IRemappedOnCloneListeners.Copy(listeners, copy.listeners, map);
+			return copy;
+		}
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void RemoveAllListeners() { listeners.Clear(); }
