@@ -12,7 +12,7 @@ namespace UnityEngine.Events
 	/// <summary>A copy made by Instantiate calls the copies of the objects that the original's listeners call.</summary>
 	internal interface IRemappedOnClone { object CloneFor(Func<object, object> map); }
 
-	internal static class IRemappedOnCloneListeners
+	internal static class ListenerCopy
 	{
 		internal static void Copy<D>(List<D> from, List<D> to, Func<object, object> map) where D : Delegate
 		{
@@ -32,7 +32,7 @@ namespace UnityEngine.Events
 		object IRemappedOnClone.CloneFor(Func<object, object> map)
 		{
 			var copy = (UnityEvent)Activator.CreateInstance(GetType());
-			IRemappedOnCloneListeners.Copy(listeners, copy.listeners, map);
+			ListenerCopy.Copy(listeners, copy.listeners, map);
 			return copy;
 		}
 		public void AddListener(UnityAction call) { listeners.Add(call); }
@@ -49,7 +49,7 @@ namespace UnityEngine.Events
 		object IRemappedOnClone.CloneFor(Func<object, object> map)
 		{
 			var copy = (UnityEvent<T0>)Activator.CreateInstance(GetType());
-			IRemappedOnCloneListeners.Copy(listeners, copy.listeners, map);
+			ListenerCopy.Copy(listeners, copy.listeners, map);
 			return copy;
 		}
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
