@@ -314,6 +314,7 @@ namespace UnityEngine
 			RunInvokes();
 			foreach (var b in behaviours.ToArray()) if (Live(b) && !(b is MonoBehaviour)) b.EngineUpdate();
 			ForEachActive("LateUpdate");
+			RunGUI();
 			RunCoroutines(true);
 			RunDestroys();
 			RunLoads();
@@ -327,6 +328,18 @@ namespace UnityEngine
 			{
 				var mb = b as MonoBehaviour;
 				if (mb != null && mb.started && Live(mb) && FindMethod(mb.GetType(), message) != null) SendMessage(mb, message);
+			}
+		}
+
+		/// <summary>OnGUI on every live behaviour that has it, each call with a new layout.</summary>
+		static void RunGUI()
+		{
+			foreach (var b in behaviours.ToArray())
+			{
+				var mb = b as MonoBehaviour;
+				if (mb == null || !mb.started || !Live(mb) || FindMethod(mb.GetType(), "OnGUI") == null) continue;
+				GUILayout.BeginGUI();
+				SendMessage(mb, "OnGUI");
 			}
 		}
 

@@ -208,15 +208,4 @@ namespace UnityEngine
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
 	}
-
-	/// <summary>Immediate-mode GUI: nothing is drawn and no button is ever pressed.</summary>
-	public sealed class GUILayoutOption { }
-	public static class GUILayout
-	{
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
-	}
 }
