@@ -1,6 +1,6 @@
 // The program's start: registers every scene's builder, loads the first scene ("LanguageScreen", or the one
 // named), runs frames and applies the taps, printing every Debug.Log line and every scene load.
-//   dotnet run --project example [Scene] [--seconds N] [--tap x,y@seconds ...]
+//   dotnet run --project example [Scene] [--seconds N] [--tap x,y@seconds ...] [--hold x,y@from-to ...] [--key Key@seconds ...]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,6 +16,8 @@ namespace Example
 			string scene = "LanguageScreen";
 			float seconds = 10f;
 			var taps = new List<Tuple<float, Vector2>>();
+			var events = new List<Tuple<float, string, Action>>();
+			int fingers = 0;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--seconds") seconds = float.Parse(args[++i], CultureInfo.InvariantCulture);
@@ -26,19 +28,37 @@ namespace Example
 					taps.Add(Tuple.Create(float.Parse(at[1], CultureInfo.InvariantCulture),
 						new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))));
 				}
+				else if (args[i] == "--hold")
+				{
+					string[] at = args[++i].Split('@');
+					string[] xy = at[0].Split(','), span = at[1].Split('-');
+					float x = float.Parse(xy[0], CultureInfo.InvariantCulture), y = float.Parse(xy[1], CultureInfo.InvariantCulture);
+					int finger = fingers++;
+					events.Add(Tuple.Create(float.Parse(span[0], CultureInfo.InvariantCulture), "hold " + at[0], (Action)(() => Host.TouchDown(x, y, finger))));
+					events.Add(Tuple.Create(float.Parse(span[1], CultureInfo.InvariantCulture), "release " + at[0], (Action)(() => Host.TouchUp(finger))));
+				}
+				else if (args[i] == "--key")
+				{
+					string[] at = args[++i].Split('@');
+					var key = (KeyCode)Enum.Parse(typeof(KeyCode), at[0]);
+					events.Add(Tuple.Create(float.Parse(at[1], CultureInfo.InvariantCulture), "key " + at[0], (Action)(() => { Host.KeyDown(key); Host.Step(); Host.KeyUp(key); })));
+				}
 				else scene = args[i];
+			}
+			foreach (var tap in taps)
+			{
+				Vector2 p = tap.Item2;
+				int finger = fingers++;
+				events.Add(Tuple.Create(tap.Item1, "tap " + p.x + "," + p.y, (Action)(() => { Host.TouchDown(p.x, p.y, finger); Host.Step(); Host.TouchUp(finger); })));
 			}
 			Host.Output = Console.WriteLine;
 			SceneBuilders.RegisterAll();
 			Host.LoadScene(scene);
-			int held = -1;
-			foreach (var tap in taps.OrderBy(t => t.Item1))
+			foreach (var e in events.OrderBy(t => t.Item1))
 			{
-				RunUntil(tap.Item1);
-				Console.WriteLine("[tap " + tap.Item2.x + "," + tap.Item2.y + " at " + Time.realtimeSinceStartup.ToString("0.00", CultureInfo.InvariantCulture) + " s]");
-				Host.TouchDown(tap.Item2.x, tap.Item2.y, ++held);
-				Host.Step();
-				Host.TouchUp(held);
+				RunUntil(e.Item1);
+				Console.WriteLine("[" + e.Item2 + " at " + Time.realtimeSinceStartup.ToString("0.00", CultureInfo.InvariantCulture) + " s]");
+				e.Item3();
 			}
 			RunUntil(seconds);
 			return Host.Exceptions.Count == 0 ? 0 : 1;
