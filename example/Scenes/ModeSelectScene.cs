@@ -17,7 +17,6 @@ namespace Example.Scenes
 		public static void Build()
 		{
 			Kit.Common();
-			FlashKit.FlashSprite();
 			var group = Kit.Obj("InteractableGroup").AddComponent<InteractableGroup>();
 
 			var one = Kit.Sprite("OnePlayerButton", OnePlayer.x, OnePlayer.y, 240f);

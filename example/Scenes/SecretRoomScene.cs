@@ -20,7 +20,6 @@ namespace Example.Scenes
 		public static void Build()
 		{
 			Kit.Common();
-			FlashKit.FlashSprite();
 			Camera cam = Camera.main;
 			var follow = cam.gameObject.AddComponent<CameraFollowX>();
 			follow.leftBound = LanguageDoorX;
