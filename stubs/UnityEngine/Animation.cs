@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.AnimationModule): legacy Animation and the Animator.
-// The art is missing, so a clip is a name and a length: the length the host gave it, else 0.
+// The art is missing, so a clip is a name and a length (the length the host gave it, else 0), plus any Transform
+// curves a builder sets on it with SetCurve, which move the object as the clip plays.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,13 +13,58 @@ namespace UnityEngine
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 	public enum AnimationBlendMode { Blend, Additive }
 
+	public struct Keyframe
+	{
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	/// <summary>Keys joined by straight lines (as AnimationCurve.Linear makes them), held flat outside them.</summary>
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+		}
+		public float Evaluate(float time)
+		{
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (time <= keys[i].time) return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+			return keys[keys.Length - 1].value;
+		}
+	}
+
 	public sealed class AnimationClip : Object
 	{
 		public float length { get; internal set; }
 		public WrapMode wrapMode;
 		public bool legacy = true;
+		readonly List<Tuple<string, string, AnimationCurve>> curves = new List<Tuple<string, string, AnimationCurve>>();
 		/// <summary>A clip of the given length (stand-in only: in the engine a clip comes from art).</summary>
 		internal static AnimationClip Blank(string name, float length) { return new AnimationClip { name = name, length = length }; }
+
+		/// <summary>Animates a Transform's "localPosition.x|y|z" (at relativePath below the animated object, "" for
+		/// itself); other types and properties are not animated here.</summary>
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			if (type == typeof(Transform) && propertyName.StartsWith("localPosition.")) curves.Add(Tuple.Create(relativePath, propertyName, curve));
+		}
+
+		/// <summary>Puts the animated transforms where the curves are at the given time.</summary>
+		internal void Sample(Transform root, float time)
+		{
+			foreach (var c in curves)
+			{
+				Transform t = string.IsNullOrEmpty(c.Item1) ? root : root.Find(c.Item1);
+				if (t == null) continue;
+				Vector3 v = t.localPosition;
+				v["xyz".IndexOf(c.Item2[c.Item2.Length - 1])] = c.Item3.Evaluate(time);
+				t.localPosition = v;
+			}
+		}
 	}
 
 	public sealed class AnimationState
@@ -131,6 +177,7 @@ namespace UnityEngine
 				s.time += dt * s.speed;
 				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
 				bool ended = s.speed >= 0f ? s.time >= s.length : s.time <= 0f;
+				s.clip.Sample(transform, mode == WrapMode.Loop && s.length > 0f ? Mathf.Repeat(s.time, s.length) : Mathf.Clamp(s.time, 0f, s.length));
 				if (!ended) continue;
 				if (mode == WrapMode.Loop && s.length > 0f) s.time = Mathf.Repeat(s.time, s.length);
 				else if (mode == WrapMode.PingPong && s.length > 0f) { s.speed = -s.speed; s.time = Mathf.Clamp(s.time, 0f, s.length); }
