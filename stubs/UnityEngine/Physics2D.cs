@@ -215,7 +215,7 @@ namespace UnityEngine
 					bool dynA = ra != null && !ra.isKinematic, dynB = rb != null && !rb.isKinematic;
 					if (!dynA && !dynB) continue;
 					Vector2 va = ra != null ? ra.velocity : Vector2.zero, vb = rb != null ? rb.velocity : Vector2.zero;
-					if (entered) Resolve(ra, rb, dynA, dynB, normal, depth);
+					Resolve(ra, rb, dynA, dynB, normal, depth);
 					if (!entered) continue;
 					var forA = new Collision2D { collider = b, otherCollider = a, relativeVelocity = vb - va, contacts = new[] { new ContactPoint2D { point = point, normal = normal, collider = b, otherCollider = a } } };
 					var forB = new Collision2D { collider = a, otherCollider = b, relativeVelocity = va - vb, contacts = new[] { new ContactPoint2D { point = point, normal = -normal, collider = a, otherCollider = b } } };
