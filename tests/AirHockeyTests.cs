@@ -149,6 +149,6 @@ public class AirHockeyTests : GameTest
 			IntoDeadZone(c == 'b');
 		}
 		Assert.True(RunUntilScene("Result", 5f));
-		Assert.Equal(cleared, Result("challengeCleared"));
+		Assert.Equal(cleared, (bool)Result("challengeCleared"));
 	}
 }

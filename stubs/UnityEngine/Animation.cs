@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.AnimationModule): legacy Animation and the Animator.
-// The art is missing, so a clip is a name and a length: the length the host gave it, else 0.
+// The art is missing, so a clip is a name and a length: the length the host gave it, else 0; a clip given
+// position curves (AnimationClip.SetCurve) moves its object while it plays.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +20,69 @@ namespace UnityEngine
 		public bool legacy = true;
 		/// <summary>A clip of the given length (stand-in only: in the engine a clip comes from art).</summary>
 		internal static AnimationClip Blank(string name, float length) { return new AnimationClip { name = name, length = length }; }
+
+		readonly List<KeyValuePair<string, AnimationCurve>> curves = new List<KeyValuePair<string, AnimationCurve>>();
+		readonly List<string> paths = new List<string>();
+
+		/// <summary>Animates a Transform's "localPosition.x/y/z" (the only properties the stand-in moves) of the object
+		/// at relativePath ("" for the Animation's own object).</summary>
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			paths.Add(relativePath ?? "");
+			curves.Add(new KeyValuePair<string, AnimationCurve>(propertyName, curve));
+		}
+
+		/// <summary>Applies the curves at the given time, as the engine does each frame while the clip plays.</summary>
+		internal void Sample(Transform root, float time)
+		{
+			for (int i = 0; i < curves.Count; i++)
+			{
+				Transform target = paths[i] == "" ? root : root.Find(paths[i]);
+				if (target == null || !curves[i].Key.StartsWith("localPosition.")) continue;
+				Vector3 p = target.localPosition;
+				float v = curves[i].Value.Evaluate(time);
+				switch (curves[i].Key[curves[i].Key.Length - 1]) { case 'x': p.x = v; break; case 'y': p.y = v; break; case 'z': p.z = v; break; }
+				target.localPosition = p;
+			}
+		}
+	}
+
+	public struct Keyframe
+	{
+		public float time, value, inTangent, outTangent;
+		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+		public Keyframe(float time, float value, float inTangent, float outTangent)
+		{
+			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
+		}
+	}
+
+	/// <summary>Keys joined by cubic Hermite segments (a key made from time and value alone has flat tangents).</summary>
+	public class AnimationCurve
+	{
+		public Keyframe[] keys;
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys.OrderBy(k => k.time).ToArray(); }
+		public int length { get { return keys.Length; } }
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
+			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
+		}
+
+		public float Evaluate(float time)
+		{
+			if (keys.Length == 0) return 0f;
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+			{
+				Keyframe a = keys[i - 1], b = keys[i];
+				if (time > b.time) continue;
+				float d = b.time - a.time, t = d > 0f ? (time - a.time) / d : 1f, t2 = t * t, t3 = t2 * t;
+				return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * d * a.outTangent + (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * d * b.inTangent;
+			}
+			return keys[keys.Length - 1].value;
+		}
 	}
 
 	public sealed class AnimationState
@@ -131,6 +195,7 @@ namespace UnityEngine
 				s.time += dt * s.speed;
 				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
 				bool ended = s.speed >= 0f ? s.time >= s.length : s.time <= 0f;
+				s.clip.Sample(transform, Mathf.Clamp(s.time, 0f, s.length));
 				if (!ended) continue;
 				if (mode == WrapMode.Loop && s.length > 0f) s.time = Mathf.Repeat(s.time, s.length);
 				else if (mode == WrapMode.PingPong && s.length > 0f) { s.speed = -s.speed; s.time = Mathf.Clamp(s.time, 0f, s.length); }
