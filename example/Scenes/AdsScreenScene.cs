@@ -1,0 +1,28 @@
+// Builder of the "Ads" scene: AdsScene with its panel offering the rewarded video, whose button shows the ad.
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Example.Scenes
+{
+	public static class AdsScreenScene
+	{
+		public static readonly string[] Names = { "Ads" };
+
+		/// <summary>Screen pixel of the panel's "watch" button.</summary>
+		public static readonly Vector2 Watch = new Vector2(360, 540);
+
+		public static void Build()
+		{
+			Kit.Common();
+			Kit.Add<EventSystem>("EventSystem");
+			var ads = Kit.Obj("AdsScene").AddComponent<AdsScene>();
+			ads.panel = Kit.Panel("AdsPanel", ads.transform);
+			var watch = Kit.Obj("WatchButton", ads.panel.dialogButtons.transform, new Vector3(Watch.x, Watch.y, 0f));
+			watch.AddComponent<RectTransform>();
+			watch.AddComponent<Image>();
+			watch.AddComponent<Button>().onClick.AddListener(ads.ShowAds);
+			watch.AddComponent<V2Button>();
+		}
+	}
+}
