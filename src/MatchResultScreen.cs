@@ -161,6 +161,7 @@ public class MatchResultScreen : MonoBehaviour {
 					MatchManager.isRematched = true;
 					MatchManager.BeginMatch(MatchManager.isAi);
 				} else if (InputUtility.GetTouchStateInSprite(rematch2PArea) == TouchState.Press && !MatchManager.isAi) {
+					MobileAnalytics.Rematch();
 					state = 3;
 					SingletonMonobehaviour<MusicPlayer>.Instance.Stop();
 					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
