@@ -1,0 +1,144 @@
+// Balloon pump (BlowItUp): each player's button pumps the other's balloon, which leaks down to floors at 20 and
+// 40 air and bursts at 60, giving the game to its owner's opponent; the computer plays the upper button.
+using System;
+using System.Reflection;
+using Example.Scenes;
+using UnityEngine;
+using Xunit;
+
+public class BlowItUpTests : GameTest
+{
+	/// <summary>A match of this game through its tutorial (intro skipped, two pages a side) to "Go".</summary>
+	static BIULogic StartGame(bool ai, bool hard = false)
+	{
+		MatchManager.BeginMatch(ai);
+		Host.Step();
+		MatchManager.isHardAi = hard;
+		MatchManager.RegisterCustomGame("BlowItUp");
+		Host.LoadScene("BlowItUp");
+		Host.Run(1.4f);
+		Host.Tap(360, 400);
+		Host.Run(0.6f);
+		for (int i = 0; i < 2; i++)
+		{
+			Host.Tap(360, 400);
+			if (!ai) Host.Tap(360, 880);
+		}
+		Assert.True(Host.RunUntil(() => BIULogic.Instance.state == BIULogicState.Playing, 6f));
+		return BIULogic.Instance;
+	}
+
+	static void Taps(Vector2 button, int count)
+	{
+		for (int i = 0; i < count; i++) Tap(button);
+	}
+
+	/// <summary>Taps the lower button every so many frames (or slides, with a tap budget) until the result
+	/// loads; gives the most air that the lower balloon held.</summary>
+	static float PlayUntilResult(BIULogic logic, int frames, bool slide = false, int taps = int.MaxValue)
+	{
+		float most = 0f;
+		for (int i = 0; i < 3600 && Application.loadedLevelName != "Result"; i++)
+		{
+			bool playing = logic.state == BIULogicState.Playing;
+			if (playing && slide && i % frames == 0)
+			{
+				logic.specialSlider.value = 1f;
+				logic.specialSlider.value = 0.5f;
+			}
+			if (playing && i % frames == 0 && taps-- > 0) Host.TouchDown(BlowItUpScene.BlowButtonBelow.x, BlowItUpScene.BlowButtonBelow.y);
+			else Host.TouchUp();
+			Host.Step();
+			if (logic) most = Math.Max(most, logic.playerBelow.air);
+		}
+		Assert.Equal("Result", Application.loadedLevelName);
+		return most;
+	}
+
+	static bool ChallengeCleared
+	{
+		get { return (bool)typeof(ResultScreen).GetField("challengeCleared", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
+	}
+
+	[Fact]
+	public void ATwoPlayerGameGoesToTheOneWhoseTapsBurstTheOtherBalloon()
+	{
+		var logic = StartGame(false);
+		Taps(BlowItUpScene.BlowButtonAbove, 10);
+
+		Assert.InRange(logic.playerBelow.air, 9f, 10f);
+		Assert.Equal(0f, logic.playerAbove.air);
+
+		PlayUntilResult(logic, 2);
+		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
+		Assert.Equal(0, MatchManager.CurrentGame.p2ScoreHistory);
+		Assert.False(ChallengeCleared);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void OnNormalTheComputerPumpsTheLowerBalloonWhileTenTapsASecondWin()
+	{
+		var logic = StartGame(true);
+		float most = PlayUntilResult(logic, 6);
+
+		Assert.InRange(most, 5f, 59f);
+		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
+		Assert.False(ChallengeCleared);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void OnHardTheComputerBurstsTheLowerBalloonFirst()
+	{
+		var logic = StartGame(true, true);
+		float most = PlayUntilResult(logic, 6);
+
+		Assert.True(most >= BIULogic.airCapacity);
+		Assert.Equal(0, MatchManager.CurrentGame.p1ScoreHistory);
+		Assert.Equal(1, MatchManager.CurrentGame.p2ScoreHistory);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void AirLeaksTwoASecondDownToTheFloorsAtTwentyAndFortyAndTheSliderPumpsOnlyAgainstTheComputer()
+	{
+		var logic = StartGame(false);
+		var balloon = logic.playerAbove;
+		Taps(BlowItUpScene.BlowButtonBelow, 10);
+		float air = balloon.air;
+		Host.Run(1f);
+		Assert.Equal(air - 2f, balloon.air, 2);
+
+		Taps(BlowItUpScene.BlowButtonBelow, 15);
+		Host.Run(10f);
+		Assert.Equal(20f, balloon.air);
+		Taps(BlowItUpScene.BlowButtonBelow, 25);
+		Host.Run(10f);
+		Assert.Equal(40f, balloon.air);
+
+		logic.specialSlider.value = 1f;
+		logic.specialSlider.value = 0.5f;
+		Assert.Equal(40f, balloon.air);
+	}
+
+	[Fact]
+	public void TheHardChallengeIsAWinBySlidesWithAtMostOneTap()
+	{
+		var logic = StartGame(true, true);
+		logic.specialSlider.value = 1f;
+		Assert.Equal(0f, logic.playerAbove.air);
+		logic.specialSlider.value = 0.5f;
+		Assert.Equal(1.56f, logic.playerAbove.air);
+
+		PlayUntilResult(logic, 4, true, 1);
+		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
+		Assert.True(ChallengeCleared);
+
+		Relaunch();
+		PlayUntilResult(StartGame(true, true), 4, true, 2);
+		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
+		Assert.False(ChallengeCleared);
+		AssertNoExceptions();
+	}
+}
