@@ -153,7 +153,7 @@ public class ModeSelectTests : GameTest
 		Assert.Equal(reported, Analytics());
 		Assert.Equal(new[] { "ModeSelect" }, Host.LoadedScenes);
 		EnterCode("adsnow");
-		Assert.Equal("Ads", Application.loadedLevelName);
+		Assert.Equal("Ads", Host.LoadedScenes[1]);
 		Assert.True(SettingsManager.willShowAds);
 		AssertNoExceptions();
 	}
