@@ -2,6 +2,7 @@
 // pages, characters, titles and Ready/Go, and the scene events that start the game. The pause overlay comes
 // with the "AdditiveGameScene" that the tutorial module loads. A minigame's builder calls Build() and wires the
 // returned events to its own start methods, as its scene file would.
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -43,8 +44,14 @@ namespace Example
 			tutorial.subtitleAbove = Subtitle("SubtitleAbove", t);
 			tutorial.readyBelow = Kit.Sprite("ReadyBelow", 360, 320, 100f, t).gameObject.AddComponent<TutorialReady>();
 			tutorial.readyAbove = Kit.Sprite("ReadyAbove", 360, 960, 100f, t).gameObject.AddComponent<TutorialReady>();
+			tutorial.imagePositionBelow = Kit.Obj("ImagePositionBelow", t, Kit.World(360, 320)).transform;
+			tutorial.imagePositionAbove = Kit.Obj("ImagePositionAbove", t, Kit.World(360, 960)).transform;
 			Kit.Fill(tutorial);
 			tutorial.blackBG.AddComponent<SpriteRenderer>();
+			// The titles, "Ready", "Go" and the ready signs show only when the tutorial turns them on.
+			var titles = tutorial.hows.Concat(tutorial.tos).Concat(tutorial.plays).Select(a => a.GetComponent<SpriteRenderer>());
+			var signs = new[] { tutorial.readyBelow.GetComponent<SpriteRenderer>(), tutorial.readyAbove.GetComponent<SpriteRenderer>() };
+			foreach (var sr in tutorial.ready.Concat(tutorial.go).Concat(titles).Concat(signs)) sr.enabled = false;
 			return tutorial.events;
 		}
 
@@ -101,6 +108,7 @@ namespace Example
 				scrollers[i].spawnPosition = scrollers[i].transform;
 				scrollers[i].thingsToScroll = new[] { Kit.Obj(name + "Item" + i, scrollers[i].transform).transform };
 				scrollers[i].spritesForEffects = new[] { Kit.Sprite(name + "Sprite" + i, 360, 640, 100f, scrollers[i].transform) };
+				Kit.Fill(scrollers[i]);
 			}
 			return scrollers;
 		}

@@ -10,6 +10,8 @@ namespace Example.Scenes
 
 		public static readonly Vector2 PauseBelow = new Vector2(660, 60), PauseAbove = new Vector2(60, 1220);
 		public static readonly Vector2 Resume = new Vector2(360, 800), ToTitle = new Vector2(360, 480);
+		/// <summary>The same two areas once the overlay is turned round for the upper player.</summary>
+		public static readonly Vector2 ResumeTurned = new Vector2(360, 480), ToTitleTurned = new Vector2(360, 800);
 
 		public static void Build()
 		{
