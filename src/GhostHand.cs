@@ -87,7 +87,7 @@ public class GhostHand : SingletonMonobehaviour<GhostHand> {
 
 	public void SwipeBy(Vector3 movement, float inSeconds, System.Action callbackAction = null)
 	{
-		SwipeTo(t.position + movement, inSeconds, callbackAction);
+		SwipeTo(t.position + movement, inSeconds, null, callbackAction);
 	}
 
 	/// <summary>
