@@ -32,6 +32,7 @@ public class CTCookieShooter : MonoBehaviour {
         Vector2 direction = (new Vector2(shootingDirection.position.x, shootingDirection.position.y + 0.2f * plusminus) - new Vector2(gameObject.transform.position.x, gameObject.transform.position.y));
         cookie.GetComponent<Rigidbody2D>().AddForce(direction.normalized * 20f);
         cookie.GetComponent<Rigidbody2D>().AddTorque(240);
+        CTMainLogic.objs.Add(cookie.GetComponent<CTCookie>());
         
         cookie = Instantiate(superSpecialCookie, gameObject.transform.position, Quaternion.identity) as GameObject;
         if(reverseGravity){
@@ -40,6 +41,7 @@ public class CTCookieShooter : MonoBehaviour {
         direction = (new Vector2(shootingDirection.position.x, shootingDirection.position.y + -0.2f * plusminus) - new Vector2(gameObject.transform.position.x, gameObject.transform.position.y));
         cookie.GetComponent<Rigidbody2D>().AddForce(direction.normalized * 20f);
         cookie.GetComponent<Rigidbody2D>().AddTorque(100);
+        CTMainLogic.objs.Add(cookie.GetComponent<CTCookie>());
     }
 
     /// <summary>
@@ -68,7 +70,6 @@ public class CTCookieShooter : MonoBehaviour {
         cookie.GetComponent<Rigidbody2D>().AddForce(direction.normalized * force);
         cookie.GetComponent<Rigidbody2D>().AddTorque(Random.Range(400, 600));
         CTCookie c = cookie.GetComponent<CTCookie>();
-        // Only cookies fired here are added to the shared list; super cookies are not.
         CTMainLogic.objs.Add(c);
     }
 }

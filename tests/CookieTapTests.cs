@@ -1,0 +1,104 @@
+// Minigame CT, cookie tap ("CookieTap"): from "Go" the shooters fire cookies; a tap on one explodes it into pieces
+// that fall to a catcher: a normal cookie's to the lower one (P1 scores, a lower candle jumps), a special cookie's to
+// the upper one (P2, an upper candle); a super pair is tappable too; a tap that misses does nothing.
+using System;
+using System.Linq;
+using Example.Scenes;
+using UnityEngine;
+using Xunit;
+
+public class CookieTapTests : GameTest
+{
+	/// <summary>Starts a CookieTap game as the selector would and runs its tutorial past "Go".</summary>
+	static CTMainLogic StartGame()
+	{
+		MatchManager.BeginMatch(false);
+		Host.Step();
+		MatchManager.RegisterCustomGame("CookieTap");
+		Host.LoadScene("CookieTap");
+		Host.Run(5f);
+		for (int i = 0; i < 2; i++)
+		{
+			Host.Tap(360, 320);
+			Host.Tap(360, 960);
+		}
+		Assert.True(Host.RunUntil(() => Host.Log.Contains("Go!"), 10f));
+		return UnityEngine.Object.FindObjectOfType<CTMainLogic>();
+	}
+
+	static Vector3 OnScreen(Component c) { return Camera.main.WorldToScreenPoint(c.transform.position); }
+
+	static bool Live(CTCookie c) { return c && c.gameObject.activeSelf && c.sr != null; }
+
+	/// <summary>Runs until a live cookie of the kind flies well inside the screen, clear of the others.</summary>
+	static CTCookie WaitForCookie(Func<CTCookie, bool> kind, float clear = 2f)
+	{
+		CTCookie found = null;
+		Func<CTCookie, bool> tappable = c =>
+		{
+			Vector3 p = OnScreen(c);
+			return Live(c) && kind(c) && p.x > 120 && p.x < 600 && p.y > 200 && p.y < 1080
+				&& !CTMainLogic.objs.Any(o => o != c && Live(o) && Vector3.Distance(o.transform.position, c.transform.position) < clear);
+		};
+		Assert.True(Host.RunUntil(() => (found = CTMainLogic.objs.FirstOrDefault(tappable)) != null, 20f));
+		return found;
+	}
+
+	static void TapOn(CTCookie cookie)
+	{
+		Vector3 p = OnScreen(cookie);
+		Host.Tap(p.x, p.y);
+	}
+
+	static bool Lit(CTCandleKun candle) { return candle.GetComponentInChildren<Animation>().isPlaying; }
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ATappedCookieExplodesAndItsCaughtPiecesScoreItsSideAndLightItsCandles(bool special)
+	{
+		StartGame();
+		var cookie = WaitForCookie(c => c.special == special && !c.super);
+		TapOn(cookie);
+		Assert.False(cookie.gameObject.activeSelf);
+		Assert.Equal(3, CTSmallCookie.AllSmallCookies.Count);
+		Assert.All(CTSmallCookie.AllSmallCookies, p => Assert.Equal(special, p.reversedSide));
+
+		Assert.True(Host.RunUntil(() => CTSmallCookie.AllSmallCookies.Count == 0, 5f));
+		var candles = CTCandleCollection.Instance;
+		int mine = special ? ScoreManager.Instance.ScoreP2 : ScoreManager.Instance.ScoreP1;
+		int theirs = special ? ScoreManager.Instance.ScoreP1 : ScoreManager.Instance.ScoreP2;
+		Assert.Equal(3, mine);
+		Assert.Equal(0, theirs);
+		Assert.Equal(3, (special ? candles.aboves : candles.belows).Count(Lit));
+		Assert.Equal(0, (special ? candles.belows : candles.aboves).Count(Lit));
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void ASuperPairIsTappable()
+	{
+		StartGame();
+		// The pair flies side by side, so a tap may take both.
+		var cookie = WaitForCookie(c => c.super, 0f);
+		TapOn(cookie);
+		Assert.False(cookie.gameObject.activeSelf);
+		int exploded = CTMainLogic.objs.Count(c => c.super && !c.gameObject.activeSelf);
+		Assert.Equal(6 * exploded, CTSmallCookie.AllSmallCookies.Count);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void AMissedTapExplodesNothing()
+	{
+		StartGame();
+		var cookie = WaitForCookie(c => true, 3.5f);
+		Vector3 p = OnScreen(cookie);
+		Host.Tap(p.x > 360 ? p.x - 150 : p.x + 150, p.y);
+		Assert.True(cookie.gameObject.activeSelf);
+		Assert.Empty(CTSmallCookie.AllSmallCookies);
+		Host.Run(3f);
+		Assert.Equal(0, ScoreManager.Instance.ScoreP1 + ScoreManager.Instance.ScoreP2);
+		AssertNoExceptions();
+	}
+}
