@@ -31,17 +31,14 @@ public class TutorialTests : GameTest
 		});
 	}
 
-	/// <summary>The selector scene of a begun match, with the intro piece in it.</summary>
+	/// <summary>The selector scene of a begun match, with the intro in it.</summary>
 	static GameIntro OpenSelector(bool ai)
 	{
 		MatchManager.BeginMatch(ai);
 		Host.Step();
 		SceneTransitionManager.ToGameSelector();
 		Host.Step();
-		GameIntro intro = null;
-		Host.Build(() => { Kit.Common(); intro = GameIntroPiece.Build(); });
-		Host.Step();
-		return intro;
+		return GameIntro.Instance;
 	}
 
 	/// <summary>Pulley's scene opened as the intro opens it; its tutorial runs (by default on to the pages).</summary>

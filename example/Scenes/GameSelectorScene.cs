@@ -76,7 +76,7 @@ namespace Example.Scenes
 			PlayCountDialog(ui.transform);
 			Kit.Fill(logic);
 
-			GameIntro(ui);
+			GameIntroPiece.Build(ui);
 		}
 
 		static GSScorePack ScorePack(string name, Transform parent)
@@ -181,48 +181,6 @@ namespace Example.Scenes
 			panel.onPanelHide.AddListener(dialog.HideBanners);
 			UIButton("PlayCountButton", parent, PlayCounts).onClick.AddListener(panel.ShowPanel);
 			UIButton("CloseButton", panel.dialogButtons.transform, ClosePlayCounts).onClick.AddListener(panel.HidePanel);
-		}
-
-		/// <summary>The game intro of the chosen game: the round title, the reel of game banners, the name labels
-		/// (hidden until the reel stops) and the effects.</summary>
-		static void GameIntro(GameObject selectorUI)
-		{
-			var intro = Kit.Obj("GameIntro").AddComponent<GameIntro>();
-			var t = intro.transform;
-			intro.belowGameName = Hidden<UILabel>("GameNameBelow", t);
-			intro.belowGameName2 = Hidden<UILabel>("GameNameBelow2", t);
-			intro.aboveGameName = Hidden<UILabel>("GameNameAbove", t);
-			intro.aboveGameName2 = Hidden<UILabel>("GameNameAbove2", t);
-			intro.gameNameAnimations = new[] { Kit.Add<Animation>("GameNameIn1", t), Kit.Add<Animation>("GameNameIn2", t) };
-			intro.black = Kit.Add<Animation>("Black", t).gameObject;
-			intro.blackBG = Kit.Obj("BlackBG", t);
-			intro.blackBG.SetActive(false);
-			intro.bigPinwheel = Kit.Obj("BigPinwheel", t);
-			intro.bigPinwheel.SetActive(false);
-			intro.pinwheelBouncer = Hidden<Animation>("PinwheelBouncer", t);
-			intro.phangs = new[] { Kit.Add<ParticleSystem>("Phang1", t), Kit.Add<ParticleSystem>("Phang2", t) };
-			intro.gameSelectorUI = selectorUI;
-			intro.groupBanners = Kit.Obj("GroupBanners", t);
-			Kit.Fill(intro);
-
-			var slot = Kit.Obj("SlotGameManager").AddComponent<SlotGameManager>();
-			slot.startPoint = new Vector3(6f, 0f, 0f);
-			slot.endPoint = new Vector3(-6f, 0f, 0f);
-			slot.tackSoundMethod = "PlayClick2";
-			slot.boomSoundMethod = "PlayPhang";
-			var banner = Host.Prefab("GIGameBanner");
-			slot.bannerPrefab = banner.AddComponent<GIGameBanner>();
-			slot.bannerPrefab.sprite = banner.AddComponent<SpriteRenderer>();
-			slot.bannerPrefab.anim = banner.AddComponent<Animation>();
-			Kit.Fill(slot);
-		}
-
-		static T Hidden<T>(string name, Transform parent) where T : Component
-		{
-			var c = Kit.Add<T>(name, parent);
-			if (!(c is Animation)) c.gameObject.AddComponent<Animation>();
-			c.gameObject.SetActive(false);
-			return c;
 		}
 
 		/// <summary>A 100 px square uGUI button (with the game's click sound) centred on a screen pixel.</summary>
