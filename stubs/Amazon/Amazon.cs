@@ -9,11 +9,9 @@ namespace Amazon
 {
 	public sealed class RegionEndpoint
 	{
-		public string SystemName { get; private set; }
-		RegionEndpoint(string name) { SystemName = name; }
-		public static readonly RegionEndpoint USEast1 = new RegionEndpoint("us-east-1");
-		public static readonly RegionEndpoint EUWest1 = new RegionEndpoint("eu-west-1");
-		public static readonly RegionEndpoint APSoutheast1 = new RegionEndpoint("ap-southeast-1");
+		public static readonly RegionEndpoint USEast1 = new RegionEndpoint();
+		public static readonly RegionEndpoint EUWest1 = new RegionEndpoint();
+		public static readonly RegionEndpoint APSoutheast1 = new RegionEndpoint();
 	}
 }
 
@@ -23,7 +21,6 @@ namespace Amazon.Runtime
 
 	public class AmazonServiceResult<TRequest, TResponse>
 	{
-		public TRequest Request { get; internal set; }
 		public TResponse Response { get; internal set; }
 		public Exception Exception { get; internal set; }
 	}
@@ -40,24 +37,17 @@ namespace Amazon.CognitoIdentity
 {
 	public class CognitoAWSCredentials : Amazon.Runtime.AWSCredentials
 	{
-		public string IdentityPoolId { get; private set; }
-		public RegionEndpoint Region { get; private set; }
-		public CognitoAWSCredentials(string identityPoolId, RegionEndpoint region) { IdentityPoolId = identityPoolId; Region = region; }
+		public CognitoAWSCredentials(string identityPoolId, RegionEndpoint region) { }
 	}
 }
 
 namespace Amazon.S3.Model
 {
-	public class GetObjectRequest
-	{
-		public string BucketName { get; set; }
-		public string Key { get; set; }
-	}
+	public class GetObjectRequest { }
 
 	public class GetObjectResponse
 	{
 		public Stream ResponseStream { get; internal set; }
-		public long ContentLength { get; internal set; }
 	}
 }
 
@@ -78,14 +68,12 @@ namespace Amazon.S3
 		/// <summary>Calls back at once with the object's bytes, or with an exception when there is no such object.</summary>
 		public void GetObjectAsync(string bucketName, string key, AmazonServiceCallback<GetObjectRequest, GetObjectResponse> callback)
 		{
-			var request = new GetObjectRequest { BucketName = bucketName, Key = key };
-			var result = new AmazonServiceResult<GetObjectRequest, GetObjectResponse> { Request = request };
+			var result = new AmazonServiceResult<GetObjectRequest, GetObjectResponse>();
 			string folder = Environment.GetEnvironmentVariable("AWS_S3_LOCAL_FOLDER");
 			string path = string.IsNullOrEmpty(folder) ? null : Path.Combine(folder, bucketName, key);
 			if (path != null && File.Exists(path))
 			{
-				byte[] bytes = File.ReadAllBytes(path);
-				result.Response = new GetObjectResponse { ResponseStream = new MemoryStream(bytes), ContentLength = bytes.Length };
+				result.Response = new GetObjectResponse { ResponseStream = new MemoryStream(File.ReadAllBytes(path)) };
 			}
 			else result.Exception = new AmazonServiceException("The specified key does not exist: " + key);
 			if (callback != null) callback(result);

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class IntroloopAudio : ScriptableObject
 {
-	public AudioClip audioClip;
 	[Range(0f, 1f)] public float Volume = 1f;
 }
 

@@ -39,5 +39,4 @@ public class UIAnchor : MonoBehaviour
 	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
 	public Camera uiCamera;
 	public Side side = Side.Center;
-	public Vector2 relativeOffset = Vector2.zero;
 }

@@ -44,7 +44,6 @@ namespace Spine
 			return current.TryGetValue(trackIndex, out e) ? e : null;
 		}
 
-		public void ClearTracks() { current.Clear(); queued.Clear(); }
 
 		Queue<TrackEntry> Queue(int track)
 		{
@@ -76,7 +75,6 @@ namespace Spine
 	{
 		public Skin Skin { get; private set; }
 		public void SetSkin(string skinName) { Skin = new Skin(skinName); }
-		public void SetToSetupPose() { }
 	}
 }
 
@@ -85,7 +83,6 @@ namespace Spine.Unity
 	public class SkeletonRenderer : MonoBehaviour
 	{
 		public Spine.Skeleton skeleton = new Spine.Skeleton();
-		public string initialSkinName = "default";
 	}
 }
 

@@ -11,7 +11,6 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend, Additive }
 
 	public sealed class AnimationClip : Object
 	{
@@ -91,7 +90,6 @@ namespace UnityEngine
 		public float weight;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		public float length { get { return clip.length; } }
 		public bool enabled { get { return playing; } set { playing = value; } }
 		public float normalizedTime
@@ -108,7 +106,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public bool playAutomatically = true;
 		public WrapMode wrapMode;
-		public bool animatePhysics;
 
 		internal override void OnCloned(Component source)
 		{
@@ -135,8 +132,6 @@ namespace UnityEngine
 			else s.clip = newClip;
 			if (clip == null) clip = newClip;
 		}
-		public AnimationClip GetClip(string name) { var s = State(name, true); return s.clip; }
-		public int GetClipCount() { return states.Count; }
 
 		/// <summary>Every clip that the art would have: one asked for by name exists with the host's length or 0.</summary>
 		public AnimationState this[string name] { get { return State(name, true); } }
@@ -165,7 +160,6 @@ namespace UnityEngine
 			return State(animation, true);
 		}
 		public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
-		public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f) { var s = State(animation, true); s.playing = true; s.weight = targetWeight; }
 
 		static void Stop(AnimationState s) { s.playing = false; s.time = 0f; s.weight = 0f; }
 		public void Stop() { foreach (var s in states) Stop(s); queued.Clear(); }
@@ -211,15 +205,11 @@ namespace UnityEngine
 	{
 		public int fullPathHash, shortNameHash;
 		public float normalizedTime, length;
-		public bool IsName(string name) { return Animator.StringToHash(name) == shortNameHash; }
 	}
-
-	public class RuntimeAnimatorController : Object { }
 
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
@@ -233,8 +223,6 @@ namespace UnityEngine
 		string currentState;
 		float stateTime = -1f, stateLength;
 		public float speed = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController;
-		public bool applyRootMotion;
 
 		public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
 
@@ -243,18 +231,12 @@ namespace UnityEngine
 		public T GetBehaviour<T>() where T : StateMachineBehaviour { return stateBehaviours.OfType<T>().FirstOrDefault(); }
 
 		public void SetTrigger(string name) { parameters[name] = true; if (!triggers.Contains(name)) triggers.Add(name); }
-		public void ResetTrigger(string name) { parameters[name] = false; triggers.Remove(name); }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
 		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
 		public void Play(string stateName) { Enter(stateName); }
 		/// <summary>The blend itself is art: the state is entered at once, as Play does.</summary>
 		public void CrossFade(string stateName, float normalizedTransitionDuration) { Enter(stateName); }
-		/// <summary>The trigger that brought the animator into its current state, or the state played.</summary>
-		internal string currentStateName { get { return currentState; } }
 
 		AnimatorStateInfo Info()
 		{

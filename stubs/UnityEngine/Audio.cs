@@ -6,14 +6,11 @@ namespace UnityEngine
 	public sealed class AudioClip : Object
 	{
 		public float length { get; private set; }
-		public int samples { get; private set; }
-		public int frequency { get; private set; }
-		public int channels { get; private set; }
 
 		/// <summary>A silent clip: its length is lengthSamples / frequency.</summary>
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = frequency > 0 ? lengthSamples / (float)frequency : 0f };
+			return new AudioClip { name = name, length = frequency > 0 ? lengthSamples / (float)frequency : 0f };
 		}
 	}
 
@@ -25,7 +22,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float pitch = 1f;
 		public bool loop, mute, playOnAwake = true;
-		public Audio.AudioMixerGroup outputAudioMixerGroup;
 
 		/// <summary>Clamped to 0..1, as in the engine.</summary>
 		public float volume { get { return volumeValue; } set { volumeValue = Mathf.Clamp01(value); } }
@@ -33,8 +29,6 @@ namespace UnityEngine
 		public float time { get { return playedFor < 0f ? 0f : playedFor; } set { if (playedFor >= 0f) playedFor = value; } }
 
 		public void Play() { playedFor = 0f; paused = false; }
-		public void PlayDelayed(float delay) { Play(); }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { }
 		public void Stop() { playedFor = -1f; paused = false; }
 		public void Pause() { paused = true; }
 		public void UnPause() { paused = false; }
@@ -55,23 +49,15 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
-	}
 }
 
 namespace UnityEngine.Audio
 {
-	public class AudioMixerGroup : Object { }
-
 	/// <summary>Exposed parameters keep the value that was set.</summary>
 	public class AudioMixer : Object
 	{
 		readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
 		public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
 		public bool GetFloat(string name, out float value) { return parameters.TryGetValue(name, out value); }
-		public bool ClearFloat(string name) { return parameters.Remove(name); }
 	}
 }

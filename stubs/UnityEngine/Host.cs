@@ -34,9 +34,6 @@ namespace UnityEngine
 		/// <summary>Attaches a state behaviour to an animator, as the controller asset would.</summary>
 		public static void AddStateBehaviour(Animator animator, StateMachineBehaviour behaviour) { animator.AddStateBehaviour(behaviour); }
 
-		/// <summary>The state (trigger name) that an animator last entered.</summary>
-		public static string AnimatorState(Animator animator) { return animator.currentStateName; }
-
 		public static void Step() { Engine.Frame(); }
 
 		public static void Run(float seconds)

@@ -8,7 +8,6 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum ForceMode2D { Force = 0, Impulse = 1 }
-	public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
 
 	public sealed class Rigidbody2D : Component
 	{
@@ -36,10 +35,6 @@ namespace UnityEngine
 		{
 			if (mode == ForceMode2D.Impulse) angularVelocity += t / Inertia * Mathf.Rad2Deg; else torque += t;
 		}
-		public void MovePosition(Vector2 p) { position = p; }
-		public void MoveRotation(float angle) { rotation = angle; }
-		public bool IsSleeping() { return false; }
-		public void WakeUp() { }
 
 		float Inertia
 		{
@@ -79,7 +74,6 @@ namespace UnityEngine
 		internal Vector2 WorldCenter { get { return transform.TransformPoint(offset); } }
 		/// <summary>2D: the bounds reach far along z, so that a point tested at any depth counts.</summary>
 		public abstract Bounds bounds { get; }
-		public bool OverlapPoint(Vector2 point) { return Physics2D.Closest(this, point).Item2 <= 0f; }
 	}
 
 	public sealed class CircleCollider2D : Collider2D

@@ -10,10 +10,7 @@ namespace UnityEngine
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		/// <summary>The first enabled camera tagged "MainCamera" on an active object.</summary>
@@ -21,7 +18,6 @@ namespace UnityEngine
 		{
 			get { return Engine.FindObjects(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
 		}
-		public static Camera[] allCameras { get { return Engine.FindObjects(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray(); } }
 
 		public float aspect { get { return pixelWidth / (float)pixelHeight; } }
 		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
@@ -120,12 +116,10 @@ namespace UnityEngine
 		public bool enabled = true;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public int sortingLayerID;
 		Material shared;
 
 		public Material sharedMaterial { get { return shared ?? (shared = new Material()); } set { shared = value; } }
 		public Material material { get { return sharedMaterial; } set { shared = value; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 
 		/// <summary>A unit cube at the transform, scaled by it, unless the renderer knows its shape.</summary>
 		public virtual Bounds bounds
@@ -152,7 +146,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 
 		/// <summary>The sprite's size times the transform, around its pivot; nothing without a sprite.</summary>
 		public override Bounds bounds
@@ -168,7 +161,6 @@ namespace UnityEngine
 		public string text = "";
 		public Color color = Color.white;
 		public int fontSize;
-		public float characterSize = 1f;
 	}
 
 	public enum LightType { Spot, Directional, Point }
@@ -187,9 +179,6 @@ namespace UnityEngine
 		bool playing;
 		public float time { get; private set; }
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
-		public Color startColor = Color.white;
-		public float startSize = 1f, startSpeed = 1f, startLifetime = 1f;
 		public bool loop = true;
 		public bool playOnAwake = true;
 
@@ -198,7 +187,6 @@ namespace UnityEngine
 		public void Pause(bool withChildren = true) { playing = false; }
 		public void Clear(bool withChildren = true) { time = 0f; }
 		public void Simulate(float t, bool withChildren = true, bool restart = true) { time = restart ? t : time + t; }
-		public void Emit(int count) { }
 	}
 
 	public static class Gizmos

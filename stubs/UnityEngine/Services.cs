@@ -19,8 +19,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; private set; }
 		static float levelLoadTime;
 
@@ -50,9 +48,7 @@ namespace UnityEngine
 	{
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
 		public TouchPhase phase { get; internal set; }
-		public int tapCount { get; internal set; }
 		public float deltaTime { get { return Time.deltaTime; } }
 	}
 
@@ -75,7 +71,6 @@ namespace UnityEngine
 		static Vector3 mouse;
 		static bool mouseHeld, mouseDown, mouseUp;
 
-		public static bool multiTouchEnabled = true;
 		public static Vector3 acceleration { get; internal set; }
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static int touchCount { get { return current.Length; } }
@@ -87,7 +82,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
 		internal static void FingerDown(int id, Vector2 position) { fingers[id] = new Finger { position = position, last = position, began = true }; }
 		internal static void FingerMove(int id, Vector2 position) { Finger f; if (fingers.TryGetValue(id, out f)) f.position = position; }
@@ -106,7 +100,7 @@ namespace UnityEngine
 				if (f.began) { phase = TouchPhase.Began; f.began = false; }
 				else if (f.lifted) { phase = TouchPhase.Ended; f.removeNext = true; }
 				else phase = f.position == f.last ? TouchPhase.Stationary : TouchPhase.Moved;
-				list.Add(new Touch { fingerId = id, position = f.position, deltaPosition = f.position - f.last, phase = phase, tapCount = 1 });
+				list.Add(new Touch { fingerId = id, position = f.position, phase = phase });
 				f.last = f.position;
 			}
 			current = list.ToArray();
@@ -144,8 +138,6 @@ namespace UnityEngine
 		/// <summary>A fixed portrait phone screen.</summary>
 		public static int width { get { return 720; } }
 		public static int height { get { return 1280; } }
-		public static float dpi { get { return 320f; } }
-		public static int sleepTimeout;
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -155,8 +147,6 @@ namespace UnityEngine
 		/// <summary>The Android build, which the game's news bucket and back key follow.</summary>
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static int targetFrameRate = -1;
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return true; } }
 		public static string version { get { return "1.0"; } }
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 
@@ -188,18 +178,14 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Host.Write("", message); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Host.Write("Warning: ", message); }
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Host.Write("Error: ", message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Host.Exceptions.Add(exception); Host.Write("Exception: ", exception); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f) { }
-		public static void Break() { }
 	}
 
 	/// <summary>Kept in memory; Save writes them to a file in persistentDataPath, read back by the next run.</summary>
@@ -229,14 +215,8 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out e) && (e.ValueKind == kind || (kind == JsonValueKind.Number && e.ValueKind == JsonValueKind.Number));
 		}
 
-		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			JsonElement e;
-			return TryGet(key, JsonValueKind.Number, out e) ? (int)e.GetDouble() : defaultValue;
-		}
 		public static float GetFloat(string key, float defaultValue = 0f)
 		{
 			JsonElement e;
@@ -247,9 +227,6 @@ namespace UnityEngine
 			JsonElement e;
 			return TryGet(key, JsonValueKind.String, out e) ? e.GetString() : defaultValue;
 		}
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 
 		/// <summary>Forgets what is in memory; the next read loads the file again.</summary>

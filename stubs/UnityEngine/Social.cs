@@ -9,7 +9,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		string userName { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
@@ -25,7 +24,6 @@ namespace UnityEngine.SocialPlatforms
 	public class LocalUser : ILocalUser
 	{
 		public bool authenticated { get; private set; }
-		public string userName { get { return "Local user"; } }
 		public void Authenticate(Action<bool> callback) { authenticated = true; if (callback != null) callback(true); }
 	}
 

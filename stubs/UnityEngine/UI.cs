@@ -36,8 +36,6 @@ namespace UnityEngine.Events
 			return copy;
 		}
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
 	}
 
@@ -53,8 +51,6 @@ namespace UnityEngine.Events
 			return copy;
 		}
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
 	}
 }
@@ -71,8 +67,6 @@ namespace UnityEngine.EventSystems
 
 	public interface IEventSystemHandler { }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 }
 
 namespace UnityEngine.UI
@@ -84,9 +78,7 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 		/// <summary>The canvas alpha that CrossFadeAlpha heads for (the fade itself is art).</summary>
 		public float alpha { get; private set; } = 1f;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { this.alpha = alpha; }
-		public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = targetColor; }
 	}
 
 	public class MaskableGraphic : Graphic { }
@@ -100,15 +92,11 @@ namespace UnityEngine.UI
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
-		public bool preserveAspect;
-		public void SetNativeSize() { }
 	}
 
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 	}
 
 	public class Button : Selectable
@@ -122,7 +110,6 @@ namespace UnityEngine.UI
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		float current;
 		public float minValue = 0f, maxValue = 1f;
-		public bool wholeNumbers;
 		public SliderEvent onValueChanged = new SliderEvent();
 		public float value
 		{
@@ -130,7 +117,6 @@ namespace UnityEngine.UI
 			set
 			{
 				float v = Mathf.Clamp(value, minValue, maxValue);
-				if (wholeNumbers) v = Mathf.Round(v);
 				if (v == current) return;
 				current = v;
 				onValueChanged.Invoke(v);
