@@ -124,6 +124,17 @@ namespace Example
 			return panel;
 		}
 
+		/// <summary>A 100 px square uGUI button (with the game's click sound) centred on a screen pixel.</summary>
+		public static UnityEngine.UI.Button UIButton(string name, Transform parent, Vector2 at)
+		{
+			var go = Obj(name, parent, new Vector3(at.x, at.y, 0f));
+			go.AddComponent<RectTransform>();
+			go.AddComponent<UnityEngine.UI.Image>();
+			var button = go.AddComponent<UnityEngine.UI.Button>();
+			go.AddComponent<V2Button>();
+			return button;
+		}
+
 		/// <summary>What nearly every scene holds: the camera and its effects, the music and sound players.</summary>
 		public static void Common()
 		{

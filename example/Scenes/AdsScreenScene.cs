@@ -18,11 +18,7 @@ namespace Example.Scenes
 			Kit.Add<EventSystem>("EventSystem");
 			var ads = Kit.Obj("AdsScene").AddComponent<AdsScene>();
 			ads.panel = Kit.Panel("AdsPanel", ads.transform);
-			var watch = Kit.Obj("WatchButton", ads.panel.dialogButtons.transform, new Vector3(Watch.x, Watch.y, 0f));
-			watch.AddComponent<RectTransform>();
-			watch.AddComponent<Image>();
-			watch.AddComponent<Button>().onClick.AddListener(ads.ShowAds);
-			watch.AddComponent<V2Button>();
+			Kit.UIButton("WatchButton", ads.panel.dialogButtons.transform, Watch).onClick.AddListener(ads.ShowAds);
 		}
 	}
 }

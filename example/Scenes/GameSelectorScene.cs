@@ -131,8 +131,8 @@ namespace Example.Scenes
 		static DifficultyPanel DifficultyPanel(Transform parent, GSLogic logic)
 		{
 			var panel = Kit.Fill(Kit.Add<DifficultyPanel>("DifficultyPanel", parent));
-			var normal = UIButton("Normal", panel.transform, Normal);
-			var hard = UIButton("Hard", panel.transform, Hard);
+			var normal = Kit.UIButton("Normal", panel.transform, Normal);
+			var hard = Kit.UIButton("Hard", panel.transform, Hard);
 			var cursor = Kit.Obj("DifficultyCursor", normal.transform, new Vector3(Normal.x, Normal.y, 0f)).AddComponent<DifficultyCursor>();
 			cursor.diffs = new[] { normal, hard };
 			normal.onClick.AddListener(() => cursor.ChangeIndex(0));
@@ -144,22 +144,22 @@ namespace Example.Scenes
 			var dialog = Kit.Panel("ChallengeDialog", parent);
 			challenge.challengeText = Kit.Add<Text>("ChallengeText", dialog.content.transform);
 			dialog.onPanelShow.AddListener(challenge.UpdateChallengeText);
-			UIButton("ChallengeButton", challenge.transform, Challenge).onClick.AddListener(dialog.ShowPanel);
-			UIButton("CloseButton", dialog.dialogButtons.transform, CloseChallenge).onClick.AddListener(dialog.HidePanel);
+			Kit.UIButton("ChallengeButton", challenge.transform, Challenge).onClick.AddListener(dialog.ShowPanel);
+			Kit.UIButton("CloseButton", dialog.dialogButtons.transform, CloseChallenge).onClick.AddListener(dialog.HidePanel);
 			return panel;
 		}
 
 		/// <summary>The back button; in a two-player match it asks first in a warning panel.</summary>
 		static GameObject BackButton(Transform parent)
 		{
-			var button = UIButton("BackButton", parent, Back);
+			var button = Kit.UIButton("BackButton", parent, Back);
 			var back = button.gameObject.AddComponent<BackToModeSelect>();
 			back.button = button;
 			back.warningPanel = Kit.Panel("WarningPanel", parent);
 			back.warningPanel.GetComponent<InteractableGroup>().interactables = new Selectable[] { button };
 			button.onClick.AddListener(back.Back);
-			UIButton("ConfirmButton", back.warningPanel.dialogButtons.transform, BackConfirm).onClick.AddListener(back.BackToModeSelectForReal);
-			UIButton("CancelButton", back.warningPanel.dialogButtons.transform, BackCancel).onClick.AddListener(back.warningPanel.HidePanel);
+			Kit.UIButton("ConfirmButton", back.warningPanel.dialogButtons.transform, BackConfirm).onClick.AddListener(back.BackToModeSelectForReal);
+			Kit.UIButton("CancelButton", back.warningPanel.dialogButtons.transform, BackCancel).onClick.AddListener(back.warningPanel.HidePanel);
 			return button.gameObject;
 		}
 
@@ -179,19 +179,9 @@ namespace Example.Scenes
 			panel.onPanelShow.AddListener(dialog.UpdatePlayCount);
 			panel.onPanelShowDelayed.AddListener(dialog.ShowBannersAnimate);
 			panel.onPanelHide.AddListener(dialog.HideBanners);
-			UIButton("PlayCountButton", parent, PlayCounts).onClick.AddListener(panel.ShowPanel);
-			UIButton("CloseButton", panel.dialogButtons.transform, ClosePlayCounts).onClick.AddListener(panel.HidePanel);
+			Kit.UIButton("PlayCountButton", parent, PlayCounts).onClick.AddListener(panel.ShowPanel);
+			Kit.UIButton("CloseButton", panel.dialogButtons.transform, ClosePlayCounts).onClick.AddListener(panel.HidePanel);
 		}
 
-		/// <summary>A 100 px square uGUI button (with the game's click sound) centred on a screen pixel.</summary>
-		static Button UIButton(string name, Transform parent, Vector2 at)
-		{
-			var go = Kit.Obj(name, parent, new Vector3(at.x, at.y, 0f));
-			go.AddComponent<RectTransform>();
-			go.AddComponent<Image>();
-			var button = go.AddComponent<Button>();
-			go.AddComponent<V2Button>();
-			return button;
-		}
 	}
 }

@@ -99,11 +99,7 @@ namespace Example.Scenes
 			ap.panel = Kit.Panel("APPanel", ap.transform);
 			ap.total.englishText = "Total AP";
 			Kit.Fill(ap);
-			var close = Kit.Obj("CloseButton", ap.panel.dialogButtons.transform, new Vector3(CloseAPPanel.x, CloseAPPanel.y, 0f));
-			close.AddComponent<RectTransform>();
-			close.AddComponent<Image>();
-			close.AddComponent<Button>().onClick.AddListener(ap.panel.HidePanel);
-			close.AddComponent<V2Button>();
+			Kit.UIButton("CloseButton", ap.panel.dialogButtons.transform, CloseAPPanel).onClick.AddListener(ap.panel.HidePanel);
 			ap.panel.onPanelHide.AddListener(result.ReleasePanelLock);
 			return ap;
 		}

@@ -36,7 +36,7 @@ namespace Example.Scenes
 			title.pleaseReview = review.gameObject;
 			title.pleaseReview.SetActive(false);
 			title.newsLoader = Kit.Obj("NewsLoader").AddComponent<NewsLoader>();
-			var settings = UIButton("SettingsButton", null, Settings);
+			var settings = Kit.UIButton("SettingsButton", null, Settings);
 			title.newsDialog = NewsDialog(title.newsLoader, settings);
 			Kit.Fill(title);
 
@@ -67,7 +67,7 @@ namespace Example.Scenes
 			sound.bgmSlider.onValueChanged.AddListener(v => sound.ChangeBgmVolume());
 			sound.sfxSlider.onValueChanged.AddListener(v => sound.ChangeSfxVolume());
 			sound.mixer = title.mixer;
-			UIButton("CloseButton", soundPanel.dialogButtons.transform, CloseSettings).onClick.AddListener(soundPanel.HidePanel);
+			Kit.UIButton("CloseButton", soundPanel.dialogButtons.transform, CloseSettings).onClick.AddListener(soundPanel.HidePanel);
 			settings.onClick.AddListener(soundPanel.ShowPanel);
 		}
 
@@ -96,7 +96,7 @@ namespace Example.Scenes
 				slot.thumbnailImage = Kit.Add<Image>("ThumbnailImage", go.transform);
 				dialog.thumbnails[i] = slot;
 			}
-			UIButton("CloseButton", panel.dialogButtons.transform, CloseNews).onClick.AddListener(panel.HidePanel);
+			Kit.UIButton("CloseButton", panel.dialogButtons.transform, CloseNews).onClick.AddListener(panel.HidePanel);
 			loader.newsDialog = dialog;
 			loader.newsEmbedded = Host.Prefab("NewsEmbedded");
 			loader.newsEmbedded.AddComponent<NewsBundle>();
@@ -118,22 +118,12 @@ namespace Example.Scenes
 			for (int i = 0; i < 3; i++)
 			{
 				texts[i] = Kit.Obj(name + codes[i], news.transform).AddComponent<RectTransform>();
-				UIButton("ReadMore", texts[i], ReadMore - NewsArea).onClick.AddListener(news.OpenHyperlink);
+				Kit.UIButton("ReadMore", texts[i], ReadMore - NewsArea).onClick.AddListener(news.OpenHyperlink);
 			}
 			news.englishNews = texts[0];
 			news.thaiNews = texts[1];
 			news.japaneseNews = texts[2];
 		}
 
-		/// <summary>A 100 px square uGUI button (with the game's click sound) centred on a screen pixel.</summary>
-		static Button UIButton(string name, Transform parent, Vector2 at)
-		{
-			var go = Kit.Obj(name, parent, new Vector3(at.x, at.y, 0f));
-			go.AddComponent<RectTransform>();
-			go.AddComponent<Image>();
-			var button = go.AddComponent<Button>();
-			go.AddComponent<V2Button>();
-			return button;
-		}
 	}
 }
