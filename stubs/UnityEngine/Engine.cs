@@ -148,7 +148,6 @@ namespace UnityEngine
 			return found;
 		}
 
-
 		/// <summary>Calls the named method, private or inherited, with no argument or with one; false when there is none.</summary>
 		internal static bool SendMessage(object target, string name, params object[] args)
 		{
