@@ -1,7 +1,6 @@
 // Minigame AH (bomb air hockey, "AirHockey"): whole games, two players and against the computer, and the rules
 // of the launch, the dead zones and the Hard challenge.
 using System;
-using System.Reflection;
 using Example.Scenes;
 using UnityEngine;
 using Xunit;
@@ -12,21 +11,11 @@ public class AirHockeyTests : GameTest
 	static ScoreManager Score { get { return SingletonMonobehaviour<ScoreManager>.Instance; } }
 	static Rigidbody2D BombBody { get { return Logic.bomb.GetComponent<Rigidbody2D>(); } }
 
-	/// <summary>Starts a match as the game does, opens the game and taps both sides through the tutorial pages
-	/// until the first round's play state.</summary>
+	/// <summary>Opens the game in a match and plays its tutorial through to the first round's play state.</summary>
 	static void Open(bool ai, bool hard = false)
 	{
-		MatchManager.BeginMatch(ai);
-		Host.Step();
-		MatchManager.isHardAi = hard;
-		MatchManager.RegisterCustomGame("AirHockey");
-		Host.LoadScene("AirHockey");
-		Host.Run(5f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(360, 300);
-			Host.Tap(360, 980);
-		}
+		OpenGame("AirHockey", ai, hard);
+		PlayTutorial(ai);
 		Assert.True(Host.RunUntil(() => Logic.state == AHLogic.LogicState.Play, 15f));
 	}
 
@@ -39,11 +28,6 @@ public class AirHockeyTests : GameTest
 		Logic.bomb.transform.position = new Vector3(0f, 5.7f * sign, 0f);
 		BombBody.velocity = new Vector2(0f, 5f * sign);
 		Host.Step();
-	}
-
-	static object Result(string field)
-	{
-		return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 	}
 
 	static float ScreenX(float worldX) { return worldX * Example.Kit.PixelsPerUnit + Screen.width / 2f; }
@@ -74,9 +58,9 @@ public class AirHockeyTests : GameTest
 		}, 90f));
 		// 3:0 (the loser is always served), then round 4 to 6 go to the upper player who returns them, and at
 		// 3:3 round 7 goes to the lower player.
-		Assert.Equal(3, Result("p1Score"));
-		Assert.Equal(4, Result("p2Score"));
-		Assert.Equal(2, Result("judgment"));
+		Assert.Equal(3, ResultInfo("p1Score"));
+		Assert.Equal(4, ResultInfo("p2Score"));
+		Assert.Equal(2, ResultInfo("judgment"));
 		AssertNoExceptions();
 	}
 
@@ -97,9 +81,9 @@ public class AirHockeyTests : GameTest
 			return false;
 		}, 120f));
 		Assert.True(aiReach > 0.5f);
-		int p1 = (int)Result("p1Score"), p2 = (int)Result("p2Score");
+		int p1 = (int)ResultInfo("p1Score"), p2 = (int)ResultInfo("p2Score");
 		Assert.Equal(7, p1 + p2);
-		Assert.Equal(p1 > p2 ? 1 : 2, Result("judgment"));
+		Assert.Equal(p1 > p2 ? 1 : 2, ResultInfo("judgment"));
 		AssertNoExceptions();
 	}
 
@@ -149,6 +133,6 @@ public class AirHockeyTests : GameTest
 			IntoDeadZone(c == 'b');
 		}
 		Assert.True(RunUntilScene("Result", 5f));
-		Assert.Equal(cleared, (bool)Result("challengeCleared"));
+		Assert.Equal(cleared, (bool)ResultInfo("challengeCleared"));
 	}
 }

@@ -1,29 +1,17 @@
 // Balloon pump (BlowItUp): each player's button pumps the other's balloon, which leaks down to floors at 20 and
 // 40 air and bursts at 60, giving the game to its owner's opponent; the computer plays the upper button.
 using System;
-using System.Reflection;
 using Example.Scenes;
 using UnityEngine;
 using Xunit;
 
 public class BlowItUpTests : GameTest
 {
-	/// <summary>A match of this game through its tutorial (intro skipped, two pages a side) to "Go".</summary>
+	/// <summary>A match of this game through its tutorial (intro skipped) to "Go" and the play.</summary>
 	static BIULogic StartGame(bool ai, bool hard = false)
 	{
-		MatchManager.BeginMatch(ai);
-		Host.Step();
-		MatchManager.isHardAi = hard;
-		MatchManager.RegisterCustomGame("BlowItUp");
-		Host.LoadScene("BlowItUp");
-		Host.Run(1.4f);
-		Host.Tap(360, 400);
-		Host.Run(0.6f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(360, 400);
-			if (!ai) Host.Tap(360, 880);
-		}
+		OpenGame("BlowItUp", ai, hard);
+		PlayTutorial(ai, skipIntro: true);
 		Assert.True(Host.RunUntil(() => BIULogic.Instance.state == BIULogicState.Playing, 6f));
 		return BIULogic.Instance;
 	}
@@ -55,11 +43,6 @@ public class BlowItUpTests : GameTest
 		return most;
 	}
 
-	static bool ChallengeCleared
-	{
-		get { return (bool)typeof(ResultScreen).GetField("challengeCleared", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
-	}
-
 	[Fact]
 	public void ATwoPlayerGameGoesToTheOneWhoseTapsBurstTheOtherBalloon()
 	{
@@ -72,7 +55,7 @@ public class BlowItUpTests : GameTest
 		PlayUntilResult(logic, 2);
 		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
 		Assert.Equal(0, MatchManager.CurrentGame.p2ScoreHistory);
-		Assert.False(ChallengeCleared);
+		Assert.False((bool)ResultInfo("challengeCleared"));
 		AssertNoExceptions();
 	}
 
@@ -84,7 +67,7 @@ public class BlowItUpTests : GameTest
 
 		Assert.InRange(most, 5f, 59f);
 		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
-		Assert.False(ChallengeCleared);
+		Assert.False((bool)ResultInfo("challengeCleared"));
 		AssertNoExceptions();
 	}
 
@@ -133,12 +116,12 @@ public class BlowItUpTests : GameTest
 
 		PlayUntilResult(logic, 4, true, 1);
 		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
-		Assert.True(ChallengeCleared);
+		Assert.True((bool)ResultInfo("challengeCleared"));
 
 		Relaunch();
 		PlayUntilResult(StartGame(true, true), 4, true, 2);
 		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
-		Assert.False(ChallengeCleared);
+		Assert.False((bool)ResultInfo("challengeCleared"));
 		AssertNoExceptions();
 	}
 }

@@ -1,7 +1,6 @@
 // Bomb baseball (PB): a press on the lane button where the ball comes in, once it is past the hitting line,
 // sends it back; a ball that lands explodes and scores for the other side; five points in all end the game.
 using System;
-using System.Reflection;
 using Example.Scenes;
 using UnityEngine;
 using Xunit;
@@ -19,20 +18,8 @@ public class BombBaseballTests : GameTest
 	/// <summary>Loads the game in a match and taps through the tutorial's two pages a side, up to the first serve.</summary>
 	static void StartGame(bool ai, bool hard = false)
 	{
-		MatchManager.BeginMatch(ai);
-		Host.Step();
-		MatchManager.isHardAi = hard;
-		MatchManager.RegisterCustomGame("BombBaseball");
-		Host.LoadScene("BombBaseball");
-		var tutorial = UnityEngine.Object.FindObjectOfType<TutorialModule>();
-		Host.Run(1f);
-		Assert.True(Host.RunUntil(() => tutorial.teachPagesDown[0].gameObject.activeSelf, 8f));
-		Host.Run(0.6f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(360, 300);
-			if (!ai) Host.Tap(360, 980);
-		}
+		OpenGame("BombBaseball", ai, hard);
+		PlayTutorial(ai);
 		Assert.True(Host.RunUntil(() => Serving(false) || Serving(true), 12f));
 	}
 
@@ -82,11 +69,6 @@ public class BombBaseballTests : GameTest
 		return upperSent;
 	}
 
-	static object ResultValue(string field)
-	{
-		return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-	}
-
 	[Fact]
 	public void TwoPlayersTheUpperReturningOnlyForTwoPointsLoseThreeToTwo()
 	{
@@ -95,8 +77,8 @@ public class BombBaseballTests : GameTest
 
 		Assert.Equal(3, MatchManager.CurrentGame.p1ScoreHistory);
 		Assert.Equal(2, MatchManager.CurrentGame.p2ScoreHistory);
-		Assert.Equal(1, ResultValue("judgment"));
-		Assert.Equal(false, ResultValue("challengeCleared"));
+		Assert.Equal(1, ResultInfo("judgment"));
+		Assert.Equal(false, ResultInfo("challengeCleared"));
 		AssertNoExceptions();
 	}
 
@@ -110,7 +92,7 @@ public class BombBaseballTests : GameTest
 
 		Assert.Equal(5, MatchManager.CurrentGame.p1ScoreHistory);
 		Assert.Equal(0, MatchManager.CurrentGame.p2ScoreHistory);
-		Assert.Equal(hard, ResultValue("challengeCleared"));
+		Assert.Equal(hard, ResultInfo("challengeCleared"));
 		AssertNoExceptions();
 	}
 

@@ -2,7 +2,6 @@
 // and the swipe rules: only a swipe that begins on the bomb's slot and goes far enough sends it, the player it
 // lands on is hit and the other scores, the ninth round ends the game; the computer swipes with its ghost hand.
 using System;
-using System.Reflection;
 using Example;
 using Example.Scenes;
 using UnityEngine;
@@ -13,18 +12,8 @@ public class BombSwipeTests : GameTest
 	/// <summary>Starts a BombSwipe game as the selector would and runs its tutorial past "Go".</summary>
 	static SBFLogic StartGame(bool ai, bool hard = false)
 	{
-		MatchManager.BeginMatch(ai);
-		Host.Step();
-		MatchManager.isHardAi = hard;
-		MatchManager.RegisterCustomGame("BombSwipe");
-		Host.LoadScene("BombSwipe");
-		Host.Run(5f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(360, 320);
-			if (!ai) Host.Tap(360, 960);
-		}
-		Assert.True(Host.RunUntil(() => Host.Log.Contains("Go!"), 10f));
+		OpenGame("BombSwipe", ai, hard);
+		PlayTutorial(ai);
 		return SBFLogic.Instance;
 	}
 
@@ -53,11 +42,6 @@ public class BombSwipeTests : GameTest
 		int round = SBFLogic.Instance.GetRound();
 		Swipe(BombSlot(), 100f * direction);
 		Assert.True(Host.RunUntil(() => SBFLogic.Instance.GetRound() > round, 2f));
-	}
-
-	static object ResultInfo(string field)
-	{
-		return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 	}
 
 	static void AssertResult(int p1, int p2, int judgment, bool challenge)

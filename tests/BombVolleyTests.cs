@@ -2,7 +2,6 @@
 // the swing's reach and cooldown, the score at a flight clip's end and the 7-point end.
 using System;
 using System.Linq;
-using System.Reflection;
 using Example.Scenes;
 using UnityEngine;
 using Xunit;
@@ -12,23 +11,14 @@ public class BombVolleyTests : GameTest
 	static BFBomb Bomb { get { return UnityEngine.Object.FindObjectOfType<BFBomb>(); } }
 	static ScoreManager Score { get { return SingletonMonobehaviour<ScoreManager>.Instance; } }
 
-	/// <summary>Starts a match as the game does, opens the game at the given score and taps both sides through the
-	/// tutorial pages until "Go" has put the bomb at the server's zone.</summary>
+	/// <summary>Opens the game in a match at the given score and plays its tutorial until "Go" has put the bomb at
+	/// the server's zone.</summary>
 	static void Open(bool ai, bool hard = false, int p1 = 0, int p2 = 0)
 	{
-		MatchManager.BeginMatch(ai);
-		Host.Step();
-		MatchManager.isHardAi = hard;
-		MatchManager.RegisterCustomGame("BombVolley");
-		Host.LoadScene("BombVolley");
+		OpenGame("BombVolley", ai, hard);
 		Score.ScoreP1 = p1;
 		Score.ScoreP2 = p2;
-		Host.Run(5f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(BombVolleyScene.SwingBelow.x, BombVolleyScene.SwingBelow.y);
-			Host.Tap(BombVolleyScene.SwingAbove.x, BombVolleyScene.SwingAbove.y);
-		}
+		PlayTutorial(ai);
 		Assert.True(Host.RunUntil(() => Distance(true) == 0f || Distance(false) == 0f, 15f));
 	}
 
@@ -72,21 +62,16 @@ public class BombVolleyTests : GameTest
 		Assert.Equal("Result", Application.loadedLevelName);
 	}
 
-	static object Result(string field)
-	{
-		return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-	}
-
 	[Fact]
 	public void TwoPlayerGameDrivenByTapsEndsOnResult()
 	{
 		Open(false);
 		// The lower player returns everything for the first four points, the upper player from then on.
 		PlayUntilResult(() => Score.ScoreSum < 4, () => Score.ScoreSum >= 4);
-		Assert.Equal(4, Result("p1Score"));
-		Assert.Equal(3, Result("p2Score"));
-		Assert.Equal(1, Result("judgment"));
-		Assert.False((bool)Result("challengeCleared"));
+		Assert.Equal(4, ResultInfo("p1Score"));
+		Assert.Equal(3, ResultInfo("p2Score"));
+		Assert.Equal(1, ResultInfo("judgment"));
+		Assert.False((bool)ResultInfo("challengeCleared"));
 		AssertNoExceptions();
 	}
 
@@ -99,12 +84,12 @@ public class BombVolleyTests : GameTest
 		int aiFlights = 0;
 		PlayUntilResult(() => true, null, () => { if (FlyingTo(true)) aiFlights++; });
 		Assert.True(aiFlights > 0);
-		int p1 = (int)Result("p1Score"), p2 = (int)Result("p2Score");
+		int p1 = (int)ResultInfo("p1Score"), p2 = (int)ResultInfo("p2Score");
 		Assert.Equal(7, p1 + p2);
-		Assert.Equal(p1 > p2 ? 1 : 2, Result("judgment"));
+		Assert.Equal(p1 > p2 ? 1 : 2, ResultInfo("judgment"));
 		// The lower player misses nothing, so every point is theirs: three in a row clear the challenge on Hard.
 		Assert.Equal(7, p1);
-		Assert.Equal(hard, (bool)Result("challengeCleared"));
+		Assert.Equal(hard, (bool)ResultInfo("challengeCleared"));
 		AssertNoExceptions();
 	}
 
@@ -156,8 +141,8 @@ public class BombVolleyTests : GameTest
 		Assert.Equal("BombVolley", Application.loadedLevelName);
 		Swing(false);
 		Assert.True(RunUntilScene("Result", 10f));
-		Assert.Equal(4, Result("p1Score"));
-		Assert.Equal(3, Result("p2Score"));
-		Assert.Equal(1, Result("judgment"));
+		Assert.Equal(4, ResultInfo("p1Score"));
+		Assert.Equal(3, ResultInfo("p2Score"));
+		Assert.Equal(1, ResultInfo("judgment"));
 	}
 }

@@ -1,7 +1,6 @@
 // Minigame SB, burger stacking ("BurgerStack"): a game in each mode through the tutorial to the result, and the
 // stacking rules: an exact order scores and is served, an overfill shows a cross and resets the round, 7 ends it.
 using System.Linq;
-using System.Reflection;
 using Example.Scenes;
 using UnityEngine;
 using Xunit;
@@ -14,18 +13,8 @@ public class BurgerStackTests : GameTest
 	/// <summary>Starts a BurgerStack game as the selector would and runs its tutorial past "Go".</summary>
 	static SBLogic StartGame(bool ai, bool hard = false)
 	{
-		MatchManager.BeginMatch(ai);
-		Host.Step();
-		MatchManager.isHardAi = hard;
-		MatchManager.RegisterCustomGame("BurgerStack");
-		Host.LoadScene("BurgerStack");
-		Host.Run(5f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(360, 320);
-			if (!ai) Host.Tap(360, 960);
-		}
-		Assert.True(Host.RunUntil(() => Host.Log.Contains("Go!"), 10f));
+		OpenGame("BurgerStack", ai, hard);
+		PlayTutorial(ai);
 		Host.Step();
 		return SBLogic.Instance;
 	}
@@ -39,11 +28,6 @@ public class BurgerStackTests : GameTest
 		int[] order = Order(player);
 		for (int z = 0; z < 3; z++)
 			for (int i = 0; i < order[z]; i++) Tap(zones[z]);
-	}
-
-	static object ResultInfo(string field)
-	{
-		return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 	}
 
 	static void AssertResult(int p1, int p2, int judgment, float maxSeconds = 10f)

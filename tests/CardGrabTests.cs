@@ -11,12 +11,6 @@ public class CardGrabTests : GameTest
 		return Object.FindObjectOfType<CACardPattern>().cardSlotList.First(s => s.GetCardType() == type);
 	}
 
-	static void TapCard(CACardSlot card)
-	{
-		Vector3 screen = Camera.main.WorldToScreenPoint(card.transform.position);
-		Host.Tap(screen.x, screen.y);
-	}
-
 	static void RunUntilPlaying()
 	{
 		Assert.True(Host.RunUntil(() => CALogic.Instance.state == CALogic.CALogicState.Playing, 5f));
@@ -25,10 +19,7 @@ public class CardGrabTests : GameTest
 
 	static void StartGame()
 	{
-		MatchManager.BeginMatch(false);
-		Host.Step();
-		MatchManager.RegisterCustomGame("CardGrab");
-		Host.LoadScene("CardGrab");
+		OpenGame("CardGrab", false);
 	}
 
 	[Fact]
@@ -38,7 +29,7 @@ public class CardGrabTests : GameTest
 		for (int round = 0; round < 7; round++)
 		{
 			RunUntilPlaying();
-			TapCard(Card(round < 4 ? CACardSlot.CACardType.Pink : CACardSlot.CACardType.Green));
+			TapOn(Card(round < 4 ? CACardSlot.CACardType.Pink : CACardSlot.CACardType.Green));
 		}
 
 		Assert.True(RunUntilScene("Result", 4f));
@@ -53,11 +44,11 @@ public class CardGrabTests : GameTest
 		StartGame();
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<CACardPattern>() != null, 2f));
 		Host.Run(0.5f);
-		TapCard(Object.FindObjectOfType<CACardPattern>().cardSlotList[0]);
+		TapOn(Object.FindObjectOfType<CACardPattern>().cardSlotList[0]);
 
 		RunUntilPlaying();
 		var wrong = Card(CACardSlot.CACardType.Wrong);
-		TapCard(wrong);
+		TapOn(wrong);
 		Host.Run(0.2f);
 
 		Assert.Equal(0, ScoreManager.Instance.ScoreSum);

@@ -12,17 +12,8 @@ public class CookieTapTests : GameTest
 	/// <summary>Starts a CookieTap game as the selector would and runs its tutorial past "Go".</summary>
 	static CTMainLogic StartGame()
 	{
-		MatchManager.BeginMatch(false);
-		Host.Step();
-		MatchManager.RegisterCustomGame("CookieTap");
-		Host.LoadScene("CookieTap");
-		Host.Run(5f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(360, 320);
-			Host.Tap(360, 960);
-		}
-		Assert.True(Host.RunUntil(() => Host.Log.Contains("Go!"), 10f));
+		OpenGame("CookieTap", false);
+		PlayTutorial(false);
 		return UnityEngine.Object.FindObjectOfType<CTMainLogic>();
 	}
 
@@ -42,12 +33,6 @@ public class CookieTapTests : GameTest
 		};
 		Assert.True(Host.RunUntil(() => (found = CTMainLogic.objs.FirstOrDefault(tappable)) != null, 20f));
 		return found;
-	}
-
-	static void TapOn(CTCookie cookie)
-	{
-		Vector3 p = OnScreen(cookie);
-		Host.Tap(p.x, p.y);
 	}
 
 	static bool Lit(CTCandleKun candle) { return candle.GetComponentInChildren<Animation>().isPlaying; }

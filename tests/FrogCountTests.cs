@@ -1,6 +1,5 @@
 // Frog counting (CF): each round a player sets the count of the frogs with plus and confirms with the amount
 // button; a right count feeds that player the frogs (a point each), a wrong one stuns; eight rounds end the game.
-using System.Reflection;
 using Example.Scenes;
 using UnityEngine;
 using Xunit;
@@ -12,20 +11,8 @@ public class FrogCountTests : GameTest
 	/// <summary>Loads the game in a match and taps through the tutorial's two pages a side, up to the first round.</summary>
 	static void StartGame(bool ai, bool hard = false)
 	{
-		MatchManager.BeginMatch(ai);
-		Host.Step();
-		MatchManager.isHardAi = hard;
-		MatchManager.RegisterCustomGame("FrogCount");
-		Host.LoadScene("FrogCount");
-		var tutorial = Object.FindObjectOfType<TutorialModule>();
-		Host.Run(1f);
-		Assert.True(Host.RunUntil(() => tutorial.teachPagesDown[0].gameObject.activeSelf, 8f));
-		Host.Run(0.6f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(360, 300);
-			if (!ai) Host.Tap(360, 980);
-		}
+		OpenGame("FrogCount", ai, hard);
+		PlayTutorial(ai);
 		NextRound(0);
 	}
 
@@ -40,11 +27,6 @@ public class FrogCountTests : GameTest
 	{
 		for (int i = 0; i < count; i++) Tap(upper ? FrogCountScene.PlusAbove : FrogCountScene.PlusBelow);
 		Tap(upper ? FrogCountScene.AmountAbove : FrogCountScene.AmountBelow);
-	}
-
-	static object ResultValue(string field)
-	{
-		return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 	}
 
 	[Fact]
@@ -64,7 +46,7 @@ public class FrogCountTests : GameTest
 		Assert.True(RunUntilScene("Result", 10f));
 		Assert.Equal(below, MatchManager.CurrentGame.p1ScoreHistory);
 		Assert.Equal(above, MatchManager.CurrentGame.p2ScoreHistory);
-		Assert.Equal(below > above ? 1 : 2, ResultValue("judgment"));
+		Assert.Equal(below > above ? 1 : 2, ResultInfo("judgment"));
 		AssertNoExceptions();
 	}
 

@@ -54,10 +54,60 @@ public abstract class GameTest : IDisposable
 
 	protected static void Tap(Vector2 screenPoint) { Host.Tap(screenPoint.x, screenPoint.y); }
 
+	/// <summary>Taps the screen point where the main camera shows the object.</summary>
+	protected static void TapOn(Component c)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(c.transform.position);
+		Host.Tap(p.x, p.y);
+	}
+
+	/// <summary>The title as a match's end brings it back: no intro, no swipe.</summary>
+	protected static void TitleStart()
+	{
+		SceneTransitionManager.ToTitleScreen();
+		Host.Run(1f);
+	}
+
 	/// <summary>Runs frames until the scene is the loaded one; false after maxSeconds.</summary>
 	protected static bool RunUntilScene(string scene, float maxSeconds)
 	{
 		return Host.RunUntil(() => Application.loadedLevelName == scene, maxSeconds);
+	}
+
+	/// <summary>Begins a match as the game does (its pending scene load happens on the step), then makes the minigame
+	/// of that system name the current game at the difficulty and loads its scene.</summary>
+	protected static void OpenGame(string systemName, bool ai, bool hard = false)
+	{
+		MatchManager.BeginMatch(ai);
+		Host.Step();
+		MatchManager.isHardAi = hard;
+		MatchManager.RegisterCustomGame(systemName);
+		Host.LoadScene(systemName);
+	}
+
+	/// <summary>Lets the opened minigame's tutorial run to its pages (or skips its intro by a tap), taps each side's two
+	/// pages (the upper side only in a two-player match: the computer's is ready by itself) and waits for "Go!".</summary>
+	protected static void PlayTutorial(bool ai, bool skipIntro = false)
+	{
+		if (skipIntro)
+		{
+			Host.Run(1.4f);
+			Host.Tap(360, 320);
+			Host.Run(0.6f);
+		}
+		else Host.Run(5f);
+		for (int i = 0; i < 2; i++)
+		{
+			Host.Tap(360, 320);
+			if (!ai) Host.Tap(360, 960);
+		}
+		Assert.True(Host.RunUntil(() => Host.Log.Contains("Go!"), 6f));
+	}
+
+	/// <summary>What the last game's end gave the result screen (one of its private static fields).</summary>
+	protected static object ResultInfo(string field)
+	{
+		return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 	}
 
 	protected static void AssertNoExceptions()

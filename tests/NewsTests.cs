@@ -23,12 +23,6 @@ public class NewsTests : GameTest
 		return Path.Combine(to, DOAWS.bucketName);
 	}
 
-	static void TitleStart()
-	{
-		SceneTransitionManager.ToTitleScreen();
-		Host.Run(1f);
-	}
-
 	static NewsNavigation[] Slots { get { return TitleLogic.Instance.newsDialog.GetComponent<NewsDialog>().thumbnails; } }
 
 	/// <summary>The news in the dialog's slots, in order; only the first one shows, and each slot holds one news.</summary>

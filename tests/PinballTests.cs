@@ -8,10 +8,7 @@ public class PinballTests : GameTest
 {
 	static void StartGame()
 	{
-		MatchManager.BeginMatch(false);
-		Host.Step();
-		MatchManager.RegisterCustomGame("Pinball");
-		Host.LoadScene("Pinball");
+		OpenGame("Pinball", false);
 		Host.Run(0.1f);
 	}
 

@@ -1,6 +1,5 @@
 // Minigame SP, the pulley crank race ("Pulley"): a game in each mode through the tutorial to the result, and the
 // crank's rules: a circling touch climbs, a backwards, still or off-crank touch does not, and level 3 passed wins.
-using System.Reflection;
 using Example.Scenes;
 using UnityEngine;
 using Xunit;
@@ -12,17 +11,8 @@ public class PulleyTests : GameTest
 	/// <summary>Starts a Pulley game as the selector would and runs its tutorial past "Go" and the event after it.</summary>
 	static SPLogic StartGame(bool ai, bool hard = false)
 	{
-		MatchManager.BeginMatch(ai);
-		Host.Step();
-		MatchManager.isHardAi = hard;
-		MatchManager.RegisterCustomGame("Pulley");
-		Host.LoadScene("Pulley");
-		Host.Run(5f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(360, 320);
-			if (!ai) Host.Tap(360, 960);
-		}
+		OpenGame("Pulley", ai, hard);
+		PlayTutorial(ai);
 		Assert.True(Host.RunUntil(() => Host.Log.Contains("Game start!"), 10f));
 		return SPLogic.Instance;
 	}
@@ -41,11 +31,6 @@ public class PulleyTests : GameTest
 		if (!lift) return;
 		Host.TouchUp(finger);
 		Host.Run(2 * Time.FrameStep);
-	}
-
-	static object ResultInfo(string field)
-	{
-		return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 	}
 
 	static void AssertResult(int judgment, bool challenge)

@@ -3,30 +3,17 @@
 // other, and the side that loses its whole crew loses the game. The computer plays the upper side.
 using System;
 using System.Linq;
-using System.Reflection;
 using Example.Scenes;
 using UnityEngine;
 using Xunit;
 
 public class RocketTests : GameTest
 {
-	/// <summary>A match of this game through its tutorial (intro skipped, two pages a side) to "Go".</summary>
+	/// <summary>A match of this game through its tutorial (intro skipped) to "Go".</summary>
 	static RKLogic StartGame(bool ai, bool hard = false)
 	{
-		MatchManager.BeginMatch(ai);
-		Host.Step();
-		MatchManager.isHardAi = hard;
-		MatchManager.RegisterCustomGame("Rocket");
-		Host.LoadScene("Rocket");
-		Host.Run(1.4f);
-		Host.Tap(360, 400);
-		Host.Run(0.6f);
-		for (int i = 0; i < 2; i++)
-		{
-			Host.Tap(360, 400);
-			if (!ai) Host.Tap(360, 880);
-		}
-		Assert.True(Host.RunUntil(() => Host.Log.Contains("Go!"), 6f));
+		OpenGame("Rocket", ai, hard);
+		PlayTutorial(ai, skipIntro: true);
 		return UnityEngine.Object.FindObjectOfType<RKLogic>();
 	}
 
@@ -64,11 +51,6 @@ public class RocketTests : GameTest
 		return upperFlew;
 	}
 
-	static bool ChallengeCleared
-	{
-		get { return (bool)typeof(ResultScreen).GetField("challengeCleared", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
-	}
-
 	[Fact]
 	public void ATwoPlayerGameEndsWhenTheLowerPlayersRocketsHaveTakenTheWholeUpperCrew()
 	{
@@ -79,7 +61,7 @@ public class RocketTests : GameTest
 		Assert.Equal(RocketScene.Crew, Dropped(upper));
 		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
 		Assert.Equal(0, MatchManager.CurrentGame.p2ScoreHistory);
-		Assert.True(ChallengeCleared);
+		Assert.True((bool)ResultInfo("challengeCleared"));
 		AssertNoExceptions();
 	}
 
@@ -92,7 +74,7 @@ public class RocketTests : GameTest
 
 		Assert.Equal(1, Dropped(lower));
 		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
-		Assert.False(ChallengeCleared);
+		Assert.False((bool)ResultInfo("challengeCleared"));
 		AssertNoExceptions();
 	}
 

@@ -6,13 +6,6 @@ using Xunit;
 
 public class TitleTests : GameTest
 {
-	/// <summary>The title as a match's end brings it back: no intro, no swipe.</summary>
-	static void TitleStart()
-	{
-		SceneTransitionManager.ToTitleScreen();
-		Host.Run(1f);
-	}
-
 	static void Plays(int count)
 	{
 		for (int i = 0; i < count; i++) PlayerData.Local.IncrementMinigamePlayCount(PlayStyle.TwoPlayers, "Pulley");
