@@ -49,6 +49,13 @@ namespace Example
 			return sr;
 		}
 
+		/// <summary>The sprite, not drawn until the scene's code shows it.</summary>
+		public static SpriteRenderer Hidden(SpriteRenderer sr)
+		{
+			sr.enabled = false;
+			return sr;
+		}
+
 		public static Camera MainCamera()
 		{
 			var go = Obj("Main Camera", null, new Vector3(0f, 0f, -10f));

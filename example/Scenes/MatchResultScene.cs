@@ -43,8 +43,8 @@ namespace Example.Scenes
 			}
 			screen.normalShadowBelow = new[] { Kit.Sprite("ShadowBelow", 360, 360, 100f, t) };
 			screen.normalShadowAbove = new[] { Kit.Sprite("ShadowAbove", 360, 920, 100f, t) };
-			screen.longShadowBelow = new[] { Hidden(Kit.Sprite("LongShadowBelow", 360, 360, 100f, t)) };
-			screen.longShadowAbove = new[] { Hidden(Kit.Sprite("LongShadowAbove", 360, 920, 100f, t)) };
+			screen.longShadowBelow = new[] { Kit.Hidden(Kit.Sprite("LongShadowBelow", 360, 360, 100f, t)) };
+			screen.longShadowAbove = new[] { Kit.Hidden(Kit.Sprite("LongShadowAbove", 360, 920, 100f, t)) };
 			screen.furnitureBelow = new[] { Kit.Sprite("FurnitureBelow", 100, 300, 100f, t) };
 			screen.furnitureAbove = new[] { Kit.Sprite("FurnitureAbove", 620, 980, 100f, t) };
 			screen.floorBelow = new[] { Kit.Sprite("FloorBelow", 620, 300, 100f, t) };
@@ -53,7 +53,7 @@ namespace Example.Scenes
 			screen.floorLit = new Color(1f, 0.95f, 0.8f, 1f);
 			screen.blackTop = Kit.Sprite("BlackTop", 360, 960, 720f, t);
 			screen.blackBottom = Kit.Sprite("BlackBottom", 360, 320, 720f, t);
-			screen.blackFade = Hidden(Kit.Sprite("BlackFade", 360, 640, 1280f, t));
+			screen.blackFade = Kit.Hidden(Kit.Sprite("BlackFade", 360, 640, 1280f, t));
 			screen.blackFade.color = new Color(0f, 0f, 0f, 0f);
 
 			var left = Kit.Obj("AnchorLeft", t).AddComponent<Animation>();
@@ -122,12 +122,6 @@ namespace Example.Scenes
 		{
 			var sr = Kit.Sprite(name, at.x, at.y, 200f, anchor);
 			if (upper) sr.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
-			return sr;
-		}
-
-		static SpriteRenderer Hidden(SpriteRenderer sr)
-		{
-			sr.enabled = false;
 			return sr;
 		}
 	}

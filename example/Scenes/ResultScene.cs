@@ -35,8 +35,8 @@ namespace Example.Scenes
 			result.animatingAbove = new[] { Kit.Obj("CheerAbove", t) };
 			result.normalShadowBelow = new[] { Kit.Sprite("ShadowBelow", 360, 200, 100f, t) };
 			result.normalShadowAbove = new[] { Kit.Sprite("ShadowAbove", 360, 1080, 100f, t) };
-			result.longShadowBelow = new[] { Hidden(Kit.Sprite("LongShadowBelow", 360, 200, 100f, t)) };
-			result.longShadowAbove = new[] { Hidden(Kit.Sprite("LongShadowAbove", 360, 1080, 100f, t)) };
+			result.longShadowBelow = new[] { Kit.Hidden(Kit.Sprite("LongShadowBelow", 360, 200, 100f, t)) };
+			result.longShadowAbove = new[] { Kit.Hidden(Kit.Sprite("LongShadowAbove", 360, 1080, 100f, t)) };
 			result.furnitureBelow = new[] { Kit.Sprite("FurnitureBelow", 120, 200, 100f, t) };
 			result.furnitureAbove = new[] { Kit.Sprite("FurnitureAbove", 600, 1080, 100f, t) };
 			result.floorBelow = new[] { Kit.Sprite("FloorBelow", 600, 80, 100f, t) };
@@ -70,18 +70,12 @@ namespace Example.Scenes
 			return dots;
 		}
 
-		static SpriteRenderer Hidden(SpriteRenderer sr)
-		{
-			sr.enabled = false;
-			return sr;
-		}
-
 		/// <summary>The roulette: its animation, a sprite per player (the lower one lit first, as the clip starts),
 		/// their touch texts and gradients, all hidden until the tie breaker starts.</summary>
 		static TieBreaker TieBreaker(Transform parent)
 		{
 			var tie = Kit.Obj("TieBreaker", parent).AddComponent<TieBreaker>();
-			tie.sr = new[] { Kit.Sprite("TieLower", TieLower.x, TieLower.y, 300f, tie.transform), Hidden(Kit.Sprite("TieUpper", TieUpper.x, TieUpper.y, 300f, tie.transform)) };
+			tie.sr = new[] { Kit.Sprite("TieLower", TieLower.x, TieLower.y, 300f, tie.transform), Kit.Hidden(Kit.Sprite("TieUpper", TieUpper.x, TieUpper.y, 300f, tie.transform)) };
 			tie.touchTexts = new[] { Kit.Obj("TouchTextLower", tie.transform), Kit.Obj("TouchTextUpper", tie.transform) };
 			tie.gradients = new[] { Kit.Obj("GradientLower", tie.transform), Kit.Obj("GradientUpper", tie.transform) };
 			Kit.Fill(tie);
