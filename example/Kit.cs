@@ -131,14 +131,20 @@ namespace Example
 			return panel;
 		}
 
+		/// <summary>A uGUI element, size screen pixels wide and high, centred on a screen pixel.</summary>
+		public static T UI<T>(string name, Transform parent, Vector2 at, Vector2 size) where T : Component
+		{
+			var go = Obj(name, parent, new Vector3(at.x, at.y, 0f));
+			go.AddComponent<RectTransform>().sizeDelta = size;
+			return go.AddComponent<T>();
+		}
+
 		/// <summary>A 100 px square uGUI button (with the game's click sound) centred on a screen pixel.</summary>
 		public static UnityEngine.UI.Button UIButton(string name, Transform parent, Vector2 at)
 		{
-			var go = Obj(name, parent, new Vector3(at.x, at.y, 0f));
-			go.AddComponent<RectTransform>();
-			go.AddComponent<UnityEngine.UI.Image>();
-			var button = go.AddComponent<UnityEngine.UI.Button>();
-			go.AddComponent<V2Button>();
+			var button = UI<UnityEngine.UI.Button>(name, parent, at, new Vector2(100f, 100f));
+			button.gameObject.AddComponent<UnityEngine.UI.Image>();
+			button.gameObject.AddComponent<V2Button>();
 			return button;
 		}
 

@@ -1,6 +1,7 @@
 // The program's start: registers every scene's builder, loads the first scene ("LanguageScreen", or the one
 // named), runs frames and applies the taps, printing every Debug.Log line and every scene load.
-//   dotnet run --project example [Scene] [--seconds N] [--tap x,y@seconds ...] [--hold x,y@from-to ...] [--key Key@seconds ...]
+//   dotnet run --project example [Scene] [--seconds N] [--tap x,y@seconds ...] [--hold x,y[:x2,y2]@from-to ...]
+//     [--key Key@seconds ...] [--type text@seconds ...]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -24,18 +25,30 @@ namespace Example
 				else if (args[i] == "--tap")
 				{
 					string[] at = args[++i].Split('@');
-					string[] xy = at[0].Split(',');
-					taps.Add(Tuple.Create(float.Parse(at[1], CultureInfo.InvariantCulture),
-						new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))));
+					taps.Add(Tuple.Create(float.Parse(at[1], CultureInfo.InvariantCulture), Point(at[0])));
 				}
 				else if (args[i] == "--hold")
 				{
+					// x,y@from-to holds still; x,y:x2,y2@from-to drags steadily from the first point to the second.
 					string[] at = args[++i].Split('@');
-					string[] xy = at[0].Split(','), span = at[1].Split('-');
-					float x = float.Parse(xy[0], CultureInfo.InvariantCulture), y = float.Parse(xy[1], CultureInfo.InvariantCulture);
+					string[] points = at[0].Split(':'), span = at[1].Split('-');
+					Vector2 p = Point(points[0]), p2 = Point(points[points.Length - 1]);
+					float from = float.Parse(span[0], CultureInfo.InvariantCulture), to = float.Parse(span[1], CultureInfo.InvariantCulture);
 					int finger = fingers++;
-					events.Add(Tuple.Create(float.Parse(span[0], CultureInfo.InvariantCulture), "hold " + at[0], (Action)(() => Host.TouchDown(x, y, finger))));
-					events.Add(Tuple.Create(float.Parse(span[1], CultureInfo.InvariantCulture), "release " + at[0], (Action)(() => Host.TouchUp(finger))));
+					events.Add(Tuple.Create(from, "hold " + at[0], (Action)(() => Host.TouchDown(p.x, p.y, finger))));
+					events.Add(Tuple.Create(to, "release " + at[0], (Action)(() => Host.TouchUp(finger))));
+					if (p != p2) eachFrame.Add(() =>
+					{
+						float t = Time.realtimeSinceStartup;
+						Vector2 at2 = Vector2.Lerp(p, p2, (t - from) / (to - from));
+						if (t > from && t < to) Host.TouchMove(at2.x, at2.y, finger);
+					});
+				}
+				else if (args[i] == "--type")
+				{
+					string[] at = args[++i].Split('@');
+					string text = at[0];
+					events.Add(Tuple.Create(float.Parse(at[1], CultureInfo.InvariantCulture), "type " + text, (Action)(() => Host.Type(text))));
 				}
 				else if (args[i] == "--key")
 				{
@@ -67,9 +80,23 @@ namespace Example
 			return Host.Exceptions.Count == 0 ? 0 : 1;
 		}
 
+		/// <summary>What runs before every frame: the drags' finger moves.</summary>
+		static readonly List<Action> eachFrame = new List<Action>();
+
 		static void RunUntil(float seconds)
 		{
-			while (Time.realtimeSinceStartup < seconds - 1e-4f && !Host.QuitRequested) Host.Step();
+			while (Time.realtimeSinceStartup < seconds - 1e-4f && !Host.QuitRequested)
+			{
+				foreach (var move in eachFrame) move();
+				Host.Step();
+			}
+		}
+
+		/// <summary>A screen pixel written "x,y".</summary>
+		static Vector2 Point(string xy)
+		{
+			string[] parts = xy.Split(',');
+			return new Vector2(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture));
 		}
 	}
 }

@@ -21,21 +21,30 @@ public class BlowItUpTests : GameTest
 		for (int i = 0; i < count; i++) Tap(button);
 	}
 
-	/// <summary>Taps the lower button every so many frames (or slides, with a tap budget) until the result
-	/// loads; gives the most air that the lower balloon held.</summary>
+	/// <summary>The pump slider's screen point at a value: its bottom end is 0, its top 1.</summary>
+	static Vector2 SliderAt(float value)
+	{
+		return BlowItUpScene.SliderCentre + new Vector2(0f, (value - 0.5f) * BlowItUpScene.SliderSize.y);
+	}
+
+	/// <summary>Taps the lower button every so many frames (or, with a tap budget, also pumps the slider up and
+	/// down again with the first finger held on it, tapping with a second) until the result loads; gives the most
+	/// air that the lower balloon held.</summary>
 	static float PlayUntilResult(BIULogic logic, int frames, bool slide = false, int taps = int.MaxValue)
 	{
 		float most = 0f;
+		if (slide)
+		{
+			Host.TouchDown(SliderAt(0.5f).x, SliderAt(0.5f).y, 0);
+			Host.Step();
+		}
 		for (int i = 0; i < 3600 && Application.loadedLevelName != "Result"; i++)
 		{
 			bool playing = logic.state == BIULogicState.Playing;
-			if (playing && slide && i % frames == 0)
-			{
-				logic.specialSlider.value = 1f;
-				logic.specialSlider.value = 0.5f;
-			}
-			if (playing && i % frames == 0 && taps-- > 0) Host.TouchDown(BlowItUpScene.BlowButtonBelow.x, BlowItUpScene.BlowButtonBelow.y);
-			else Host.TouchUp();
+			if (slide && i % frames == 0) Host.TouchMove(SliderAt(1f).x, SliderAt(1f).y, 0);
+			else if (slide && i % frames == frames / 2) Host.TouchMove(SliderAt(0.5f).x, SliderAt(0.5f).y, 0);
+			if (playing && i % frames == 0 && taps-- > 0) Host.TouchDown(BlowItUpScene.BlowButtonBelow.x, BlowItUpScene.BlowButtonBelow.y, 1);
+			else Host.TouchUp(1);
 			Host.Step();
 			if (logic) most = Math.Max(most, logic.playerBelow.air);
 		}
@@ -100,8 +109,8 @@ public class BlowItUpTests : GameTest
 		Host.Run(10f);
 		Assert.Equal(40f, balloon.air);
 
-		logic.specialSlider.value = 1f;
-		logic.specialSlider.value = 0.5f;
+		Drag(SliderAt(0.5f), SliderAt(0.9f));
+		Drag(SliderAt(0.9f), SliderAt(0.5f));
 		Assert.Equal(40f, balloon.air);
 	}
 
@@ -109,10 +118,11 @@ public class BlowItUpTests : GameTest
 	public void TheHardChallengeIsAWinBySlidesWithAtMostOneTap()
 	{
 		var logic = StartGame(true, true);
-		logic.specialSlider.value = 1f;
+		Drag(SliderAt(0.5f), SliderAt(0.9f));
 		Assert.Equal(0f, logic.playerAbove.air);
-		logic.specialSlider.value = 0.5f;
-		Assert.Equal(1.56f, logic.playerAbove.air);
+		Drag(SliderAt(0.9f), SliderAt(0.5f));
+		// A slide blow gives 1.56 air, less what leaked while the finger came down.
+		Assert.InRange(logic.playerAbove.air, 1.3f, 1.56f);
 
 		PlayUntilResult(logic, 4, true, 1);
 		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);

@@ -54,6 +54,21 @@ public abstract class GameTest : IDisposable
 
 	protected static void Tap(Vector2 screenPoint) { Host.Tap(screenPoint.x, screenPoint.y); }
 
+	/// <summary>A finger put down at one screen point, moved to another over five frames, then lifted.</summary>
+	protected static void Drag(Vector2 from, Vector2 to)
+	{
+		Host.TouchDown(from.x, from.y);
+		Host.Step();
+		for (int i = 1; i <= 5; i++)
+		{
+			Vector2 p = Vector2.Lerp(from, to, i / 5f);
+			Host.TouchMove(p.x, p.y);
+			Host.Step();
+		}
+		Host.TouchUp();
+		Host.Step();
+	}
+
 	/// <summary>Taps the screen point where the main camera shows the object.</summary>
 	protected static void TapOn(Component c)
 	{

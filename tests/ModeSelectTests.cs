@@ -17,10 +17,10 @@ public class ModeSelectTests : GameTest
 	static void EnterCode(string code)
 	{
 		TapEggs(EggCode);
-		var dialog = Object.FindObjectOfType<SecretsDialog>();
 		Host.Run(0.4f);
-		dialog.textField.text = code;
-		dialog.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+		Tap(ModeSelectScene.CodeField);
+		Host.Type(code);
+		Tap(ModeSelectScene.CodeOk);
 		Host.Run(0.2f);
 	}
 

@@ -103,18 +103,20 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void AMovedSliderSetsTheMixerAndTheNextTitleStartAppliesIt()
+	public void ADraggedSliderSetsTheMixerAndTheNextRunAppliesIt()
 	{
 		TitleStart();
 		Tap(TitleScene.Settings);
 		Host.Step();
 		var sound = Object.FindObjectOfType<SoundSettings>();
 
-		sound.bgmSlider.value = 0.5f;
-		sound.sfxSlider.value = 0.25f;
+		// From near each slider's right end (1) to its middle (0.5) and to a quarter of its length.
+		Drag(TitleScene.BgmSlider + new Vector2(180, 0), TitleScene.BgmSlider);
+		Drag(TitleScene.SfxSlider + new Vector2(180, 0), TitleScene.SfxSlider - new Vector2(100, 0));
 
 		Assert.Equal(new[] { -24f, -36f }, Mixer(sound.mixer));
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("bgmVolume"));
+		Relaunch();
 		TitleStart();
 		Assert.Equal(new[] { -24f, -36f }, Mixer(TitleLogic.Instance.mixer));
 		AssertNoExceptions();

@@ -3,6 +3,8 @@
 // with against it. Each player's blow button sends the blow that pumps the other's balloon: the lower button
 // BlowAbove, the upper one BlowBelow. The tutorial hides the buttons, "Go" starts the game.
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Example.Scenes
 {
@@ -11,10 +13,13 @@ namespace Example.Scenes
 		public static readonly string[] Names = { "BlowItUp" };
 
 		public static readonly Vector2 BlowButtonBelow = new Vector2(360, 160), BlowButtonAbove = new Vector2(360, 1120);
+		/// <summary>The pump slider, upright on the lower player's right: 0 at its bottom end, 1 at its top.</summary>
+		public static readonly Vector2 SliderCentre = new Vector2(620, 360), SliderSize = new Vector2(80, 360);
 
 		public static void Build()
 		{
 			GenericEvents events = GameScene.Build();
+			Kit.Add<EventSystem>("EventSystem");
 			var logic = Kit.Obj("BIULogic").AddComponent<BIULogic>();
 			var ai = Kit.Obj("BIUAIManager").AddComponent<BIUAIManager>();
 			var musics = Object.FindObjectsOfType<MusicPlayer>();
@@ -32,7 +37,8 @@ namespace Example.Scenes
 			logic.blowSmokes = new FXAnimation[3];
 			for (int i = 0; i < logic.blowSmokes.Length; i++)
 				logic.blowSmokes[i] = Kit.Sprite("BlowSmoke" + i, 360, 640, 80f, logic.transform).gameObject.AddComponent<FXAnimation>();
-			logic.specialSlider = Kit.Obj("SpecialSlider", logic.transform).AddComponent<UnityEngine.UI.Slider>();
+			logic.specialSlider = Kit.UI<Slider>("SpecialSlider", logic.transform, SliderCentre, SliderSize);
+			logic.specialSlider.direction = Slider.Direction.BottomToTop;
 			logic.specialSlider.value = 0.5f;
 			logic.specialSlider.onValueChanged.AddListener(value => logic.Slided());
 			Kit.Fill(logic);

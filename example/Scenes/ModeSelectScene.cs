@@ -2,6 +2,7 @@
 // and upper) with their easter egg, the upper player's join button, the white swiper that carries BackTitle
 // back to the title, and the secret-codes dialog that the egg code opens.
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Example.Scenes
@@ -12,11 +13,13 @@ namespace Example.Scenes
 
 		/// <summary>Screen pixels of the sprites' centres.</summary>
 		public static readonly Vector2 OnePlayer = new Vector2(200, 480), TwoPlayer = new Vector2(520, 480),
-			EggBelow = new Vector2(360, 180), EggAbove = new Vector2(360, 1100), JoinTwoPlayer = new Vector2(360, 860);
+			EggBelow = new Vector2(360, 180), EggAbove = new Vector2(360, 1100), JoinTwoPlayer = new Vector2(360, 860),
+			CodeField = new Vector2(360, 700), CodeOk = new Vector2(360, 560);
 
 		public static void Build()
 		{
 			Kit.Common();
+			Kit.Add<EventSystem>("EventSystem");
 			var group = Kit.Obj("InteractableGroup").AddComponent<InteractableGroup>();
 
 			var one = Kit.Sprite("OnePlayerButton", OnePlayer.x, OnePlayer.y, 240f);
@@ -66,8 +69,8 @@ namespace Example.Scenes
 		{
 			var panel = Kit.Panel("SecretsDialog");
 			var dialog = panel.gameObject.AddComponent<SecretsDialog>();
-			dialog.textField = Kit.Add<InputField>("CodeField", panel.content.transform);
-			var ok = Kit.Add<Button>("OkButton", panel.dialogButtons.transform);
+			dialog.textField = Kit.UI<InputField>("CodeField", panel.content.transform, CodeField, new Vector2(400, 80));
+			var ok = Kit.UIButton("OkButton", panel.dialogButtons.transform, CodeOk);
 			ok.onClick.AddListener(dialog.ExecuteCode);
 			ok.onClick.AddListener(panel.HidePanel);
 			panel.onPanelShow.AddListener(dialog.ClearTextField);

@@ -1,6 +1,6 @@
 // Builder of the "Title" scene: TitleLogic with its intro pieces, the touch-to-start sprite in the lower middle
 // with the review prompt over its right corner, the Facebook, link and memorial-hall sprites along the top, the
-// news dialog with its loader and embedded news, and the volume panel behind a uGUI settings button. uGUI
+// news dialog with its loader and embedded news, and the volume panel (two sliders) behind a uGUI settings button. uGUI
 // elements sit on an overlay canvas, so their positions are screen pixels.
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -16,7 +16,10 @@ namespace Example.Scenes
 		public static readonly Vector2 Start = new Vector2(360, 300), Review = new Vector2(560, 440),
 			Facebook = new Vector2(60, 1220), Link = new Vector2(180, 1220), Settings = new Vector2(540, 1220),
 			MemorialHall = new Vector2(660, 1220), CloseNews = new Vector2(640, 1040), CloseSettings = new Vector2(640, 900),
-			NewsArea = new Vector2(360, 850), ReadMore = new Vector2(360, 720);
+			NewsArea = new Vector2(360, 850), ReadMore = new Vector2(360, 720), BgmSlider = new Vector2(360, 800),
+			SfxSlider = new Vector2(360, 680);
+		/// <summary>Both volume sliders run from the left end (0) to the right end (1) of this many pixels.</summary>
+		public static readonly Vector2 SliderSize = new Vector2(400, 60);
 		public static readonly Vector2[] Thumbnails = { new Vector2(120, 600), new Vector2(240, 600), new Vector2(360, 600), new Vector2(480, 600), new Vector2(600, 600) };
 
 		public static void Build()
@@ -62,8 +65,8 @@ namespace Example.Scenes
 			var soundPanel = Kit.Panel("SoundSettingsPanel");
 			soundPanel.GetComponent<InteractableGroup>().interactables = new Selectable[] { settings };
 			var sound = soundPanel.gameObject.AddComponent<SoundSettings>();
-			sound.bgmSlider = Kit.Add<Slider>("BgmSlider", soundPanel.content.transform);
-			sound.sfxSlider = Kit.Add<Slider>("SfxSlider", soundPanel.content.transform);
+			sound.bgmSlider = Kit.UI<Slider>("BgmSlider", soundPanel.content.transform, BgmSlider, SliderSize);
+			sound.sfxSlider = Kit.UI<Slider>("SfxSlider", soundPanel.content.transform, SfxSlider, SliderSize);
 			sound.bgmSlider.onValueChanged.AddListener(v => sound.ChangeBgmVolume());
 			sound.sfxSlider.onValueChanged.AddListener(v => sound.ChangeSfxVolume());
 			sound.mixer = title.mixer;

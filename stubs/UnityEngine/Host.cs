@@ -76,6 +76,13 @@ namespace UnityEngine
 			Step();
 		}
 
+		/// <summary>Text typed on the keyboard into the input field that a tap selected, then a frame.</summary>
+		public static void Type(string text)
+		{
+			EventSystems.EventSystem.Type(text);
+			Step();
+		}
+
 		public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
 
 		/// <summary>The application goes to the background (true) or comes back (false).</summary>

@@ -108,7 +108,9 @@ namespace UnityEngine.UI
 	public class Slider : Selectable
 	{
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
+		public enum Direction { LeftToRight = 0, BottomToTop = 2 }
 		float current;
+		public Direction direction = Direction.LeftToRight;
 		public float minValue = 0f, maxValue = 1f;
 		public SliderEvent onValueChanged = new SliderEvent();
 		public float value
