@@ -68,24 +68,25 @@ public class ResultTests : GameTest
 		Assert.Equal(0, PlayerData.Local.TotalAP);
 	}
 
-	[Fact]
-	public void ATieGoesToTheSideLitWhenTheFirstTapStopsTheRoulette()
+	/// <summary>turns: roulette turns run before the tap; a quarter into a turn the clip has lit the lower sprite,
+	/// three quarters in the upper. The tap lands on the upper sprite either way.</summary>
+	[Theory]
+	[InlineData(2.75f, 2)]
+	[InlineData(2.25f, 1)]
+	public void ATieGoesToTheSideLitWhenTheFirstTapStopsTheRoulette(float turns, int winner)
 	{
 		FinishGame(false, "Rocket", 2, 2, 0);
 		var tie = Object.FindObjectOfType<TieBreaker>();
 		Assert.True(Host.RunUntil(() => tie.a.gameObject.activeSelf, 10f));
-		Host.Run(1f);
+		Host.Run(turns * ResultScene.RouletteLength);
 		Assert.False(tie.finished);
 
-		// The roulette clip has lit the upper sprite at this moment.
-		tie.sr[0].enabled = false;
-		tie.sr[1].enabled = true;
 		Tap(ResultScene.TieUpper);
 
 		Assert.True(RunUntilScene("GameSelector", 15f));
-		Assert.Equal(2, MatchManager.CurrentGame.winner);
-		Assert.Equal(0, MatchManager.P1MatchScore);
-		Assert.Equal(1, MatchManager.P2MatchScore);
+		Assert.Equal(winner, MatchManager.CurrentGame.winner);
+		Assert.Equal(winner == 1 ? 1 : 0, MatchManager.P1MatchScore);
+		Assert.Equal(winner == 2 ? 1 : 0, MatchManager.P2MatchScore);
 		AssertNoExceptions();
 	}
 

@@ -13,6 +13,8 @@ namespace Example.Scenes
 
 		/// <summary>Screen pixels: the tie breaker's sprite of each player, and the AP panel's close button.</summary>
 		public static readonly Vector2 TieLower = new Vector2(360, 320), TieUpper = new Vector2(360, 960), CloseAPPanel = new Vector2(360, 440);
+		/// <summary>Seconds of one turn of the tie breaker's roulette: the lower sprite lit, then the upper.</summary>
+		public const float RouletteLength = 0.4f;
 
 		public static void Build()
 		{
@@ -70,12 +72,19 @@ namespace Example.Scenes
 			return dots;
 		}
 
-		/// <summary>The roulette: its animation, a sprite per player (the lower one lit first, as the clip starts),
-		/// their touch texts and gradients, all hidden until the tie breaker starts.</summary>
+		/// <summary>The roulette: its animation with a looping clip that lights the lower sprite, then the upper, a
+		/// sprite per player under it (the lower one lit first, as the clip starts), their touch texts and gradients,
+		/// all hidden until the tie breaker starts.</summary>
 		static TieBreaker TieBreaker(Transform parent)
 		{
 			var tie = Kit.Obj("TieBreaker", parent).AddComponent<TieBreaker>();
-			tie.sr = new[] { Kit.Sprite("TieLower", TieLower.x, TieLower.y, 300f, tie.transform), Kit.Hidden(Kit.Sprite("TieUpper", TieUpper.x, TieUpper.y, 300f, tie.transform)) };
+			tie.a = Kit.Add<Animation>("Roulette", tie.transform);
+			var clip = Host.Clip("Roulette", RouletteLength);
+			clip.wrapMode = WrapMode.Loop;
+			clip.SetCurve("TieLower", typeof(SpriteRenderer), "m_Enabled", new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(RouletteLength / 2f, 0f)));
+			clip.SetCurve("TieUpper", typeof(SpriteRenderer), "m_Enabled", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(RouletteLength / 2f, 1f)));
+			tie.a.AddClip(clip, "Roulette");
+			tie.sr = new[] { Kit.Sprite("TieLower", TieLower.x, TieLower.y, 300f, tie.a.transform), Kit.Hidden(Kit.Sprite("TieUpper", TieUpper.x, TieUpper.y, 300f, tie.a.transform)) };
 			tie.touchTexts = new[] { Kit.Obj("TouchTextLower", tie.transform), Kit.Obj("TouchTextUpper", tie.transform) };
 			tie.gradients = new[] { Kit.Obj("GradientLower", tie.transform), Kit.Obj("GradientUpper", tie.transform) };
 			Kit.Fill(tie);

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.AnimationModule): legacy Animation and the Animator.
 // The art is missing, so a clip is a name and a length (the length the host gave it, else 0), plus any Transform
-// curves a builder sets on it with SetCurve, which move the object as the clip plays.
+// curves a builder sets on it with SetCurve, which move the object as the clip plays, and SpriteRenderer
+// "m_Enabled" curves, which show and hide a sprite.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,20 +22,27 @@ namespace UnityEngine
 		/// <summary>A clip of the given length (stand-in only: in the engine a clip comes from art).</summary>
 		internal static AnimationClip Blank(string name, float length) { return new AnimationClip { name = name, length = length }; }
 
-		/// <summary>Animates a Transform's "localPosition.x|y|z" (at relativePath below the animated object, "" for
-		/// itself); other types and properties are not animated here.</summary>
+		/// <summary>Animates a Transform's "localPosition.x|y|z" or a SpriteRenderer's "m_Enabled" (at relativePath
+		/// below the animated object, "" for itself); other types and properties are not animated here.</summary>
 		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
 		{
 			if (type == typeof(Transform) && propertyName.StartsWith("localPosition.")) curves.Add(Tuple.Create(relativePath, propertyName, curve));
+			if (type == typeof(SpriteRenderer) && propertyName == "m_Enabled") curves.Add(Tuple.Create(relativePath, propertyName, curve));
 		}
 
-		/// <summary>Puts the animated transforms where the curves are at the given time.</summary>
+		/// <summary>Puts the animated transforms where the curves are at the given time; an enabled flag steps,
+		/// taking the last key at or before the time (nonzero is on).</summary>
 		internal void Sample(Transform root, float time)
 		{
 			foreach (var c in curves)
 			{
 				Transform t = string.IsNullOrEmpty(c.Item1) ? root : root.Find(c.Item1);
 				if (t == null) continue;
+				if (c.Item2 == "m_Enabled")
+				{
+					t.GetComponent<SpriteRenderer>().enabled = c.Item3.keys.Where(k => k.time <= time).Select(k => k.value).DefaultIfEmpty(c.Item3.keys[0].value).Last() != 0f;
+					continue;
+				}
 				Vector3 v = t.localPosition;
 				v["xyz".IndexOf(c.Item2[c.Item2.Length - 1])] = c.Item3.Evaluate(time);
 				t.localPosition = v;
