@@ -40,7 +40,7 @@ namespace UnityEngine
 				if (t == null) continue;
 				if (c.Item2 == "m_Enabled")
 				{
-					t.GetComponent<SpriteRenderer>().enabled = c.Item3.keys.Where(k => k.time <= time).Select(k => k.value).DefaultIfEmpty(c.Item3.keys[0].value).Last() != 0f;
+					t.GetComponent<SpriteRenderer>().enabled = c.Item3.keys.LastOrDefault(k => k.time <= time).value != 0f;
 					continue;
 				}
 				Vector3 v = t.localPosition;
