@@ -189,8 +189,6 @@ public class SPLogic : SingletonMonobehaviour<SPLogic>
 	public void SetPlayState ()
 	{
 		state = LogicState.Play;
-		// The computer's crank starts with the play; StartAI acts only in an AI match.
-		playerAbove.pulley.StartAI();
 	}
 
     

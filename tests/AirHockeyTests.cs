@@ -88,6 +88,21 @@ public class AirHockeyTests : GameTest
 	}
 
 	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void TheUpperSliderMovesTheUpperHeadOnlyInATwoPlayerGame(bool ai)
+	{
+		Open(ai);
+		Host.TouchDown(AirHockeyScene.ButtonAbove.x, AirHockeyScene.ButtonAbove.y, 1);
+		Host.Step();
+		for (float x = 380f; x <= 620f; x += 20f, Host.Step()) Host.TouchMove(x, AirHockeyScene.ButtonAbove.y, 1);
+		Host.TouchUp(1);
+		Host.Step();
+		Assert.Equal(ai ? 0f : AHButton.maxX, Logic.playerAbove.characterHead.transform.position.x, 3);
+		AssertNoExceptions();
+	}
+
+	[Theory]
 	[InlineData(0, 0, -1)]
 	[InlineData(1, 0, 1)]
 	[InlineData(0, 1, -1)]

@@ -149,4 +149,23 @@ public class ResultTests : GameTest
 		Assert.True(SettingsManager.alreadyShowAds);
 		AssertNoExceptions();
 	}
+
+	[Fact]
+	public void AfterAWatchedAdTheSelectorTakesATapThatStartsAGame()
+	{
+		MatchManager.BeginMatch(true);
+		Host.Step();
+		UnityAdsHelper.MakeReadyForTest("rewardedVideoZone");
+		SceneTransitionManager.ToAdsAndGameSelector();
+		Host.Run(0.5f);
+		Tap(AdsScreenScene.Watch);
+		Assert.True(RunUntilScene("GameSelector", 1f));
+		var selector = Object.FindObjectOfType<GSLogic>();
+		Assert.True(Host.RunUntil(() => selector.backButton.activeSelf, 10f));
+
+		Tap(GameSelectorScene.Center);
+		Host.Run(0.5f);
+		Assert.Equal("AirHockey", MatchManager.CurrentGame?.systemGameName);
+		AssertNoExceptions();
+	}
 }

@@ -56,6 +56,13 @@ public class RocketTests : GameTest
 	{
 		var logic = StartGame(false);
 		var upper = logic.player2;
+		// From "Go" the crews move, out of the frozen pose that the introduction put them in.
+		Host.Run(0.5f);
+		foreach (var crew in logic.player1.allSpines.Concat(upper.allSpines).Select(s => s.GetComponent<SkeletonAnimation>()))
+		{
+			Assert.Equal("Fencing", crew.AnimationName);
+			Assert.Equal(1f, crew.timeScale);
+		}
 		Assert.False(PlayUntilResult(logic, true));
 
 		Assert.Equal(RocketScene.Crew, Dropped(upper));
@@ -70,7 +77,7 @@ public class RocketTests : GameTest
 	{
 		var logic = StartGame(true);
 		var lower = logic.player1;
-		Assert.True(PlayUntilResult(logic, false, 36));
+		Assert.True(PlayUntilResult(logic, false, 38));
 
 		Assert.Equal(1, Dropped(lower));
 		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
@@ -83,7 +90,7 @@ public class RocketTests : GameTest
 	{
 		var logic = StartGame(true, true);
 		var lower = logic.player1;
-		Assert.True(PlayUntilResult(logic, false, 36));
+		Assert.True(PlayUntilResult(logic, false, 38));
 
 		Assert.Equal(RocketScene.Crew, Dropped(lower));
 		Assert.Equal(0, MatchManager.CurrentGame.p1ScoreHistory);

@@ -1,4 +1,5 @@
-// Builder of the "Ads" scene: AdsScene with its panel offering the rewarded video, whose button shows the ad.
+// Builder of the "Ads" scene: AdsScene with its panel offering the rewarded video, whose button shows the ad and
+// closes the panel (which turns input back on).
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -18,7 +19,9 @@ namespace Example.Scenes
 			Kit.Add<EventSystem>("EventSystem");
 			var ads = Kit.Obj("AdsScene").AddComponent<AdsScene>();
 			ads.panel = Kit.Panel("AdsPanel", ads.transform);
-			Kit.UIButton("WatchButton", ads.panel.dialogButtons.transform, Watch).onClick.AddListener(ads.ShowAds);
+			var watch = Kit.UIButton("WatchButton", ads.panel.dialogButtons.transform, Watch);
+			watch.onClick.AddListener(ads.ShowAds);
+			watch.onClick.AddListener(ads.panel.HidePanel);
 		}
 	}
 }

@@ -83,6 +83,8 @@ namespace Example.Scenes
 			button.characterHead = head;
 			button.player = player;
 			Kit.Fill(button);
+			// The button's own Animation, so that the intro shows the button to a player and never to the computer.
+			player.buttonIntroAnim = button.GetComponent<Animation>();
 
 			var pack = Kit.Obj("ScorePack" + side, player.transform).AddComponent<AHScorePack>();
 			pack.sprites = new SpriteRenderer[7];

@@ -30,6 +30,7 @@ namespace Example.Scenes
 			events.event1.AddListener(logic.BeforeBegin);
 			events.event2.AddListener(logic.Introduction);
 			events.event3.AddListener(logic.SetPlayState);
+			events.event3.AddListener(logic.playerAbove.pulley.StartAI);
 			events.event4.AddListener(logic.AfterBegin);
 		}
 

@@ -2,7 +2,7 @@
 // player (player 1 below, player 2 above, turned round): a crew, a template rocket, a silhouette rocket to shoot,
 // a fire and a pass button, and a trigger zone over the crew that the other side's rocket damages on entering.
 // Rockets are 2D bodies without gravity whose colliders are off until shot. "Introduction" prepares the game,
-// "Go" begins it.
+// "Go" sets the crews moving and begins it.
 using UnityEngine;
 
 namespace Example.Scenes
@@ -30,6 +30,7 @@ namespace Example.Scenes
 			Kit.Fill(logic);
 
 			events.event2.AddListener(logic.PrepareGame);
+			events.event3.AddListener(logic.BeginMoving);
 			events.event3.AddListener(logic.BeginGame);
 		}
 
