@@ -8,79 +8,79 @@ using System.Collections.Generic;
 /// to the upper one, and each catching area scores its side.
 /// </summary>
 public class CTMainLogic : MonoBehaviour {
-	public enum LogicState {
-		Tutorial, Play
-	}
+    public enum LogicState {
+        Tutorial, Play
+    }
 
-	//The live cookies that a tap is tested against. The shooters add them and CTDestroyer removes
-	//the ones that leave the screen.
-	public static List<CTCookie> objs = new List<CTCookie>();
+    //The live cookies that a tap is tested against. The shooters add them and CTDestroyer removes
+    //the ones that leave the screen.
+    public static List<CTCookie> objs = new List<CTCookie>();
 
-	public CTCookieShooter[] shooters;
-	public CTCatcher[] catchers;
+    public CTCookieShooter[] shooters;
+    public CTCatcher[] catchers;
 
-	//Shooting schedule: every shootInterval seconds one shooter, picked at random, fires a super
-	//pair with the chance superCookieChance, else a normal or a special cookie.
-	public float shootInterval;
-	public float shootForce;
-	public float shootWiggle;
-	public float superCookieChance;
+    //Shooting schedule: every shootInterval seconds one shooter, picked at random, fires a super
+    //pair with the chance superCookieChance, else a normal or a special cookie.
+    public float shootInterval;
+    public float shootForce;
+    public float shootWiggle;
+    public float superCookieChance;
 
-	private LogicState state = LogicState.Tutorial;
+    private LogicState state = LogicState.Tutorial;
 
-	void Awake () {
-		// The list is static, so the cookies of an earlier game are dropped here.
-		objs.Clear();
-	}
+    void Awake () {
+        // The list is static, so the cookies of an earlier game are dropped here.
+        objs.Clear();
+    }
 
-	// A touch that begins on cookies explodes them.
-	void Update () {
-		if (state != LogicState.Play)
-			return;
-		foreach (TouchInfo touch in InputUtility.GetListTouchInfoAnywhere()) {
-			if (touch.touchState != TouchState.Begin)
-				continue;
-			Vector3 position = InputUtility.ConvertScreenToWorldPoint(touch.touchPos);
-			// The cookies' bounds are flat, so z must be theirs.
-			position.z = 0f;
-			foreach (CTCookie cookie in objs) {
-				if (cookie.IsInCookie(position)) {
-					cookie.Explode();
-				}
-			}
-		}
-	}
+    // A touch that begins on cookies explodes them.
+    void Update () {
+        if (state != LogicState.Play)
+            return;
+        foreach (TouchInfo touch in InputUtility.GetListTouchInfoAnywhere()) {
+            if (touch.touchState != TouchState.Begin)
+                continue;
+            Vector3 position = InputUtility.ConvertScreenToWorldPoint(touch.touchPos);
+            // The cookies' bounds are flat, so z must be theirs.
+            position.z = 0f;
+            foreach (CTCookie cookie in objs) {
+                if (cookie.IsInCookie(position)) {
+                    cookie.Explode();
+                }
+            }
+        }
+    }
 
-	IEnumerator ShootingRoutine () {
-		while (state == LogicState.Play) {
-			CTCookieShooter shooter = shooters[Random.Range(0, shooters.Length)];
-			if (Random.value < superCookieChance) {
-				shooter.ShootSuperCookie();
-			} else if (Random.value > 0.5f) {
-				shooter.ShootNormalCookie(shootForce, shootWiggle);
-			} else {
-				shooter.ShootSpecialCookie(shootForce, shootWiggle);
-			}
-			yield return new WaitForSeconds(shootInterval);
-		}
-	}
+    IEnumerator ShootingRoutine () {
+        while (state == LogicState.Play) {
+            CTCookieShooter shooter = shooters[Random.Range(0, shooters.Length)];
+            if (Random.value < superCookieChance) {
+                shooter.ShootSuperCookie();
+            } else if (Random.value > 0.5f) {
+                shooter.ShootNormalCookie(shootForce, shootWiggle);
+            } else {
+                shooter.ShootSpecialCookie(shootForce, shootWiggle);
+            }
+            yield return new WaitForSeconds(shootInterval);
+        }
+    }
 
-	/// <summary>
-	/// The catchers hold their starting pose until the game starts.
-	/// </summary>
-	public void SetTutorialState () {
-		state = LogicState.Tutorial;
-		foreach (CTCatcher catcher in catchers) {
-			catcher.enabled = false;
-			catcher.Ready();
-		}
-	}
+    /// <summary>
+    /// The catchers hold their starting pose until the game starts.
+    /// </summary>
+    public void SetTutorialState () {
+        state = LogicState.Tutorial;
+        foreach (CTCatcher catcher in catchers) {
+            catcher.enabled = false;
+            catcher.Ready();
+        }
+    }
 
-	public void SetPlayState () {
-		state = LogicState.Play;
-		foreach (CTCatcher catcher in catchers) {
-			catcher.enabled = true;
-		}
-		StartCoroutine(ShootingRoutine());
-	}
+    public void SetPlayState () {
+        state = LogicState.Play;
+        foreach (CTCatcher catcher in catchers) {
+            catcher.enabled = true;
+        }
+        StartCoroutine(ShootingRoutine());
+    }
 }

@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class CTParticlePlayer : SingletonMonobehaviour<CTParticlePlayer> {
 
-	public ParticleSystem criticalParticle;
+    public ParticleSystem criticalParticle;
 
-	//Called as a cookie explodes, at its position
-	public void PlayCriticalParticle(Vector3 position) {
-		criticalParticle.transform.position = position;
-		criticalParticle.Play();
-	}
+    //Called as a cookie explodes, at its position
+    public void PlayCriticalParticle(Vector3 position) {
+        criticalParticle.transform.position = position;
+        criticalParticle.Play();
+    }
 }
