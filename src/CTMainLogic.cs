@@ -5,11 +5,12 @@ using System.Collections.Generic;
 /// <summary>
 /// The cookie tap game: from "Go" the shooters fire cookies across the screen and a tap on a cookie
 /// explodes it. The pieces of a normal cookie fall to the lower catcher, those of a special cookie
-/// to the upper one, and each catching area scores its side.
+/// to the upper one, and each catching area scores its side. A side that has lit its last candle
+/// ends the game.
 /// </summary>
 public class CTMainLogic : MonoBehaviour {
     public enum LogicState {
-        Tutorial, Play
+        Tutorial, Play, Result
     }
 
     //The live cookies that a tap is tested against. The shooters add them and CTDestroyer removes
@@ -37,6 +38,13 @@ public class CTMainLogic : MonoBehaviour {
     void Update () {
         if (state != LogicState.Play)
             return;
+        // Each point lights one candle of its side: P1's the lower row, P2's the upper one.
+        CTCandleCollection candles = SingletonMonobehaviour<CTCandleCollection>.Instance;
+        if (SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 >= candles.belows.Length
+            || SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 >= candles.aboves.Length) {
+            StartCoroutine(Finish());
+            return;
+        }
         foreach (TouchInfo touch in InputUtility.GetListTouchInfoAnywhere()) {
             if (touch.touchState != TouchState.Begin)
                 continue;
@@ -63,6 +71,33 @@ public class CTMainLogic : MonoBehaviour {
             }
             yield return new WaitForSeconds(shootInterval);
         }
+    }
+
+    IEnumerator Finish () {
+        // Result stops the shooting and the taps; with the catching areas off, the pieces still
+        // falling score nothing more.
+        state = LogicState.Result;
+        foreach (CTCatchingArea area in FindObjectsOfType<CTCatchingArea>()) {
+            area.enabled = false;
+        }
+        // A catcher chases the pieces of its side while any are left, so it is sent to the centre
+        // once they have all left the screen.
+        while (CTSmallCookie.AllSmallCookies.Count > 0)
+            yield return null;
+        foreach (CTCatcher catcher in catchers) {
+            catcher.GoToCenter();
+        }
+
+        yield return new WaitForSeconds(1.25f);
+        SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+        // A catcher left running would switch its pose back every frame.
+        foreach (CTCatcher catcher in catchers) {
+            catcher.enabled = false;
+            catcher.EndPose();
+        }
+        SingletonMonobehaviour<CTCandleCollection>.Instance.GoHome();
+        yield return new WaitForSeconds(2.0f);
+        SceneTransitionManager.GoToResultScreen(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1, SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2, SingletonMonobehaviour<ScoreManager>.Instance.Judgment(), false);
     }
 
     /// <summary>

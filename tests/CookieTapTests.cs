@@ -1,6 +1,7 @@
 // Minigame CT, cookie tap ("CookieTap"): from "Go" the shooters fire cookies; a tap on one explodes it into pieces
 // that fall to a catcher: a normal cookie's to the lower one (P1 scores, a lower candle jumps), a special cookie's to
-// the upper one (P2, an upper candle); a super pair is tappable too; a tap that misses does nothing.
+// the upper one (P2, an upper candle); a super pair is tappable too; a tap that misses does nothing. The side that lights
+// its last candle wins: the game ends on Result.
 using System;
 using System.Linq;
 using Example.Scenes;
@@ -70,6 +71,35 @@ public class CookieTapTests : GameTest
 		Assert.False(cookie.gameObject.activeSelf);
 		int exploded = CTMainLogic.objs.Count(c => c.super && !c.gameObject.activeSelf);
 		Assert.Equal(6 * exploded, CTSmallCookie.AllSmallCookies.Count);
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void AGameTappedToTheLastCandleEndsOnResultWonByThatSide()
+	{
+		StartGame();
+		var candles = CTCandleCollection.Instance;
+		int lower = 0, upper = 0;
+		float end = Time.time + 60f;
+		// Each player taps the cookies that score for them: P1 below the normal ones, P2 above the special ones.
+		while (Application.loadedLevelName == "CookieTap" && Time.time < end)
+		{
+			// Counted until a side has lit its last candle: nothing scores after that.
+			if (Math.Max(lower, upper) < CookieTapScene.CandlesPerSide)
+			{
+				lower = candles.belows.Count(Lit);
+				upper = candles.aboves.Count(Lit);
+			}
+			var cookie = CTMainLogic.objs.FirstOrDefault(c => Live(c) && OnScreen(c).x > 60 && OnScreen(c).x < 660);
+			if (cookie == null) { Host.Step(); continue; }
+			Vector3 p = OnScreen(cookie);
+			Host.Tap(p.x, p.y, cookie.special ? 1 : 0);
+		}
+		Assert.Equal("Result", Application.loadedLevelName);
+		Assert.Equal(lower, ResultInfo("p1Score"));
+		Assert.Equal(upper, ResultInfo("p2Score"));
+		Assert.True(lower == CookieTapScene.CandlesPerSide ^ upper == CookieTapScene.CandlesPerSide);
+		Assert.Equal(lower == CookieTapScene.CandlesPerSide ? 1 : 2, ResultInfo("judgment"));
 		AssertNoExceptions();
 	}
 
