@@ -142,7 +142,8 @@ namespace Example
 			return button;
 		}
 
-		/// <summary>What nearly every scene holds: the camera and its effects, the music and sound players.</summary>
+		/// <summary>What nearly every scene holds: the camera and its effects, the music and sound players, and the
+		/// analytics session's focus watcher.</summary>
 		public static void Common()
 		{
 			var cam = MainCamera();
@@ -158,6 +159,7 @@ namespace Example
 			var voice = Obj("CharacterVoicePlayer");
 			voice.AddComponent<AudioSource>();
 			voice.AddComponent<CharacterVoicePlayer>();
+			Add<AmazonAnalytics>("AmazonAnalytics");
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // The how-to-hold screen, the game selector (objective screen, banners, arrows, choice of a game, follow prompt,
-// difficulty, challenge, back, play counts) and the debug game list.
+// difficulty, challenge, back, play counts, AP counter) and the debug game list.
 using System.Linq;
 using Example.Scenes;
 using UnityEngine;
@@ -24,6 +24,18 @@ public class SelectorTests : GameTest
 	}
 
 	static void Choose() { Tap(GameSelectorScene.Center); Host.Run(0.5f); }
+
+	[Fact]
+	public void TheSelectorShowsTheSavedAPOverThePossibleTrainingAP()
+	{
+		PlayerData.Local.TrainingCleared("AirHockey", DifficultyLevel.Hard);
+		Relaunch();
+
+		Host.LoadScene("GameSelector");
+		Host.Step();
+
+		Assert.Equal("5/120", Object.FindObjectOfType<APCounter>().text.text);
+	}
 
 	[Fact]
 	public void ATapDuringTheHowToHoldAnimationEndsItAndTheNextTapGoesToTheSelector()

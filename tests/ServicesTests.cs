@@ -1,8 +1,10 @@
 // Issue 13: language display, Google Play Games, analytics and the debug panel.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Amazon.MobileAnalytics.MobileAnalyticsManager;
 using Example;
+using Example.Scenes;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -63,6 +65,34 @@ public class ServicesTests : GameTest
 		Assert.Equal("<color=yellow>3</color> times", text.text);
 		Assert.Equal("ランダム !", GameInfo.GetRandomGameInfo(null).GameName);
 		Assert.Equal(2, AutotextSwitcherLanguage.GetIndex());
+	}
+
+	[Fact]
+	public void TheScenesLocalisedPiecesShowTheLanguageChosenOnTheLanguageScreen()
+	{
+		Host.LoadScene("LanguageScreen");
+		Host.Run(1f);
+		Tap(LanguageScreenScene.Thai);
+		Assert.True(RunUntilScene("Title", 1f));
+
+		GameObject start = TitleLogic.Instance.suddenEnable[1];
+		Assert.True(Host.RunUntil(() => TitleLogic.Instance.newsDialog.gameObject.activeSelf, 10f));
+		Assert.Equal("TouchToStartTH", start.GetComponent<SpriteRenderer>().sprite.name);
+		var news = (List<News>)typeof(NewsLoader).GetField("newsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(TitleLogic.Instance.newsLoader);
+		News mar3 = news.Single(n => n.name == "Mar3");
+		Assert.Equal(new[] { false, true, false }, new[] { mar3.englishNews, mar3.thaiNews, mar3.japaneseNews }.Select(t => t.gameObject.activeSelf));
+		Host.Run(0.5f);
+		Tap(TitleScene.CloseNews);
+		Tap(TitleScene.Settings);
+		Assert.Equal("ตั้งค่า", Object.FindObjectOfType<SoundSettings>().GetComponent<V2Panel>().headerTextUI.text);
+
+		Host.LoadScene("SecretRoom");
+		Host.Step();
+		Assert.Equal("หอเกียรติยศ", SRTitleLabel.Instance.GetComponent<UILabel>().text);
+		OpenGame("Rocket", true);
+		Host.Run(1f);
+		Assert.Equal("CircleTitleTH", PauseScreen.Instance.circleTitle.spriteName);
+		AssertNoExceptions();
 	}
 
 	[Fact]
@@ -141,7 +171,7 @@ public class ServicesTests : GameTest
 	[Fact]
 	public void AnalyticsPausesWhenTheAppLosesFocusAndResumesOnReturn()
 	{
-		Host.Build(() => Kit.Add<AmazonAnalytics>("AmazonAnalytics"));
+		Host.LoadScene("ModeSelect");
 		Host.Step();
 
 		Host.ApplicationPause(true);

@@ -1,6 +1,8 @@
 // The title screen: the start tap, the intro with the news panel, the review prompt and its button, the
-// Facebook and memorial-hall buttons, and the volume sliders.
+// Facebook, memorial-hall, leaderboard and achievements buttons, the volume sliders and the language buttons.
+using System.Linq;
 using Example.Scenes;
+using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -100,6 +102,33 @@ public class TitleTests : GameTest
 
 		Assert.True(TitleLogic.Instance.newsDialog.gameObject.activeSelf);
 		Assert.True(InputUtility.disabledInput);
+	}
+
+	[Fact]
+	public void TheLeaderboardAndAchievementsButtonsOpenTheirPages()
+	{
+		TitleStart();
+
+		Tap(TitleScene.Leaderboard);
+		Tap(TitleScene.Achievements);
+
+		Assert.Equal(new[] { "Leaderboard", "Achievements" }, PlayGamesPlatform.Instance.ShownUI);
+	}
+
+	[Fact]
+	public void ALanguageButtonInTheSettingsSavesTheLanguageAndTheTitleComesBackFromTheSky()
+	{
+		TitleStart();
+		Tap(TitleScene.Settings);
+		int loads = Host.LoadedScenes.Count;
+
+		Tap(TitleScene.Japanese);
+
+		Assert.Equal(LanguageOption.Japanese, SettingsManager.language);
+		Assert.Equal("JP", PlayerPrefs.GetString("Language"));
+		Assert.Equal(new[] { "Title" }, Host.LoadedScenes.Skip(loads));
+		Assert.False(SceneTransitionManager.titleWithoutIntro);
+		AssertNoExceptions();
 	}
 
 	[Fact]

@@ -26,6 +26,10 @@ namespace Example.Scenes
 			pause.pauseAbove = Area("PauseAbove", PauseAbove, true, camera, pause.transform);
 			Kit.Fill(pause);
 			pause.blackFade.gameObject.AddComponent<UISprite>();
+			var toTitle = pause.circleTitle.gameObject.AddComponent<UISpriteLocalization>();
+			toTitle.englishSpriteName = "CircleTitleEN";
+			toTitle.thaiSpriteName = "CircleTitleTH";
+			toTitle.japaneseSpriteName = "CircleTitleJP";
 		}
 
 		static PSPauseArea Area(string name, Vector2 at, bool isReverse, Camera camera, Transform parent)

@@ -1,9 +1,9 @@
 // Builder of the "GameSelector" scene: GSLogic with its arrows, round labels, score pips, masks, game name label
 // and banner prefabs; the touch areas of the arrows (left and right of the middle) and of the centre banner; the
 // difficulty panel with its cursor and the challenge dialog (an AI match); the back button with its warning
-// panel; the play-count dialog behind a button at the top right; and the game intro (GameIntro, SlotGameManager
-// and its GIGameBanner prefab) that a chosen game starts. uGUI elements sit on an overlay canvas, so their
-// positions are screen pixels.
+// panel; the play-count dialog behind a button at the top right; the AP counter; and the game intro (GameIntro,
+// SlotGameManager and its GIGameBanner prefab) that a chosen game starts. uGUI elements sit on an overlay canvas,
+// so their positions are screen pixels.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -74,6 +74,7 @@ namespace Example.Scenes
 			logic.backButton = BackButton(ui.transform);
 			logic.backButton.SetActive(false);
 			PlayCountDialog(ui.transform);
+			Kit.Fill(Kit.Add<APCounter>("APCounter", ui.transform));
 			Kit.Fill(logic);
 
 			GameIntroPiece.Build(ui);

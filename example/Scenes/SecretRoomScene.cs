@@ -47,7 +47,10 @@ namespace Example.Scenes
 			var records = Kit.Obj("SRRecords", cam.transform).AddComponent<SRRecords>();
 			Kit.Fill(records);
 			records.setHeaderLabel.enabled = records.gameNamesLabel.enabled = records.playCountsLabel.enabled = false;
-			Label<SRTitleLabel>("SRTitleLabel", cam.transform);
+			var title = Label<SRTitleLabel>("SRTitleLabel", cam.transform).gameObject.AddComponent<LocalizedUILabel>();
+			title.englishText = "Memorial Hall";
+			title.thaiText = "หอเกียรติยศ";
+			title.japaneseText = "メモリアルホール";
 			Label<SRMessageLabel>("SRMessageLabel", cam.transform);
 
 			Walk("WalkLeft", WalkLeft, false, cam.transform);
@@ -95,11 +98,12 @@ namespace Example.Scenes
 			Clip(walk.ani, "WalkPress", 0.2f);
 		}
 
-		static void Label<T>(string name, Transform cam) where T : Component
+		static UILabel Label<T>(string name, Transform cam) where T : Component
 		{
 			var label = Kit.Add<UILabel>(name, cam);
 			label.gameObject.AddComponent<Animation>();
 			label.gameObject.AddComponent<T>();
+			return label;
 		}
 
 		/// <summary>The clip that the art gives an Animation, played when the code asks, never on its own.</summary>

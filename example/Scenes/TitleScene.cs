@@ -1,7 +1,8 @@
-// Builder of the "Title" scene: TitleLogic with its intro pieces, the touch-to-start sprite in the lower middle
-// with the review prompt over its right corner, the Facebook, link and memorial-hall sprites along the top, the
-// news dialog with its loader and embedded news, and the volume panel behind a uGUI settings button. uGUI
-// elements sit on an overlay canvas, so their positions are screen pixels.
+// Builder of the "Title" scene: TitleLogic with its intro pieces, the touch-to-start sprite (one per language) in
+// the lower middle with the review prompt over its right corner, the Facebook, link and memorial-hall sprites and
+// the uGUI leaderboard and achievements buttons along the top, the news dialog with its loader and embedded news,
+// and the settings panel (volume sliders, language buttons) behind a uGUI settings button. uGUI elements sit on
+// an overlay canvas, so their positions are screen pixels.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -16,7 +17,9 @@ namespace Example.Scenes
 		public static readonly Vector2 Start = new Vector2(360, 300), Review = new Vector2(560, 440),
 			Facebook = new Vector2(60, 1220), Link = new Vector2(180, 1220), Settings = new Vector2(540, 1220),
 			MemorialHall = new Vector2(660, 1220), CloseNews = new Vector2(640, 1040), CloseSettings = new Vector2(640, 900),
-			NewsArea = new Vector2(360, 850), ReadMore = new Vector2(360, 720);
+			NewsArea = new Vector2(360, 850), ReadMore = new Vector2(360, 720), Leaderboard = new Vector2(300, 1220),
+			Achievements = new Vector2(420, 1220), English = new Vector2(200, 560), Thai = new Vector2(360, 560),
+			Japanese = new Vector2(520, 560);
 		public static readonly Vector2[] Thumbnails = { new Vector2(120, 600), new Vector2(240, 600), new Vector2(360, 600), new Vector2(480, 600), new Vector2(600, 600) };
 
 		public static void Build()
@@ -46,6 +49,10 @@ namespace Example.Scenes
 			touch.reviewBoundary = review;
 			touch.transition = title.transition;
 			touch.touched = start.GetComponent<Animation>();
+			var startSprites = start.gameObject.AddComponent<SpriteRendererLocalization>();
+			startSprites.englishSprite = Kit.BlankSprite("TouchToStartEN");
+			startSprites.thaiSprite = Kit.BlankSprite("TouchToStartTH");
+			startSprites.japaneseSprite = Kit.BlankSprite("TouchToStartJP");
 			title.suddenEnable = new[] { title.logo.gameObject, start.gameObject };
 
 			var facebook = Kit.Sprite("FacebookButton", Facebook.x, Facebook.y, 100f).gameObject.AddComponent<FacebookButton>();
@@ -58,6 +65,9 @@ namespace Example.Scenes
 			hall.touchAnimation = hall.GetComponent<Animation>();
 			hall.newsDialog = title.newsDialog;
 			Kit.Fill(hall);
+			var gameCenter = Kit.Add<GCButton>("GCButton");
+			Kit.UIButton("LeaderboardButton", null, Leaderboard).onClick.AddListener(gameCenter.ShowLeaderboard);
+			Kit.UIButton("AchievementsButton", null, Achievements).onClick.AddListener(gameCenter.ShowAchievements);
 
 			var soundPanel = Kit.Panel("SoundSettingsPanel");
 			soundPanel.GetComponent<InteractableGroup>().interactables = new Selectable[] { settings };
@@ -69,10 +79,18 @@ namespace Example.Scenes
 			sound.mixer = title.mixer;
 			Kit.UIButton("CloseButton", soundPanel.dialogButtons.transform, CloseSettings).onClick.AddListener(soundPanel.HidePanel);
 			settings.onClick.AddListener(soundPanel.ShowPanel);
+			var header = soundPanel.headerTextUI.gameObject.AddComponent<StringLocalizedToText>();
+			header.toText.englishText = "Settings";
+			header.toText.thaiText = "ตั้งค่า";
+			header.toText.japaneseText = "設定";
+			var language = soundPanel.gameObject.AddComponent<LanguageChanger>();
+			Kit.UIButton("EnglishButton", soundPanel.content.transform, English).onClick.AddListener(language.ChangeLanguageToEnglish);
+			Kit.UIButton("ThaiButton", soundPanel.content.transform, Thai).onClick.AddListener(language.ChangeLanguageToThai);
+			Kit.UIButton("JapaneseButton", soundPanel.content.transform, Japanese).onClick.AddListener(language.ChangeLanguageToJapanese);
 		}
 
 		/// <summary>The news panel: a NewsDialog with five thumbnail toggles (the first on) whose news show in one
-		/// area, its close button, and the embedded news prefab.</summary>
+		/// area, its close button, and the embedded news prefab (one news keeps only its language's text on).</summary>
 		static V2Panel NewsDialog(NewsLoader loader, Selectable behind)
 		{
 			var panel = Kit.Panel("NewsDialog");
@@ -101,13 +119,17 @@ namespace Example.Scenes
 			loader.newsEmbedded = Host.Prefab("NewsEmbedded");
 			loader.newsEmbedded.AddComponent<NewsBundle>();
 			EmbeddedNews(loader.newsEmbedded.transform, "Jan12", "12/1/2016 10:00");
-			EmbeddedNews(loader.newsEmbedded.transform, "Mar3", "3/3/2016 9:00");
+			var mar3 = EmbeddedNews(loader.newsEmbedded.transform, "Mar3", "3/3/2016 9:00");
+			var shown = mar3.gameObject.AddComponent<LanguageSetActive>();
+			shown.englishGameObject = mar3.englishNews.gameObject;
+			shown.thaiGameObject = mar3.thaiNews.gameObject;
+			shown.japaneseGameObject = mar3.japaneseNews.gameObject;
 			return panel;
 		}
 
 		/// <summary>One news of the embedded prefab: its text in each language (named e.g. "Mar3EN"), each with a
 		/// button under it that opens the news's link.</summary>
-		static void EmbeddedNews(Transform bundle, string name, string date)
+		static News EmbeddedNews(Transform bundle, string name, string date)
 		{
 			var news = Kit.Obj(name, bundle).AddComponent<News>();
 			news.date = date;
@@ -123,6 +145,7 @@ namespace Example.Scenes
 			news.englishNews = texts[0];
 			news.thaiNews = texts[1];
 			news.japaneseNews = texts[2];
+			return news;
 		}
 
 	}
