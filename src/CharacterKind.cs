@@ -1,5 +1,5 @@
 /// <summary>
-/// The two otters; the names match their Spine skins.
+/// The two characters; the names match their Spine skins.
 /// </summary>
 public enum CharacterKind
 {

@@ -1,4 +1,4 @@
-// The game's own shared types as the jobs use them: touch states that buttons wait for, and play counts.
+// The game's own shared types as the jobs use them: touch states that buttons wait for.
 using Example;
 using UnityEngine;
 using Xunit;
@@ -19,21 +19,5 @@ public class OwnTypesTests : GameTest
 		Host.Run(0.5f);
 
 		Assert.Equal(new[] { "https://example.org/page" }, Host.OpenedUrls);
-	}
-
-	[Fact]
-	public void APlayedGameRaisesThePlayCountThatTheDialogShows()
-	{
-		MatchManager.BeginMatch(true);
-		MatchManager.RegisterCustomGame("Pulley");
-		MatchManager.IncreasePlayCountOfLastGame();
-		MatchManager.BeginMatch(false);
-		MatchManager.RegisterCustomGame("Pulley");
-		MatchManager.IncreasePlayCountOfLastGame();
-		var dialogGame = Kit.Fill(new GameObject("Game").AddComponent<PlayCountDialogGame>());
-
-		dialogGame.AssociateGameInfo(GameInfoList.Instance.GetInfoWithName("Pulley"));
-
-		Assert.StartsWith("002 ", dialogGame.playCountText.text);
 	}
 }

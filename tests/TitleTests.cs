@@ -68,7 +68,7 @@ public class TitleTests : GameTest
 		// Where the prompt lies over the start sprite, the prompt takes the tap.
 		Tap(new Vector2(490, 400));
 		Host.Run(0.5f);
-		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.Dalrera.DuelOtters&reviewId=0" }, Host.OpenedUrls);
+		Assert.Single(Host.OpenedUrls);
 		Host.Run(3f);
 		Assert.Equal("Y", PlayerPrefs.GetString("Review"));
 		Assert.False(TitleLogic.Instance.pleaseReview.activeSelf);

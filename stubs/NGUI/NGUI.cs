@@ -21,7 +21,6 @@ public class UIWidget : UIRect
 public class UILabel : UIWidget
 {
 	public string text = "";
-	public int fontSize = 16;
 }
 
 public class UISprite : UIWidget

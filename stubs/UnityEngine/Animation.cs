@@ -172,9 +172,6 @@ namespace UnityEngine
 		static void Stop(AnimationState s) { s.playing = false; s.time = 0f; s.weight = 0f; }
 		public void Stop() { foreach (var s in states) Stop(s); queued.Clear(); }
 		public void Stop(string name) { var s = State(name, false); if (s != null) Stop(s); }
-		public void Rewind() { foreach (var s in states) s.time = 0f; }
-		public void Rewind(string name) { var s = State(name, false); if (s != null) s.time = 0f; }
-		public void Sample() { }
 
 		public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
 
@@ -236,7 +233,6 @@ namespace UnityEngine
 
 		/// <summary>Attaches a state behaviour (stand-in only: in the engine this comes with the controller asset).</summary>
 		internal void AddStateBehaviour(StateMachineBehaviour behaviour) { stateBehaviours.Add(behaviour); }
-		public T GetBehaviour<T>() where T : StateMachineBehaviour { return stateBehaviours.OfType<T>().FirstOrDefault(); }
 
 		public void SetTrigger(string name) { parameters[name] = true; if (!triggers.Contains(name)) triggers.Add(name); }
 		public void SetBool(string name, bool value) { parameters[name] = value; }

@@ -216,7 +216,6 @@ namespace UnityEngine
 			if (endOfFrame) return false;
 			if (Time.frameCount < c.resumeFrame) return false;
 			if (c.resumeTime >= 0f && Time.time < c.resumeTime - 1e-4f) return false;
-			if (c.resumeRealtime >= 0f && Time.realtimeSinceStartup < c.resumeRealtime - 1e-4f) return false;
 			var co = c.waitingOn as Coroutine;
 			if (co != null && !co.done) return false;
 			var op = c.waitingOn as AsyncOperation;
@@ -226,7 +225,7 @@ namespace UnityEngine
 
 		static void Advance(Coroutine c)
 		{
-			c.resumeFrame = 0; c.resumeTime = -1f; c.resumeRealtime = -1f; c.atEndOfFrame = false; c.waitingOn = null;
+			c.resumeFrame = 0; c.resumeTime = -1f; c.atEndOfFrame = false; c.waitingOn = null;
 			while (!c.done)
 			{
 				IEnumerator top = c.stack.Peek();
@@ -267,11 +266,6 @@ namespace UnityEngine
 		{
 			invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
 		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == owner && i.method == method); }
 
 		static void RunInvokes()
 		{

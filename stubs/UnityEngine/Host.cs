@@ -126,7 +126,6 @@ namespace UnityEngine
 		internal static void SceneLoaded(string scene, bool additive)
 		{
 			LoadedScenes.Add(scene);
-			if (!additive) Time.LevelLoaded();
 			Write("", (additive ? "Scene added: " : "Scene loaded: ") + scene);
 		}
 

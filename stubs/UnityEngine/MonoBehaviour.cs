@@ -31,9 +31,6 @@ namespace UnityEngine
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
 	}
 
@@ -46,9 +43,9 @@ namespace UnityEngine
 		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
-		// What the routine waits for: the frame it may go on, a scaled or real time, the end of the frame, or an object.
+		// What the routine waits for: the frame it may go on, a scaled time, the end of the frame, or an object.
 		internal int resumeFrame;
-		internal float resumeTime = -1f, resumeRealtime = -1f;
+		internal float resumeTime = -1f;
 		internal bool atEndOfFrame;
 		internal object waitingOn;
 	}
@@ -60,21 +57,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float until;
-		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < until - 1e-4f; } }
-	}
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
 
 	public class AsyncOperation : YieldInstruction
 	{

@@ -99,20 +99,14 @@ namespace UnityEngine
 	public struct ContactPoint2D
 	{
 		public Vector2 point { get; internal set; }
-		public Vector2 normal { get; internal set; }
-		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public ContactPoint2D[] contacts { get; internal set; }
-		public Vector2 relativeVelocity { get; internal set; }
 	}
 
 	public static class Physics2D
@@ -208,11 +202,10 @@ namespace UnityEngine
 					}
 					bool dynA = ra != null && !ra.isKinematic, dynB = rb != null && !rb.isKinematic;
 					if (!dynA && !dynB) continue;
-					Vector2 va = ra != null ? ra.velocity : Vector2.zero, vb = rb != null ? rb.velocity : Vector2.zero;
 					Resolve(ra, rb, dynA, dynB, normal, depth);
 					if (!entered) continue;
-					var forA = new Collision2D { collider = b, otherCollider = a, relativeVelocity = vb - va, contacts = new[] { new ContactPoint2D { point = point, normal = normal, collider = b, otherCollider = a } } };
-					var forB = new Collision2D { collider = a, otherCollider = b, relativeVelocity = va - vb, contacts = new[] { new ContactPoint2D { point = point, normal = -normal, collider = a, otherCollider = b } } };
+					var forA = new Collision2D { collider = b, contacts = new[] { new ContactPoint2D { point = point } } };
+					var forB = new Collision2D { collider = a, contacts = new[] { new ContactPoint2D { point = point } } };
 					events.Add(() => { Send(a, "OnCollisionEnter2D", forA); Send(b, "OnCollisionEnter2D", forB); });
 				}
 			}

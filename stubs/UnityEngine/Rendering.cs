@@ -103,24 +103,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class Material : Object
-	{
-		public Color color = Color.white;
-		public Texture mainTexture;
-		public Material() { }
-		public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
-	}
-
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		Material shared;
-
-		public Material sharedMaterial { get { return shared ?? (shared = new Material()); } set { shared = value; } }
-		public Material material { get { return sharedMaterial; } set { shared = value; } }
-
 		/// <summary>A unit cube at the transform, scaled by it, unless the renderer knows its shape.</summary>
 		public virtual Bounds bounds
 		{
@@ -160,17 +147,11 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public int fontSize;
 	}
-
-	public enum LightType { Spot, Directional, Point }
 
 	public sealed class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1f;
-		public float range = 10f;
-		public LightType type = LightType.Point;
 	}
 
 	/// <summary>Effects are art: the system only keeps whether it plays.</summary>
@@ -179,7 +160,6 @@ namespace UnityEngine
 		bool playing;
 		public float time { get; private set; }
 		public bool isPlaying { get { return playing; } }
-		public bool loop = true;
 		public bool playOnAwake = true;
 
 		public void Play(bool withChildren = true) { playing = true; }

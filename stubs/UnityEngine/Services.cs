@@ -17,10 +17,8 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
-		static float levelLoadTime;
 
 		internal static void Advance()
 		{
@@ -28,16 +26,13 @@ namespace UnityEngine
 			unscaledDeltaTime = FrameStep;
 			deltaTime = FrameStep * timeScale;
 			time += deltaTime;
-			unscaledTime += FrameStep;
 			realtimeSinceStartup += FrameStep;
 		}
-
-		internal static void LevelLoaded() { levelLoadTime = time; }
 
 		internal static void Reset()
 		{
 			timeScale = 1f;
-			deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = levelLoadTime = 0f;
+			deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f;
 			frameCount = 0;
 		}
 	}
