@@ -93,11 +93,7 @@ public class AirHockeyTests : GameTest
 	public void TheUpperSliderMovesTheUpperHeadOnlyInATwoPlayerGame(bool ai)
 	{
 		Open(ai);
-		Host.TouchDown(AirHockeyScene.ButtonAbove.x, AirHockeyScene.ButtonAbove.y, 1);
-		Host.Step();
-		for (float x = 380f; x <= 620f; x += 20f, Host.Step()) Host.TouchMove(x, AirHockeyScene.ButtonAbove.y, 1);
-		Host.TouchUp(1);
-		Host.Step();
+		Drag(AirHockeyScene.ButtonAbove, new Vector2(620f, AirHockeyScene.ButtonAbove.y));
 		Assert.Equal(ai ? 0f : AHButton.maxX, Logic.playerAbove.characterHead.transform.position.x, 3);
 		AssertNoExceptions();
 	}
