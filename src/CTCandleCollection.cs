@@ -11,8 +11,10 @@ public class CTCandleCollection : SingletonMonobehaviour<CTCandleCollection> {
     int aboveCounter = 0;
     int belowCounter = 0;
 
-    //Called in the middle of game when CTCatchingArea catches the smallCookie
-    public void Spawn(bool top){
+    //Called in the middle of game when CTCatchingArea catches the smallCookie; false once that side's candles are all lit
+    public bool Spawn(bool top){
+        if(top ? aboveCounter >= aboves.Length : belowCounter >= belows.Length)
+            return false;
         if(top){
             aboves[aboveCounter].Begin();
             aboveCounter++;
@@ -20,6 +22,7 @@ public class CTCandleCollection : SingletonMonobehaviour<CTCandleCollection> {
             belows[belowCounter].Begin();
             belowCounter++;
         }
+        return true;
     }
 
     //Called in the middle of game to speed up CTCandleKuns

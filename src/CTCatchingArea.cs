@@ -9,12 +9,13 @@ public class CTCatchingArea : MonoBehaviour {
         foreach(CTSmallCookie c in CTSmallCookie.AllSmallCookies){
             //If smallCookies has collided with this area
             if(GetComponent<Collider>().bounds.Contains(c.gameObject.transform.position)){
+                //A side whose candles are all lit scores no more
                 if(upper){
-                    SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2++;
-                    SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(true);
+                    if(SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(true))
+                        SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2++;
                 }else{
-                    SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1++;
-                    SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(false);
+                    if(SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(false))
+                        SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1++;
                 }
                 SoundEffectSource<SoundEffectPlayer>.Instance.PlayCollect(555f);
                 c.Dest();

@@ -104,6 +104,43 @@ public class CookieTapTests : GameTest
 	}
 
 	[Fact]
+	public void PiecesLandingTogetherOnTheLastCandleScoreNoMoreThanTheRow()
+	{
+		StartGame();
+		var area = UnityEngine.Object.FindObjectsOfType<CTCatchingArea>().First(a => !a.upper);
+		Func<CTSmallCookie[]> pieces = () => CTSmallCookie.AllSmallCookies.Where(p => !p.reversedSide).ToArray();
+		Func<CTCookie[]> normals = () => CTMainLogic.objs.Where(c => Live(c) && !c.special && !c.super && OnScreen(c).x > 60 && OnScreen(c).x < 660).ToArray();
+		// P1 taps normal cookies, three pieces each, up to three candles short of the row; then two at once.
+		int last = CookieTapScene.CandlesPerSide - 3;
+		float end = Time.time + 60f;
+		while (Time.time < end)
+		{
+			int score = ScoreManager.Instance.ScoreP1, inAir = pieces().Length;
+			var cookies = normals();
+			if (score == last && inAir == 0 && cookies.Length >= 2) { TapOn(cookies[0]); TapOn(cookies[1]); break; }
+			if (score + inAir < last && cookies.Length > 0) TapOn(cookies[0]);
+			else Host.Step();
+		}
+		Assert.Equal(6, pieces().Length);
+		// Their pieces land two first, then the other four together on the last candle.
+		Action<int> land = count =>
+		{
+			foreach (var piece in pieces().Take(count))
+				piece.transform.position = area.GetComponent<Collider>().bounds.center;
+			Host.Step();
+		};
+		land(2);
+		Assert.Equal(CookieTapScene.CandlesPerSide - 1, ScoreManager.Instance.ScoreP1);
+		land(4);
+		Assert.True(RunUntilScene("Result", 20f));
+
+		Assert.Single(Host.LoadedScenes, s => s == "Result");
+		Assert.Equal(CookieTapScene.CandlesPerSide, ResultInfo("p1Score"));
+		Assert.Equal(1, ResultInfo("judgment"));
+		AssertNoExceptions();
+	}
+
+	[Fact]
 	public void AMissedTapExplodesNothing()
 	{
 		StartGame();
