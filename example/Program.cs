@@ -36,7 +36,8 @@ namespace Example
 					float from = float.Parse(span[0], CultureInfo.InvariantCulture), to = float.Parse(span[1], CultureInfo.InvariantCulture);
 					int finger = fingers++;
 					events.Add(Tuple.Create(from, "hold " + at[0], (Action)(() => Host.TouchDown(p.x, p.y, finger))));
-					events.Add(Tuple.Create(to, "release " + at[0], (Action)(() => Host.TouchUp(finger))));
+					// A drag's last move is at the second point, a frame before the finger lifts.
+					events.Add(Tuple.Create(to, "release " + at[0], (Action)(() => { if (p != p2) { Host.TouchMove(p2.x, p2.y, finger); Host.Step(); } Host.TouchUp(finger); })));
 					if (p != p2) eachFrame.Add(() =>
 					{
 						float t = Time.realtimeSinceStartup;

@@ -158,8 +158,13 @@ public class ResultTests : GameTest
 		Host.Step();
 		UnityAdsHelper.MakeReadyForTest("rewardedVideoZone");
 		SceneTransitionManager.ToAdsAndGameSelector();
-		Host.Run(0.5f);
+		// A tap as the panel opens is refused by it and plays nothing; the next one plays the ad.
+		Host.Run(0.25f);
 		Tap(AdsScreenScene.Watch);
+		Host.Run(0.35f);
+		Tap(AdsScreenScene.Watch);
+		Host.Run(0.3f);
+		Assert.Equal("Ads", Application.loadedLevelName);
 		Assert.True(RunUntilScene("GameSelector", 1f));
 		var selector = Object.FindObjectOfType<GSLogic>();
 		Assert.True(Host.RunUntil(() => selector.backButton.activeSelf, 10f));

@@ -102,6 +102,9 @@ public class TitleTests : GameTest
 
 		Assert.True(TitleLogic.Instance.newsDialog.gameObject.activeSelf);
 		Assert.True(InputUtility.disabledInput);
+		// The buttons behind the panel take no tap while it is open.
+		Tap(TitleScene.Leaderboard);
+		Assert.Empty(PlayGamesPlatform.Instance.ShownUI);
 	}
 
 	[Fact]
@@ -134,6 +137,11 @@ public class TitleTests : GameTest
 	[Fact]
 	public void ADraggedSliderSetsTheMixerAndTheNextRunAppliesIt()
 	{
+		// The README's drag in the example program ends on the music slider's middle.
+		Assert.Equal(0, Example.Program.Main(new[] { "Title", "--seconds", "5", "--tap", "540,1220@2", "--hold", "540,800:360,800@3-4" }));
+		Relaunch();
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("bgmVolume"));
+
 		TitleStart();
 		Tap(TitleScene.Settings);
 		Host.Step();

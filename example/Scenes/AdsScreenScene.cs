@@ -1,5 +1,5 @@
-// Builder of the "Ads" scene: AdsScene with its panel offering the rewarded video, whose button shows the ad and
-// closes the panel (which turns input back on).
+// Builder of the "Ads" scene: AdsScene with its panel offering the rewarded video, whose button closes the panel
+// (which turns input back on); the panel's close shows the ad, so a tap the panel refuses plays nothing.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -20,8 +20,8 @@ namespace Example.Scenes
 			var ads = Kit.Obj("AdsScene").AddComponent<AdsScene>();
 			ads.panel = Kit.Panel("AdsPanel", ads.transform);
 			var watch = Kit.UIButton("WatchButton", ads.panel.dialogButtons.transform, Watch);
-			watch.onClick.AddListener(ads.ShowAds);
 			watch.onClick.AddListener(ads.panel.HidePanel);
+			ads.panel.onPanelHide.AddListener(ads.ShowAds);
 		}
 	}
 }

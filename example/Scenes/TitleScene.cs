@@ -42,7 +42,12 @@ namespace Example.Scenes
 			title.pleaseReview.SetActive(false);
 			title.newsLoader = Kit.Obj("NewsLoader").AddComponent<NewsLoader>();
 			var settings = Kit.UIButton("SettingsButton", null, Settings);
-			title.newsDialog = NewsDialog(title.newsLoader, settings);
+			var gameCenter = Kit.Add<GCButton>("GCButton");
+			var leaderboard = Kit.UIButton("LeaderboardButton", null, Leaderboard);
+			leaderboard.onClick.AddListener(gameCenter.ShowLeaderboard);
+			var achievements = Kit.UIButton("AchievementsButton", null, Achievements);
+			achievements.onClick.AddListener(gameCenter.ShowAchievements);
+			title.newsDialog = NewsDialog(title.newsLoader, settings, leaderboard, achievements);
 			Kit.Fill(title);
 
 			var start = Kit.Sprite("TouchToStart", Start.x, Start.y, 300f);
@@ -67,12 +72,9 @@ namespace Example.Scenes
 			hall.touchAnimation = hall.GetComponent<Animation>();
 			hall.newsDialog = title.newsDialog;
 			Kit.Fill(hall);
-			var gameCenter = Kit.Add<GCButton>("GCButton");
-			Kit.UIButton("LeaderboardButton", null, Leaderboard).onClick.AddListener(gameCenter.ShowLeaderboard);
-			Kit.UIButton("AchievementsButton", null, Achievements).onClick.AddListener(gameCenter.ShowAchievements);
 
 			var soundPanel = Kit.Panel("SoundSettingsPanel");
-			soundPanel.GetComponent<InteractableGroup>().interactables = new Selectable[] { settings };
+			soundPanel.GetComponent<InteractableGroup>().interactables = new Selectable[] { settings, leaderboard, achievements };
 			var sound = soundPanel.gameObject.AddComponent<SoundSettings>();
 			sound.bgmSlider = Kit.UI<Slider>("BgmSlider", soundPanel.content.transform, BgmSlider, SliderSize);
 			sound.sfxSlider = Kit.UI<Slider>("SfxSlider", soundPanel.content.transform, SfxSlider, SliderSize);
@@ -93,10 +95,10 @@ namespace Example.Scenes
 
 		/// <summary>The news panel: a NewsDialog with five thumbnail toggles (the first on) whose news show in one
 		/// area, its close button, and the embedded news prefab (one news keeps only its language's text on).</summary>
-		static V2Panel NewsDialog(NewsLoader loader, Selectable behind)
+		static V2Panel NewsDialog(NewsLoader loader, params Selectable[] behind)
 		{
 			var panel = Kit.Panel("NewsDialog");
-			panel.GetComponent<InteractableGroup>().interactables = new[] { behind };
+			panel.GetComponent<InteractableGroup>().interactables = behind;
 			var dialog = panel.gameObject.AddComponent<NewsDialog>();
 			var group = panel.content.AddComponent<ToggleGroup>();
 			dialog.thumbnails = new NewsNavigation[5];
