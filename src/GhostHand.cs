@@ -114,8 +114,10 @@ public class GhostHand : SingletonMonobehaviour<GhostHand> {
 		touchAnimation.Play();
 		yield return new WaitForSeconds(pressDownTime);
 
-		yield return StartCoroutine(MoveToRoutine(middlePoint, moveTime / 2f, callbackActionHalf));
-		yield return StartCoroutine(MoveToRoutine(destination, moveTime / 2f, callbackActionFull));
+		moveToRoutine = MoveToRoutine(middlePoint, moveTime / 2f, callbackActionHalf);
+		yield return StartCoroutine(moveToRoutine);
+		moveToRoutine = MoveToRoutine(destination, moveTime / 2f, callbackActionFull);
+		yield return StartCoroutine(moveToRoutine);
 
 		yield return new WaitForSeconds(pressDownTime);
 		normalHand.enabled = true;

@@ -29,6 +29,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 	[HideInInspector]
 	public bool IsPause;
 	bool isCountdown;
+	IEnumerator floatingCircle;
 
 	public bool UseCountdown=true;
 
@@ -83,7 +84,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 			}
 		}
 
-		// Ignores taps once the countdown starts, so resume or quit cannot be triggered twice.
+		// Ignores taps once resume or quit starts, so neither can be triggered twice.
 		if (IsPause && !isCountdown && Input.GetMouseButtonDown(0))
 		{
 			if (InputUtility.IsScreenPositionInSprite(Input.mousePosition, touchAreaResume, pauseCamera))
@@ -111,6 +112,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 
 	IEnumerator CRGoToTitle()
 	{
+		isCountdown=true;
 		SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
 
 		if (SceneTransitionManager.isSelectingGames)
@@ -232,7 +234,8 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 		// From here on only unscaled or real-time waits progress.
 		Time.timeScale=0;
 
-		StartCoroutine(CRPlayFloatingCircle());
+		floatingCircle=CRPlayFloatingCircle();
+		StartCoroutine(floatingCircle);
 		SoundEffectSource<SoundEffectPlayer>.Instance.PlayPause();
 
 		if (isReverse)
@@ -282,6 +285,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 		StartCoroutine(ie);
 		yield return StartCoroutine(WaitForRealSecond(0.3f));
 		StopCoroutine(ie);
+		if (floatingCircle!=null) StopCoroutine(floatingCircle);
 
 		// The countdown runs with the overlay hidden but time still frozen.
 		screen.gameObject.SetActive(false);

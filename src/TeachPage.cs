@@ -32,6 +32,7 @@ public class TeachPage : MonoBehaviour
 	public void SlideIn(Vector3 moveToBeforeSlide)
     {
         gameObject.SetActive(true);
+        slidedOut = false;
         Vector3 p = t.position;
         p.x = moveToBeforeSlide.x;
         p.y = moveToBeforeSlide.y;

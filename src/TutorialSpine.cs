@@ -47,6 +47,7 @@ public class TutorialSpine : DuelOttersSpine {
     }
 
     public void RunAway() {
+        this.StopAllCoroutines();
         this.ani.Play( TutorialSpine.cRunAwayName );
         this.PlaySpine( TutorialSpine.runAwayName, true, 0.8f );
     }

@@ -164,6 +164,43 @@ public class TutorialTests : GameTest
 	}
 
 	[Fact]
+	public void APageSlidInAgainPlaysItsEffectsAgain()
+	{
+		TutorialModule tutorial = OpenGame(false);
+		TeachPage page = tutorial.teachPagesDown[0];
+		SpriteRenderer glow = Kit.Sprite("Glow", 360, 320, 100f, page.transform);
+		glow.GetComponent<Animation>().AddClip(Host.Clip("PageGlow", 1f), "PageGlow");
+		page.pageAnimations = new[] { glow.gameObject.AddComponent<FXAnimation>() };
+		Tap(Below);
+
+		page.SlideIn(tutorial.imagePositionBelow.position);
+		Host.Run(0.2f);
+		Assert.True(glow.enabled);
+	}
+
+	[Fact]
+	public void AWarpDuringASwipeStopsTheSwipesMoveAndItsCallback()
+	{
+		GhostHand hand = null;
+		GhostHandTester tester = null;
+		Host.Build(() =>
+		{
+			hand = Kit.Fill(Kit.Add<GhostHand>("GhostHand"));
+			tester = Kit.Add<GhostHandTester>("Tester");
+			tester.target = Kit.Obj("Target", null, new Vector3(-2f, 0f, 0f)).transform;
+			tester.target2 = Kit.Obj("Target2", null, new Vector3(2f, 3f, 0f)).transform;
+		});
+		Host.PressKey(KeyCode.V);
+		// The 0.2 s swipe presses for 0.06 s, then moves; C warps during the move's first half.
+		Host.Run(0.05f);
+		Host.PressKey(KeyCode.C);
+		Host.Run(0.5f);
+
+		Assert.Equal(tester.target.position, hand.transform.position);
+		Assert.DoesNotContain("Arrived!", Host.Log);
+	}
+
+	[Fact]
 	public void OnThePagesOneTapPausesWithoutTurningAPageAndResumeNeedsNoCountdown()
 	{
 		TutorialModule tutorial = OpenGame(false);
@@ -219,6 +256,22 @@ public class TutorialTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		CustomEvent quit = DOAWS.AnalyticsManager.RecordedEvents.Last();
 		Assert.Equal("Quit Mode=TwoPlayers SystemGameName=Pulley MatchScoreLower=0 MatchScoreUpper=0", quit.ToString());
+	}
+
+	[Fact]
+	public void TapsDuringTheQuitNeitherQuitAgainNorResume()
+	{
+		PlayToGo(true);
+		DoubleTap(AdditiveGameScene.PauseBelow);
+		Tap(AdditiveGameScene.ToTitle);
+		Host.Run(0.5f);
+		Tap(AdditiveGameScene.ToTitle);
+		Tap(AdditiveGameScene.Resume);
+		Host.Run(0.4f);
+		Assert.True(Pause.screen.gameObject.activeSelf);
+
+		Assert.True(RunUntilScene("GameSelector", 2f));
+		Assert.Single(DOAWS.AnalyticsManager.RecordedEvents, e => e.ToString().StartsWith("Quit "));
 	}
 
 	[Fact]
