@@ -37,6 +37,7 @@ public class NewsLoader : MonoBehaviour
                     // callback with data
                     byte[] temp = new byte[response.ResponseStream.Length];
                     response.ResponseStream.Read(temp, 0, temp.Length);
+                    response.ResponseStream.Dispose();
                     callback(temp, param);
                 }
             }
@@ -104,8 +105,8 @@ public class NewsLoader : MonoBehaviour
 		{
 			// UPDATE CACHE
 			
-			// unload embedded
-			foreach (News n in newsList) Destroy(n.GetNews.gameObject);
+			// unload embedded and cached: the content in the slots and the copy each news came in
+			foreach (News n in newsList) { Destroy(n.GetNews.gameObject); Destroy(n.transform.root.gameObject); }
 			newsList.Clear();
 			// The list is rebuilt from embedded news so downloaded items are not listed twice.
 			LoadNewsEmbedded();
@@ -121,8 +122,9 @@ public class NewsLoader : MonoBehaviour
             PlayerPrefs.SetString(PlayerPrefsKeys.newsLastUpdated, allDateTime.ToString(dateFormat));
 
             Debug.Log("Getting add-on news.");
-            Debug.Log("Android fetching...");
-            GetBytesFromS3<string>(androidAddOnName, LoadNewsFromBytes, newsAddOnBundleGameObjectName);
+            bool ios = Application.platform == RuntimePlatform.IPhonePlayer;
+            Debug.Log(ios ? "iOS fetching..." : "Android fetching...");
+            GetBytesFromS3<string>(ios ? iosAddOnName : androidAddOnName, LoadNewsFromBytes, newsAddOnBundleGameObjectName);
         }
 		else
 		{
@@ -182,7 +184,7 @@ public class NewsLoader : MonoBehaviour
         }
         neweEmbeddedObj.SetActive(false);
         // Shows embedded news at once; downloaded news is added on top later.
-        newsDialog.FillNewsSlot(newsList);
+        if (newsDialog != null) newsDialog.FillNewsSlot(newsList);
     }
 
 }

@@ -70,7 +70,15 @@ public class PlayerData {
             using (var cryptoStream = new CryptoStream(file, provider.CreateDecryptor(key, iv), CryptoStreamMode.Read))
             {
                 var bf = new BinaryFormatter();
-                data = (PlayerData)bf.Deserialize(cryptoStream);
+                try
+                {
+                    data = (PlayerData)bf.Deserialize(cryptoStream);
+                }
+                catch (System.Exception)
+                {
+                    // A damaged file (e.g. cut short by a Save that never finished) gives fresh data,
+                    // which the next Save writes over it.
+                }
             }
             file.Close();
             return data;

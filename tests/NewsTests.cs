@@ -1,8 +1,10 @@
 // The news on the title: embedded news, the sample bucket (tests/Data/bucket), the cached bundle, the
 // dialog's navigation and a news link.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Example.Scenes;
 using UnityEngine;
 using Xunit;
@@ -36,6 +38,13 @@ public class NewsTests : GameTest
 
 	static int Fetches { get { return Host.Log.Count(line => line == "Getting news from server."); } }
 
+	/// <summary>The copies of a news bundle left in the scene; they lie inactive, so only the engine's own list holds them.</summary>
+	static int Copies(string bundle)
+	{
+		var objects = (List<GameObject>)typeof(GameObject).Assembly.GetType("UnityEngine.Engine").GetField("objects", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		return objects.Count(g => g != null && g.name == bundle + "(Clone)");
+	}
+
 	[Fact]
 	public void TheTitleShowsEmbeddedAndFetchedNewsNewestFirstAndCachesTheBundle()
 	{
@@ -66,6 +75,37 @@ public class NewsTests : GameTest
 		Assert.Equal(2, Fetches);
 		Assert.Equal(new[] { "Apr1EN", "Mar3EN", "Feb20EN", "Jan12EN" }, Shown());
 		Assert.Equal("2/4/2016 9:00", PlayerPrefs.GetString("newsLastUpdated"));
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void ANewerDateLeavesOneCopyOfTheEmbeddedAndTheFetchedNews()
+	{
+		string bucket = SampleBucket();
+		TitleStart();
+		File.WriteAllText(Path.Combine(bucket, "Metadata"), "2/4/2016 9:00");
+
+		TitleStart();
+
+		Assert.Equal(2, Fetches);
+		Assert.Equal(new[] { "Apr1EN", "Mar3EN", "Feb20EN", "Jan12EN" }, Shown());
+		Assert.Equal(1, Copies("NewsEmbedded"));
+		Assert.Equal(1, Copies("NewsAddOnBundle"));
+		AssertNoExceptions();
+	}
+
+	[Fact]
+	public void OnIOSTheNewsComeFromTheIOSBundle()
+	{
+		string bucket = SampleBucket();
+		Directory.Move(Path.Combine(bucket, "AssetBundles", "Android"), Path.Combine(bucket, "AssetBundles", "iOS"));
+		Application.platform = RuntimePlatform.IPhonePlayer;
+
+		TitleStart();
+
+		Assert.Equal(new[] { "Apr1EN", "Mar3EN", "Feb20EN", "Jan12EN" }, Shown());
+		byte[] bundle = File.ReadAllBytes(Path.Combine(bucket, "AssetBundles", "iOS", "newsaddon"));
+		Assert.Equal(Convert.ToBase64String(bundle), PlayerPrefs.GetString("newsCached"));
 		AssertNoExceptions();
 	}
 
