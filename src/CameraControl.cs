@@ -14,6 +14,7 @@ public class CameraControl : SingletonMonobehaviour<CameraControl> {
 	private Transform shakeTransform;
 	private SpriteRenderer whiteFlashRenderer;
 	private IEnumerator shakeEnumerator;
+	private IEnumerator flashOnceEnumerator, flashBlinkEnumerator;
 	private bool isShaking;
 	private Vector3 currentShakeDisplacement;
 	private Vector3 rememberedPositionBeforeShake;
@@ -175,16 +176,17 @@ public class CameraControl : SingletonMonobehaviour<CameraControl> {
 	/// <param name="flashOpacity"></param>
 	public void FlashOnce(float flashOpacity = 1f)
 	{
-		// The string overload only stops coroutines started by name, and this one is started by
-		// enumerator.
-		StopCoroutine("FlashOnceRoutine");
-		StartCoroutine(FlashOnceRoutine(0.04f, flashOpacity));
+		// A new flash replaces a running one, so the older routine cannot end the newer flash early.
+		if (flashOnceEnumerator != null) StopCoroutine(flashOnceEnumerator);
+		flashOnceEnumerator = FlashOnceRoutine(0.04f, flashOpacity);
+		StartCoroutine(flashOnceEnumerator);
 	}
 
 	public void FlashBlink(float length, float flashOpacity)
 	{
-		StopCoroutine("FlashBlinkRoutine");
-		StartCoroutine(FlashBlinkRoutine(length, flashOpacity));
+		if (flashBlinkEnumerator != null) StopCoroutine(flashBlinkEnumerator);
+		flashBlinkEnumerator = FlashBlinkRoutine(length, flashOpacity);
+		StartCoroutine(flashBlinkEnumerator);
 	}
 
 	IEnumerator FlashOnceRoutine(float length, float flashOpacity)
@@ -206,9 +208,7 @@ public class CameraControl : SingletonMonobehaviour<CameraControl> {
 			whiteFlash.SetActive( !whiteFlash.activeSelf );
 			whiteFlashRenderer.color = new Color(1, 1, 1, whiteFlash.activeSelf ? flashOpacity : 0);
 			yield return new WaitForSeconds(0.03f);
-			// Each step waits 0.03 s but subtracts only one frame's deltaTime, so the blink runs
-			// longer than length.
-			remainingTime -= Time.deltaTime;
+			remainingTime -= 0.03f;
 		}
 
 		whiteFlash.SetActive(false);

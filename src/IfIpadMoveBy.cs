@@ -18,10 +18,10 @@ public class IfIpadMoveBy : MonoBehaviour
         Vector3 loc = transform.position;
         loc = Camera.main.WorldToScreenPoint(loc);
         Debug.Log(iPhone5Res + " " + iPadRes + " " + aspect);
-        float percentage = Mathf.Lerp(iPhone5Res, iPadRes, aspect);
+        float percentage = Mathf.InverseLerp(iPhone5Res, iPadRes, aspect);
         Debug.Log(percentage);
-        loc.x = moveByMaximum * percentage;
         loc = Camera.main.ScreenToWorldPoint(loc);
+        loc.x += moveByMaximum * percentage;
 
         transform.position = loc;
     }

@@ -20,4 +20,20 @@ public class OwnTypesTests : GameTest
 
 		Assert.Equal(new[] { "https://example.org/page" }, Host.OpenedUrls);
 	}
+
+	[Fact]
+	public void AnObjectMovedOnlyOnAnIpadStaysInPlaceOnAPhoneShapedScreen()
+	{
+		GameObject moved = null;
+		Host.Build(() =>
+		{
+			Kit.MainCamera();
+			moved = Kit.Obj("Moved", null, Kit.World(200, 900));
+			moved.AddComponent<IfIpadMoveBy>().moveByMaximum = 2f;
+		});
+
+		Host.Step();
+
+		Assert.Equal(Kit.World(200, 900), moved.transform.position);
+	}
 }
