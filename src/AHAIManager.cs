@@ -48,7 +48,8 @@ public class AHAIManager : SingletonMonobehaviour<AHAIManager>
 		int state = 0;
 
 		while (true) {
-			if (bomb.bombSprite.enabled) {
+			// A bomb still waiting at its spawn has zero velocity, whose sign would count as up.
+			if (bomb.bombSprite.enabled && bomb.GetComponent<Rigidbody2D>().velocity != Vector2.zero) {
 				var dir = bomb.GetDirection();
 
 				if (state == 0) {

@@ -29,10 +29,10 @@ public class BFFollowBomb : MonoBehaviour {
 	IEnumerator SmoothFollowRoutine ()
 	{
 		yield return new WaitForSeconds(0.5f);
-		// Both positions are mapped to 0..1 along the bomb's range, and those fractions are then
-		// used along the camera's range.
+		// The bomb is mapped to 0..1 along its range and the camera along its own, and both
+		// fractions are then used along the camera's range.
 		percentage = Mathf.InverseLerp(bombLeftEdge.position.x, bombRightEdge.position.x, bombTransform.position.x);
-		float myPercentage = Mathf.InverseLerp(bombLeftEdge.position.x, bombRightEdge.position.x, t.position.x);
+		float myPercentage = Mathf.InverseLerp(cameraLeftEdge.position.x, cameraRightEdge.position.x, t.position.x);
 		float lerping = 0f;
 		while (lerping < 1f)
 		{

@@ -208,7 +208,7 @@ public class BIUPlayer : MonoBehaviour {
 		}
 		else
 		{
-			float radius = Mathf.Sqrt(air * 3 / (4 * Mathf.PI)) / Mathf.Sqrt(50 * 3 / (4 * Mathf.PI)); // Normalized down
+			float radius = Mathf.Pow(air * 3 / (4 * Mathf.PI), 1f / 3f) / Mathf.Pow(50 * 3 / (4 * Mathf.PI), 1f / 3f); // Normalized down
 			float y = radius * (coefficient - 1) + 1;
 			return new Vector3(y, y);
 		}

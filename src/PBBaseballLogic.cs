@@ -219,6 +219,9 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 					}
 				}
 			}
+			else if(!isUpper || isGoing) { //no ball coming to upper, so the next one rolls again
+				isEarlyHitCalculated = false;
+			}
 			yield return null;
 		}
 	}

@@ -55,11 +55,11 @@ public class PBCloud : MonoBehaviour
 
 	IEnumerator MoveRoutine ()
 	{
-		// Flipping both signs once lets the same loop move right; this runs on every BeginFloat
-		// call, so a second call flips them back.
+		// Negative signs let the same loop move right; they are set from the sizes, so a second
+		// BeginFloat call keeps them.
 		if (toRight) {
-			moveSpeed = -moveSpeed;
-			boundary = -boundary;
+			moveSpeed = -Mathf.Abs(moveSpeed);
+			boundary = -Mathf.Abs(boundary);
 		}
 
 		while (true) {

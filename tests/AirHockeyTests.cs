@@ -146,4 +146,19 @@ public class AirHockeyTests : GameTest
 		Assert.True(RunUntilScene("Result", 5f));
 		Assert.Equal(cleared, (bool)ResultInfo("challengeCleared"));
 	}
+
+	[Fact]
+	public void TheComputerWaitsItsReactionTimeOnceTheBombLaunchesTowardIt()
+	{
+		Open(true);
+		Score.ScoreP1 = 1;
+		Assert.True(Host.RunUntil(BombLaunched, 3f));
+		Assert.True(BombBody.velocity.y > 0f);
+		Transform head = Logic.playerAbove.characterHead.transform;
+		float x = head.position.x;
+		// Easy at the launch speed of 5: 0.1 s before it chases.
+		Host.Run(0.07f);
+		Assert.Equal(x, head.position.x);
+		Assert.True(Host.RunUntil(() => head.position.x != x, 0.1f));
+	}
 }

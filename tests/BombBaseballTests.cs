@@ -138,4 +138,18 @@ public class BombBaseballTests : GameTest
 		Assert.True(Host.RunUntil(() => ScoreManager.Instance.ScoreSum > 0, 5f));
 		Assert.Equal(1, ScoreManager.Instance.ScoreP2);
 	}
+
+	[Fact]
+	public void ARightMovingCloudStoppedAndFloatedAgainKeepsDriftingRight()
+	{
+		OpenGame("BombBaseball", false);
+		var cloud = UnityEngine.Object.FindObjectOfType<PBCloud>();
+		cloud.toRight = true;
+		Host.Run(0.5f);
+		cloud.Stop();
+		cloud.BeginFloat();
+		float x = cloud.transform.position.x;
+		Host.Run(1f);
+		Assert.InRange(cloud.transform.position.x - x, 0.15f, 0.25f);
+	}
 }

@@ -145,4 +145,29 @@ public class BombVolleyTests : GameTest
 		Assert.Equal(3, ResultInfo("p2Score"));
 		Assert.Equal(1, ResultInfo("judgment"));
 	}
+
+	[Fact]
+	public void CameraBlendsFromWhereItsIntroLeftItToTheBomb()
+	{
+		// The camera's intro ends at the right edge of the camera's range (x 0.3); the bomb waits at x 0.
+		OpenGame("BombVolley", false);
+		Transform camera = Camera.main.transform;
+		Camera.main.GetComponent<Animation>()["BFCameraIntro"].clip.SetCurve("", typeof(Transform), "localPosition.x",
+			AnimationCurve.Linear(0f, 0f, 1f, 0.3f));
+		Host.Run(5f);
+		for (int i = 0; i < 2; i++)
+		{
+			Host.Tap(360, 320);
+			Host.Tap(360, 960);
+		}
+		float last = camera.position.x, biggestStep = 0f;
+		Assert.True(Host.RunUntil(() =>
+		{
+			biggestStep = Math.Max(biggestStep, Math.Abs(camera.position.x - last));
+			last = camera.position.x;
+			return Host.Log.Contains("Go!");
+		}, 6f));
+		Assert.Equal(0f, camera.position.x, 3);
+		Assert.True(biggestStep < 0.031f, "step " + biggestStep);
+	}
 }
