@@ -162,6 +162,7 @@ public class RKRocket : MonoBehaviour
     [ContextMenu("Deflect")]
     public void Deflect()
     {
+        deflected = true;
         cc2d.enabled = false;
         Rigidbody2D rb2d = GetComponent<Rigidbody2D>();
         rb2d.velocity = Vector2.zero;
@@ -194,6 +195,8 @@ public class RKRocket : MonoBehaviour
     /// </summary>
     private void OnCollisionEnter2D(Collision2D coll)
     {
+        // The first rocket's call deflects both, so the other one's call does nothing.
+        if (deflected) return;
         Deflect();
         // Assumes anything this rocket collides with has an RKRocket component.
         coll.gameObject.GetComponent<RKRocket>().Deflect();

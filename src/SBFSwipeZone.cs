@@ -19,7 +19,7 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
     /// <summary>
     /// Indexed by round; GetRound must stay within 0 to 10 or the lookup throws.
     /// </summary>
-    private float[] flyDurations = { 0.45f, 0.45f, 0.4f, 0.35f, 0.3f, 0.25f, 0.2f, 0.15f, 0.15f, 0f, 15f }; // fly duration in each round
+    private float[] flyDurations = { 0.45f, 0.45f, 0.4f, 0.35f, 0.3f, 0.25f, 0.2f, 0.15f, 0.15f, 0.15f, 0.15f }; // fly duration in each round
 
     public SBFCover[] covers; // hat and cape
 

@@ -658,7 +658,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic>
             SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore1(555);
             float[] posX = { -2.25f, -1.5f, -0.75f, 0f, 0.75f, 1.5f, 2.25f };
             // This table is the same curve as the upper player's, with the Y signs flipped.
-            float[] posY = { -1.52f, -1.47f, -1.43f, -1.4f, -1.43f, -1.48f, -1.52f };
+            float[] posY = { -1.52f, -1.47f, -1.43f, -1.4f, -1.43f, -1.47f, -1.52f };
             // The lower player's queue is indexed by ScoreP1, which CheckAmount increments for
             // this side.
             player.currentCustomer.transform.position = new Vector3(posX[ScoreManager.Instance.ScoreP1 - 1], posY[ScoreManager.Instance.ScoreP1 - 1], 0);

@@ -77,7 +77,7 @@ public class RocketTests : GameTest
 	{
 		var logic = StartGame(true);
 		var lower = logic.player1;
-		Assert.True(PlayUntilResult(logic, false, 38));
+		Assert.True(PlayUntilResult(logic, false, 39));
 
 		Assert.Equal(1, Dropped(lower));
 		Assert.Equal(1, MatchManager.CurrentGame.p1ScoreHistory);
@@ -90,7 +90,7 @@ public class RocketTests : GameTest
 	{
 		var logic = StartGame(true, true);
 		var lower = logic.player1;
-		Assert.True(PlayUntilResult(logic, false, 38));
+		Assert.True(PlayUntilResult(logic, false, 39));
 
 		Assert.Equal(RocketScene.Crew, Dropped(lower));
 		Assert.Equal(0, MatchManager.CurrentGame.p1ScoreHistory);
