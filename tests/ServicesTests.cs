@@ -1,4 +1,4 @@
-// Issue 13: language display, Google Play Games, analytics and the debug panel.
+// Language display, Google Play Games, analytics and the debug panel.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Issue 8: the game intro's slot reel, the in-game tutorial with Ready/Go, and pause.
+// The game intro's slot reel, the in-game tutorial with Ready/Go, and pause.
 using System.Collections.Generic;
 using System.Linq;
 using Amazon.MobileAnalytics.MobileAnalyticsManager;
