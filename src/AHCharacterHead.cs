@@ -22,8 +22,8 @@ public class AHCharacterHead : MonoBehaviour
 	/// <summary>
 	/// Fails if called before Start has fetched the collider.
 	/// </summary>
-	public void SetCollider(bool flag)
+	public void SetCollider(bool enable)
 	{
-		cCollider.enabled = flag;
+		cCollider.enabled = enable;
 	}
 }

@@ -17,7 +17,7 @@ public class AHDeadZone : MonoBehaviour
 	/// </summary>
 	private void OnDrawGizmos()
 	{
-		var bounds = GetComponent<BoxCollider2D>();
-		Gizmos.DrawWireCube(transform.position, new Vector3(bounds.size.x, bounds.size.y));
+		var collider = GetComponent<BoxCollider2D>();
+		Gizmos.DrawWireCube(transform.position, new Vector3(collider.size.x, collider.size.y));
 	}
 }

@@ -34,8 +34,8 @@ public class AnimationPlayer : MonoBehaviour
 
 	public void Play()
 	{
-		float randomStartPosition = this.randomStartPosition == true ? Random.Range(0.0f, 1.0f) : this.startPosistion;
-		float time = ani[animationName].length * randomStartPosition;
+		float startPosition = this.randomStartPosition == true ? Random.Range(0.0f, 1.0f) : this.startPosistion;
+		float time = ani[animationName].length * startPosition;
 		ani[animationName].time = time;
 		ani.Play(animationName);
 	}

@@ -241,8 +241,8 @@ public class BFMainLogic : MonoBehaviour {
 		ldb.Repel();
 		SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing(555f);
 		belowCooldown = hitCooldown;
-		float a = Vector3.Distance(hittingZoneBelow.position, bombTransform.position);
-		if (a < hitableRadius)
+		float dist = Vector3.Distance(hittingZoneBelow.position, bombTransform.position);
+		if (dist < hitableRadius)
 		{
 			if (bomb.critical) nice.Play(ldb.transform.position, false, false, false);
 			bomb.GoToBBJ();
@@ -280,8 +280,8 @@ public class BFMainLogic : MonoBehaviour {
 		bbj.Repel();
 		SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing(555f);
 		aboveCooldown = hitCooldown;
-		float a = Vector3.Distance(hittingZoneAbove.position, bombTransform.position);
-		if (a < hitableRadius)
+		float dist = Vector3.Distance(hittingZoneAbove.position, bombTransform.position);
+		if (dist < hitableRadius)
 		{
 			if (bomb.critical) nice.Play(bbj.transform.position, true, false, false);
 			bomb.GoToLDB();

@@ -196,11 +196,11 @@ public class BIULogic : SingletonMonobehaviour<BIULogic> {
 		}
 	}
 	
-	IEnumerator PlayAnimationWithDelay(GameObject[] obj, string animName, int index, float delay)
+	IEnumerator PlayAnimationWithDelay(GameObject[] objects, string animName, int index, float delay)
 	{
 		yield return new WaitForSeconds(delay);
 		
-		obj[index].GetComponent<Animation>().Play(animName);
+		objects[index].GetComponent<Animation>().Play(animName);
 	}
 	
 	private void CheckBalloon(BIUPlayer player)

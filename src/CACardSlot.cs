@@ -138,11 +138,11 @@ public class CACardSlot : MonoBehaviour
     /// MoveTowards lands exactly on the target, so the equality test ends the loop. A speed of zero
     /// would loop forever.
     /// </summary>
-    private IEnumerator ScaleTo(Transform obj, Vector3 finishScale, float speed)
+    private IEnumerator ScaleTo(Transform target, Vector3 finishScale, float speed)
     {
-        while (obj.transform.localScale != finishScale)
+        while (target.transform.localScale != finishScale)
         {
-            obj.transform.localScale = Vector3.MoveTowards(obj.transform.localScale, finishScale, speed);
+            target.transform.localScale = Vector3.MoveTowards(target.transform.localScale, finishScale, speed);
             yield return null;
         }
     }
