@@ -77,9 +77,7 @@ public class CALogic : SingletonMonobehaviour<CALogic>
     public CACardPattern SummonNewPattern()
     {
         Vector3 summonAreaCenter = new Vector3(0, 0, 0);
-        CACardPattern newCardPattern = Instantiate(cardPatternList[Random.Range(0, cardPatternList.Length)], summonAreaCenter, Quaternion.identity) as CACardPattern;
-
-        return newCardPattern;
+        return Instantiate(cardPatternList[Random.Range(0, cardPatternList.Length)], summonAreaCenter, Quaternion.identity) as CACardPattern;
     }
 
     //Check the card which players touch
