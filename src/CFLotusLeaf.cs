@@ -44,16 +44,16 @@ public class CFLotusLeaf : MonoBehaviour
 
         for (int i = 0; i < amount; i++)
         {
-            float ang2 = ang + angleGap * i;
+            float frogAngle = ang + angleGap * i;
 
             // The first frog keeps the random base angle; later ones get jitter of up to
             // +/-shiftPercent degrees.
             if (i > 0)
             {
-                ang2 += UnityEngine.Random.Range(-shiftPercent, shiftPercent);
+                frogAngle += UnityEngine.Random.Range(-shiftPercent, shiftPercent);
             }
 
-            float angRad = Mathf.Deg2Rad * ang2;
+            float angRad = Mathf.Deg2Rad * frogAngle;
 
             float radius = UnityEngine.Random.Range(minRadius, maxRadius);
 

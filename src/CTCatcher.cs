@@ -45,18 +45,18 @@ public class CTCatcher : MonoBehaviour {
             if(c.reversedSide != upper) 
                 continue;
 
-            float temp=c.transform.position.y;
-            float tempX=c.transform.position.x;
+            float pieceY=c.transform.position.y;
+            float pieceX=c.transform.position.x;
             if(upper){
-                if(temp > y){
-                    y = temp;
-                    xDest = tempX;
+                if(pieceY > y){
+                    y = pieceY;
+                    xDest = pieceX;
                     found = true;
                 }
             } else {
-                if(temp < y){
-                    y = temp;
-                    xDest = tempX;
+                if(pieceY < y){
+                    y = pieceY;
+                    xDest = pieceX;
                     found = true;
                 }
             }
