@@ -123,9 +123,7 @@ public class CFLotusLeaf : MonoBehaviour
 
             dt += Time.deltaTime * uniformSpeed;
 
-            float res = EaseInQuad(dt, 0, 1, 1);
-
-            frog.position = Vector3.Lerp(startPos, target, res);
+            frog.position = Vector3.Lerp(startPos, target, EaseInQuad(dt, 0, 1, 1));
 
             yield return null;
         }

@@ -69,7 +69,6 @@ public class CTCookieShooter : MonoBehaviour {
         // The direction is normalised, so only force sets the strength.
         cookie.GetComponent<Rigidbody2D>().AddForce(direction.normalized * force);
         cookie.GetComponent<Rigidbody2D>().AddTorque(Random.Range(400, 600));
-        CTCookie c = cookie.GetComponent<CTCookie>();
-        CTMainLogic.objs.Add(c);
+        CTMainLogic.objs.Add(cookie.GetComponent<CTCookie>());
     }
 }
