@@ -6,8 +6,6 @@ using Amazon.Runtime;
 using Amazon.S3;
 using UnityEngine;
 
-using AmazonCredentials = Amazon.CognitoIdentity.CognitoAWSCredentials;
-
 public class DOAWS
 {
     public static readonly string identityPool = "YOUR_IDENTITY_POOL_ID";
@@ -15,7 +13,7 @@ public class DOAWS
     public static readonly string mobileAnalyticsAppId = "YOUR_MOBILE_ANALYTICS_APP_ID";
 
     static IAmazonS3 _s3Client;
-    static AmazonCredentials _credentials;
+    static CognitoAWSCredentials _credentials;
     static CognitoSyncManager _syncManager;
     static MobileAnalyticsManager _analyticsManager;
 
@@ -32,20 +30,20 @@ public class DOAWS
                 Debug.Log("It is null.");
                 // The identity pool is in EU West 1, while S3 below uses AP Southeast 1 and
                 // analytics uses US East 1. Each client must keep its own region.
-                _credentials = new AmazonCredentials(identityPool, RegionEndpoint.EUWest1);
+                _credentials = new CognitoAWSCredentials(identityPool, RegionEndpoint.EUWest1);
             }
             Debug.Log("Returning.");
             return _credentials;
         }
 	}
 
-    static AmazonCredentials CognitoCredentials {
+    static CognitoAWSCredentials CognitoCredentials {
         get
         {
             Debug.Log("Cognito credentials accessed");
             if (_credentials == null) {
                 Debug.Log("It is null.");
-                _credentials = new AmazonCredentials(identityPool, RegionEndpoint.EUWest1);
+                _credentials = new CognitoAWSCredentials(identityPool, RegionEndpoint.EUWest1);
             }
             Debug.Log("Returning.");
             return _credentials;
