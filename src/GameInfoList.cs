@@ -94,9 +94,7 @@ public class GameInfoList : ScriptableObject {
             Debug.Log("This game name does not exist!");
             return null;
         }
-        GameInfo gameInfo = new GameInfo(raw);
-
-        return gameInfo;
+        return new GameInfo(raw);
     }
 
     public GameInfo GetInfo(int sets, int games)

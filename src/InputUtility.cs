@@ -154,10 +154,7 @@ public static class InputUtility
 	
 	public static TouchState GetTouchStateAnywhere(out Vector3 position)
 	{
-		Vector3 pos;
-		TouchState ts = GetTouchStateAndPosition(out pos);
-		position = pos;
-		return ts;
+		return GetTouchStateAndPosition(out position);
 	}
 
 	public static List<TouchInfo> GetListTouchInfoAnywhere()

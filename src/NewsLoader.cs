@@ -152,8 +152,7 @@ public class NewsLoader : MonoBehaviour
         // instantiate only when there is a dialog to instantiate
         if (newsDialog != null)
         {
-            UnityEngine.Object obj = bund.LoadAsset(gameObjectName);
-            GameObject newsObj = obj as GameObject;
+            GameObject newsObj = bund.LoadAsset(gameObjectName) as GameObject;
             newsObj = Instantiate(newsObj) as GameObject;
 
             NewsBundle newsBundle = newsObj.GetComponent<NewsBundle>();
