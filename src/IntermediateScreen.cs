@@ -141,7 +141,7 @@ public class IntermediateScreen : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Nothing in the shown code starts this routine.
+	/// Nothing starts this routine.
 	/// </summary>
 	private IEnumerator PauseRoutine()
 	{
