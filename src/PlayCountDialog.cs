@@ -27,7 +27,7 @@ public class PlayCountDialog : MonoBehaviour
             this.goList = new List<GameObject>();
             foreach (GameInfo allGameInfo in allGameInfos)
             {
-                GameObject go = (GameObject) Instantiate(this.gameGroupTemplate);
+                GameObject go = Instantiate(this.gameGroupTemplate);
                 // Passing true keeps the world position. The scale is then reset so the copy is
                 // not distorted by its parent's scale.
                 go.transform.SetParent(this.gameGroupTemplate.transform.parent, true);
