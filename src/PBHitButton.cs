@@ -48,9 +48,9 @@ public class PBHitButton : MonoBehaviour
 			}
 		}
 		if (Input.GetMouseButtonDown(0)) {
-			Vector3 v2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			v2.z = 0;
-			if (GetComponent<SpriteRenderer>().bounds.Contains(v2)) {
+			Vector3 clickPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			clickPoint.z = 0;
+			if (GetComponent<SpriteRenderer>().bounds.Contains(clickPoint)) {
 				return true;
 			}
 		}

@@ -10,8 +10,8 @@ public class ParseManager : MonoBehaviour {
         {
             if (!instance)
             {
-                var obj = Resources.Load("+ParseManager") as GameObject;
-                instance = Instantiate(obj).GetComponent<ParseManager>();
+                var prefab = Resources.Load("+ParseManager") as GameObject;
+                instance = Instantiate(prefab).GetComponent<ParseManager>();
             }
             return instance;
         }

@@ -25,7 +25,7 @@ public class PlayCountDialog : MonoBehaviour
         else
         {
             this.goList = new List<GameObject>();
-            foreach (GameInfo allGameInfo in allGameInfos)
+            foreach (GameInfo gameInfo in allGameInfos)
             {
                 GameObject go = Instantiate(this.gameGroupTemplate);
                 // Passing true keeps the world position. The scale is then reset so the copy is
@@ -33,7 +33,7 @@ public class PlayCountDialog : MonoBehaviour
                 go.transform.SetParent(this.gameGroupTemplate.transform.parent, true);
                 go.transform.localScale = Vector3.one;
                 this.goList.Add(go);
-                go.GetComponent<PlayCountDialogGame>().AssociateGameInfo(allGameInfo);
+                go.GetComponent<PlayCountDialogGame>().AssociateGameInfo(gameInfo);
             }
             // The parent is saved before the template is destroyed, because it can no longer be
             // reached through the template afterwards.
