@@ -88,8 +88,8 @@ public class SBAIManager : SingletonMonobehaviour<SBAIManager>
                             Debug.Log("Wrong");
                             // Range(0, 2) excludes 2, so a deliberate extra tap lands only on the
                             // left or center button.
-                            int delta = Random.Range(0, 2);
-                            target[delta] = reqAmount[delta] + 1;
+                            int wrongButton = Random.Range(0, 2);
+                            target[wrongButton] = reqAmount[wrongButton] + 1;
                         }
 
                         Debug.Log(target[0] + " " + target[1] + " " + target[2]);

@@ -708,12 +708,12 @@ public class SBLogic : SingletonMonobehaviour<SBLogic>
         player.currectCustomerSprite = player.currentCustomer.transform.GetChild(0).GetComponent<Renderer>() as SpriteRenderer;
     }
 
-    IEnumerator PlayAnimationWithDelay(Transform obj)
+    IEnumerator PlayAnimationWithDelay(Transform customer)
     {
         yield return new WaitForSeconds(0.1f);
         SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit(555);
-        obj.transform.GetChild(0).GetComponent<Animation>().Play("CustomerShow");
-        obj.transform.GetChild(0).GetComponent<Animation>().PlayQueued("CustomerBounce");
+        customer.transform.GetChild(0).GetComponent<Animation>().Play("CustomerShow");
+        customer.transform.GetChild(0).GetComponent<Animation>().PlayQueued("CustomerBounce");
     }
 
     void CreateShadowBurger(SBPlayer player)

@@ -86,8 +86,8 @@ public class SPPulley : MonoBehaviour
         Vector2 dirVec = new Vector2(1.0f, 0.0f);
         float dot = Vector2.Dot(dirVec, vec);
         dot /= (dirVec.magnitude * vec.magnitude);
-        float acosfino = Mathf.Acos(dot);
-        float degreeBetweenPos = acosfino * 180.0f / Mathf.PI;
+        float radians = Mathf.Acos(dot);
+        float degreeBetweenPos = radians * 180.0f / Mathf.PI;
         //adjust to 360 degree
         if (vec.y < 0) degreeBetweenPos = 360 - degreeBetweenPos;
         return degreeBetweenPos;

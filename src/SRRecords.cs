@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class SRRecords : SingletonMonobehaviour<SRRecords> 
 {
     const string headerColor = "FFDD77";
-    const string set1Color = "FF8888";
+    const string setHeaderColor = "FF8888";
 
     public UILabel setHeaderLabel;
 	
@@ -13,7 +13,7 @@ public class SRRecords : SingletonMonobehaviour<SRRecords>
 
     public void Display(int setNumber)
     {
-        List<GameInfo> set1Info = GameInfoList.Instance.GetSetInfo(setNumber);
+        List<GameInfo> setInfo = GameInfoList.Instance.GetSetInfo(setNumber);
 
         string setHeader = string.Empty;
         // Text uses NGUI [RRGGBB] colour tags; [FFFFFF] switches back to white after each column
@@ -21,7 +21,7 @@ public class SRRecords : SingletonMonobehaviour<SRRecords>
         string setGames = "[" + headerColor + "]";
         string setRecords = "[" + headerColor + "]1P/2P[FFFFFF]\r\n\r\n";
 
-        setHeader += "[" + set1Color + "]";
+        setHeader += "[" + setHeaderColor + "]";
 
         // With English and set 2 the header becomes "[FF8888]Set 2". A language with no case
         // leaves only the colour tag and an untitled game column.
@@ -43,7 +43,7 @@ public class SRRecords : SingletonMonobehaviour<SRRecords>
 
         setGames += "[FFFFFF]\r\n\r\n";
 
-        foreach (GameInfo gInfo in set1Info)
+        foreach (GameInfo gInfo in setInfo)
         {
             switch (SettingsManager.language)
             {
