@@ -95,8 +95,7 @@ public class SPPulley : MonoBehaviour
 
     private void RotateBasePulley(float degree, Direction direction)
     {
-        Transform trans = base.transform;
-        trans.rotation *= Quaternion.Euler(0, 0, direction == Direction.AntiClockwise ? degree : -degree);
+        transform.rotation *= Quaternion.Euler(0, 0, direction == Direction.AntiClockwise ? degree : -degree);
     }
 
     private void AccumulateDegreeAndSpinIfPassStep(float degree, bool justRotate = false)
