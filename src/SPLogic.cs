@@ -136,8 +136,8 @@ public class SPLogic : SingletonMonobehaviour<SPLogic>
 		float appliedDiff = 0f;
 
 		// A downward step is clamped so the height never goes below -4.7, the base height.
-		if (playerHeight + diff < -4.7f) {
-			appliedDiff = -4.7f - playerHeight;
+		if (playerHeight + diff < baseHeight) {
+			appliedDiff = baseHeight - playerHeight;
 		} else {
 			appliedDiff = diff;
 		}
@@ -155,8 +155,8 @@ public class SPLogic : SingletonMonobehaviour<SPLogic>
 
 		float appliedDiff = 0;
 
-		if (playerHeight + diff < -4.7f) {
-			appliedDiff = -4.7f - playerHeight;
+		if (playerHeight + diff < baseHeight) {
+			appliedDiff = baseHeight - playerHeight;
 		} else {
 			appliedDiff = diff;
 		}
