@@ -86,8 +86,8 @@ public class SPPulley : MonoBehaviour
         Vector2 dirVec = new Vector2(1.0f, 0.0f);
         float dot = Vector2.Dot(dirVec, vec);
         dot /= (dirVec.magnitude * vec.magnitude);
-        float acosfino = Mathf.Acos(dot);
-        float degreeBetweenPos = acosfino * 180.0f / Mathf.PI;
+        float radians = Mathf.Acos(dot);
+        float degreeBetweenPos = radians * 180.0f / Mathf.PI;
         //adjust to 360 degree
         if (vec.y < 0) degreeBetweenPos = 360 - degreeBetweenPos;
         return degreeBetweenPos;
@@ -95,8 +95,7 @@ public class SPPulley : MonoBehaviour
 
     private void RotateBasePulley(float degree, Direction direction)
     {
-        Transform trans = base.transform;
-        trans.rotation *= Quaternion.Euler(0, 0, direction == Direction.AntiClockwise ? degree : -degree);
+        transform.rotation *= Quaternion.Euler(0, 0, direction == Direction.AntiClockwise ? degree : -degree);
     }
 
     private void AccumulateDegreeAndSpinIfPassStep(float degree, bool justRotate = false)
