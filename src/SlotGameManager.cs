@@ -248,13 +248,13 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 			
 			countTime += Time.deltaTime;
 			
-			int temp = countBanner;
+			int previousCountBanner = countBanner;
 			// One new banner per gapTime of elapsed time. A long frame can release several in one
 			// pass.
 			countBanner = (int)(countTime / gapTime) + 1;
 			
 			// If all 10 slots are busy, unuse stays null and that rank gets no banner.
-			for(int i = temp ; i < countBanner ; ++i)
+			for(int i = previousCountBanner ; i < countBanner ; ++i)
 			{
 				GIGameBanner unuse = null;
 				int index = -1;

@@ -16,7 +16,7 @@ public class SpriteRelateAspect : MonoBehaviour {
 	{
 		// InverseLerp clamps, so aspects below 0.56 give 0 (no shift) and above 0.75 give 1 (full
 		// offset); an aspect of 0.655 gives 0.5, half the offset.
-		float hmm = Mathf.InverseLerp(minAspect, maxAspect, Camera.main.aspect);
+		float offsetFraction = Mathf.InverseLerp(minAspect, maxAspect, Camera.main.aspect);
 		
 		if (effectTo == EffectTo.OnlyChildren)
 		{
@@ -24,17 +24,17 @@ public class SpriteRelateAspect : MonoBehaviour {
 			// anything.
 			foreach (Transform child in transform)
 			{
-				float xPos = Mathf.Lerp(child.position.x, child.position.x + offsetPositionToMaxScreen.x, hmm);
-				float yPos = Mathf.Lerp(child.position.y, child.position.y + offsetPositionToMaxScreen.y, hmm);
-				float zPos = Mathf.Lerp(child.position.z, child.position.z + offsetPositionToMaxScreen.z, hmm);
+				float xPos = Mathf.Lerp(child.position.x, child.position.x + offsetPositionToMaxScreen.x, offsetFraction);
+				float yPos = Mathf.Lerp(child.position.y, child.position.y + offsetPositionToMaxScreen.y, offsetFraction);
+				float zPos = Mathf.Lerp(child.position.z, child.position.z + offsetPositionToMaxScreen.z, offsetFraction);
 				child.position = new Vector3(xPos, yPos, zPos);
 			}
 		}
 		else
 		{
-			float xPos = Mathf.Lerp(transform.position.x, transform.position.x + offsetPositionToMaxScreen.x, hmm);
-			float yPos = Mathf.Lerp(transform.position.y, transform.position.y + offsetPositionToMaxScreen.y, hmm);
-			float zPos = Mathf.Lerp(transform.position.z, transform.position.z + offsetPositionToMaxScreen.z, hmm);
+			float xPos = Mathf.Lerp(transform.position.x, transform.position.x + offsetPositionToMaxScreen.x, offsetFraction);
+			float yPos = Mathf.Lerp(transform.position.y, transform.position.y + offsetPositionToMaxScreen.y, offsetFraction);
+			float zPos = Mathf.Lerp(transform.position.z, transform.position.z + offsetPositionToMaxScreen.z, offsetFraction);
 			transform.position = new Vector3(xPos, yPos, zPos);
 		}
 	}
