@@ -112,7 +112,7 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 			}
 		}
 
-		GIGameBanner targetBanner = Object.Instantiate(bannerPrefab) as GIGameBanner;
+		GIGameBanner targetBanner = Object.Instantiate(bannerPrefab);
 		targetBanner.sprite.enabled = true;
 		targetBanner.sprite.sprite = targetGame.gameIcon;
 		targetBanner.transform.position = startPoint;
@@ -264,7 +264,7 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 					{
 						if(banners[j] == null)
 						{
-							banners[j] = Instantiate(bannerPrefab) as GIGameBanner;
+							banners[j] = Instantiate(bannerPrefab);
 						}
 
 						unuse = banners[j];
