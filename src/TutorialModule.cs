@@ -298,17 +298,17 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
                 Tools.FastForwardAnimation(spinStripe, string.Empty);
                 foreach (var a in hows) {
                     a.Stop();
-                    Tools.FastForwardAnimation(a, "SlideToRight");
+                    Tools.FastForwardAnimation(a, slideName);
                 }
 
                 foreach (var a in tos) {
                     a.Stop();
-                    Tools.FastForwardAnimation(a, "SlideToRight");
+                    Tools.FastForwardAnimation(a, slideName);
                 }
 
                 foreach (var a in plays) {
                     a.Stop();
-                    Tools.FastForwardAnimation(a, "SlideToRight");
+                    Tools.FastForwardAnimation(a, slideName);
                 }
 
                 bbj.FastForwardRunAway();
@@ -386,17 +386,17 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         yield return new WaitForSeconds(0.85f);
         yield return new WaitForSeconds(0.15f);
         foreach (var anim in hows) {
-            anim.Play("SlideToRight");
+            anim.Play(slideName);
         }
 
         yield return new WaitForSeconds(0.08f);
         foreach(var anim in tos) {
-            anim.Play("SlideToRight");
+            anim.Play(slideName);
         }
 
         yield return new WaitForSeconds(0.08f);
         foreach(var anim in plays) {
-            anim.Play("SlideToRight");
+            anim.Play(slideName);
         }
 
         ldb.RunAway();
