@@ -77,8 +77,8 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 						skip = true;
 						Time.timeScale = kTimescale;
 
-						SoundEffectPlayer.Instance.PlayOrchestralHit(555f);
-						SoundEffectPlayer.Instance.PlayNoiseHit(555f);
+						SoundEffectPlayer.Instance.PlayOrchestralHit(SoundEffectPlayer.DefaultDelay);
+						SoundEffectPlayer.Instance.PlayNoiseHit(SoundEffectPlayer.DefaultDelay);
 					}
 				}
 			}
@@ -112,7 +112,7 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 			}
 		}
 
-		GIGameBanner targetBanner = Object.Instantiate(bannerPrefab) as GIGameBanner;
+		GIGameBanner targetBanner = Object.Instantiate(bannerPrefab);
 		targetBanner.sprite.enabled = true;
 		targetBanner.sprite.sprite = targetGame.gameIcon;
 		targetBanner.transform.position = startPoint;
@@ -248,13 +248,13 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 			
 			countTime += Time.deltaTime;
 			
-			int temp = countBanner;
+			int previousCountBanner = countBanner;
 			// One new banner per gapTime of elapsed time. A long frame can release several in one
 			// pass.
 			countBanner = (int)(countTime / gapTime) + 1;
 			
 			// If all 10 slots are busy, unuse stays null and that rank gets no banner.
-			for(int i = temp ; i < countBanner ; ++i)
+			for(int i = previousCountBanner ; i < countBanner ; ++i)
 			{
 				GIGameBanner unuse = null;
 				int index = -1;
@@ -264,7 +264,7 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 					{
 						if(banners[j] == null)
 						{
-							banners[j] = Instantiate(bannerPrefab) as GIGameBanner;
+							banners[j] = Instantiate(bannerPrefab);
 						}
 
 						unuse = banners[j];
