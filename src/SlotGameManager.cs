@@ -77,8 +77,8 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 						skip = true;
 						Time.timeScale = kTimescale;
 
-						SoundEffectPlayer.Instance.PlayOrchestralHit(SoundEffectPlayer.DefaultDelay);
-						SoundEffectPlayer.Instance.PlayNoiseHit(SoundEffectPlayer.DefaultDelay);
+						SoundEffectPlayer.Instance.PlayOrchestralHit(555f);
+						SoundEffectPlayer.Instance.PlayNoiseHit(555f);
 					}
 				}
 			}

@@ -114,11 +114,11 @@ public class SoundEffectPlayer : SoundEffectSource<SoundEffectPlayer>
                     // A volume of 555 is passed the same way as the default used by every Play
                     // method below, so the footsteps use whatever that default means in
                     // PlaySoundEffect.
-                    SoundEffectPlayer.Instance.PlayWalkLeft(DefaultDelay);
+                    SoundEffectPlayer.Instance.PlayWalkLeft(555);
                 }
                 else if (count == 1)
                 {
-                    SoundEffectPlayer.Instance.PlayWalkRight(DefaultDelay);
+                    SoundEffectPlayer.Instance.PlayWalkRight(555);
                 }
 
                 // Keeps count at 0 or 1, so the two branches above take turns and no others are
