@@ -62,13 +62,13 @@ public class AHPlayer : MonoBehaviour {
 			bombAnim.Play(characterHead.transform.position);
 			
 			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsLowerBomberjack,
-			                                                          SoundEffectSource<CharacterVoicePlayer>.DefaultDelay);
+			                                                          SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
 		}else if(this == SingletonMonobehaviour<AHLogic>.Instance.playerAbove) 
 		{
 			bombAnim.Play(characterHead.transform.position, true, true);
 			
 			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsUpperBomberjack,
-			                                                          SoundEffectSource<CharacterVoicePlayer>.DefaultDelay);
+			                                                          SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
 		}
 	}
 
@@ -79,7 +79,7 @@ public class AHPlayer : MonoBehaviour {
 
 	private IEnumerator CRPlaySoundTutorial () {
 		yield return new WaitForSeconds(0f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayIncoming(SoundEffectSource<SoundEffectPlayer>.DefaultDelay);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayIncoming(SoundEffectSource<SoundEffectPlayer>.DefaultVolume);
 	}
 
 	/// <summary>
@@ -107,11 +107,11 @@ public class AHPlayer : MonoBehaviour {
 		if( this == SingletonMonobehaviour<AHLogic>.Instance.playerBelow )
 		{
 			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack,
-			                                                                   SoundEffectSource<CharacterVoicePlayer>.DefaultDelay);
+			                                                                   SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
 		}else if( this == SingletonMonobehaviour<AHLogic>.Instance.playerAbove )
 		{
 			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack,
-			                                                                   SoundEffectSource<CharacterVoicePlayer>.DefaultDelay);
+			                                                                   SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
 		}
 		
 		if(delay3 > 0) {

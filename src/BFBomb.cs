@@ -144,13 +144,13 @@ public class BFBomb : MonoBehaviour {
 		{
 			ani.Play("StraightToBBJ");
 			critical = true;
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit(555f);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit();
 			return;
 		}
 		else
 		{
 			critical = false;
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHitDamped(555f);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHitDamped();
 			if (Random.value < 0.5f) ani.Play("HighToBBJ");
 			else ani.Play("LowToBBJ");
 		}
@@ -168,13 +168,13 @@ public class BFBomb : MonoBehaviour {
 		{
 			ani.Play("StraightToLDB");
 			critical = true;
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit(555f);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit();
 			return;
 		}
 		else
 		{
 			critical = false;
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHitDamped(555f);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHitDamped();
 			if (Random.value < 0.5f) ani.Play("HighToLDB");
 			else ani.Play("LowToLDB");
 		}

@@ -250,11 +250,11 @@ public class BIULogic : SingletonMonobehaviour<BIULogic> {
 		// Six bursts of sound and hurt voice, 0.2 s apart; the voice is the losing character's.
 		for (int i = 0; i < 6; ++i)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb(SoundEffectSource<SoundEffectPlayer>.DefaultDelay);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb(SoundEffectSource<SoundEffectPlayer>.DefaultVolume);
 			
 			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayVeryHurt(playerWinner == playerBelow ?
 			                                                              ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack,
-			                                                              SoundEffectSource<CharacterVoicePlayer>.DefaultDelay);
+			                                                              SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
 			yield return new WaitForSeconds(0.2f);
 		}
 		

@@ -152,8 +152,8 @@ public class BIUPlayer : MonoBehaviour {
 	{
 		if (state == BIUPlayerState.Normal)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlow(555f);
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort((isUpper) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack, 555f);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlow();
+			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort((isUpper) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 			air+=airBlow;
 			UpdateBalloon();
 		}

@@ -153,10 +153,10 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
             SingletonMonobehaviour<CFAIManager>.Instance.ResetAI();
         }
 
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogAppear(555f);
+        SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogAppear();
 
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack, 555f);
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack, 555f);
+        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack);
+        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack);
 
         CreateFrogs(currentTurtle);
 
@@ -244,14 +244,14 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
             player.character.PlayFirstFrameEatRecoil();
             other.character.PlayFirstFrameHeader();
 
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(player == playerAbove ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack, 555);
+            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(player == playerAbove ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 
             StartCoroutine(MovingFrogsToPlayer(player));
         }
         else
         {
             player.PlayWrongSound();
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlaySad(player == playerAbove ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack, 555);
+            SoundEffectSource<CharacterVoicePlayer>.Instance.PlaySad(player == playerAbove ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
             player.Stun();
         }
     }

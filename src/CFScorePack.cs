@@ -55,19 +55,19 @@ public class CFScorePack : MonoBehaviour {
 
                 if (sound == 1)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten1(555);
+                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten1();
                 }
                 else if (sound == 2)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten2(555);
+                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten2();
                 }
                 else if (sound == 3)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten3(555);
+                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten3();
                 }
                 else if (sound == 4)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten4(555);
+                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten4();
                 }
 
                 yield return new WaitForSeconds(delayEat);

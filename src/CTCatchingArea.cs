@@ -17,7 +17,7 @@ public class CTCatchingArea : MonoBehaviour {
                     if(SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(false))
                         SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1++;
                 }
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayCollect(555f);
+                SoundEffectSource<SoundEffectPlayer>.Instance.PlayCollect();
                 c.Dest();
             }
         }

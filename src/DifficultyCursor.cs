@@ -23,7 +23,7 @@ public class DifficultyCursor : MonoBehaviour
 	{
 		if(noSound == false)
 		{
-			SoundEffectPlayer.Instance.PlayClick(555f);
+			SoundEffectPlayer.Instance.PlayClick();
 		}
 		else
 		{

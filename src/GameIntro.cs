@@ -109,7 +109,7 @@ public class GameIntro : SingletonMonobehaviour<GameIntro>
 		CameraControl.Instance.FlashOnce(1f);
 		CameraControl.Instance.Shake(0.2f, 0.5f);
 		
-		SoundEffectPlayer.Instance.PlayBomb(555f);
+		SoundEffectPlayer.Instance.PlayBomb();
 		spaceBurst.Play();
 		
 		bannerDiamondSmaller.Play();

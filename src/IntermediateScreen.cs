@@ -55,7 +55,7 @@ public class IntermediateScreen : MonoBehaviour
 					// This must be stopped before the fast-forward, or the routine could restart
 					// animations after the jump.
 					StopCoroutine(mainRoutine);
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick (555);
+					SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick ();
 					Debug.Log("FW to end of mainRoutine");
 					finishMainRoutine = true;
 
@@ -81,8 +81,8 @@ public class IntermediateScreen : MonoBehaviour
 				}
 				else if (finishMainRoutine)
 				{
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick (555);
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial2 (555);
+					SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick ();
+					SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial2 ();
 					this.phoneSpinIn.Play("FadeOut");
 					this.phoneBurst.Play("FadeOut");
 					foreach (var animation in this.handsUp)
@@ -98,7 +98,7 @@ public class IntermediateScreen : MonoBehaviour
 				}
 				else if (this.inPauseRoutine)
 				{
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig (555);
+					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig ();
 					StartCoroutine(NextSceneRoutine());
 					yield break;
 				}
@@ -120,12 +120,12 @@ public class IntermediateScreen : MonoBehaviour
 		float timeWait = 0.105f;
 		for (int i = 0; i < 4; i++) 
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext (555);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext ();
 			yield return new WaitForSeconds (timeWait);
 		}
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoftBomb (555);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoftBomb ();
 		yield return new WaitForSeconds (0.4f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial1 (555);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial1 ();
 	}
 
 	/// <summary>
@@ -135,7 +135,7 @@ public class IntermediateScreen : MonoBehaviour
 	{
 		while (true)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayGlitter(555);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlayGlitter();
 			yield return new WaitForSeconds (0.8833f);
 		}
 	}
@@ -152,7 +152,7 @@ public class IntermediateScreen : MonoBehaviour
 			SingletonMonobehaviour<CameraControl>.Instance.DarkToClear(0.2f);	
 		}
 		yield return new WaitForSeconds(0.5f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayNotification (555);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayNotification ();
 		this.pauseTeach.SetActive(true);
 		foreach (var anim in this.howToPauses)
 		{
@@ -185,7 +185,7 @@ public class IntermediateScreen : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		// Set only after the 1.5s fade-in, so earlier taps do nothing.
 		this.inMainRoutine = true;
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayPhang (555);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayPhang ();
 		foreach (var animation in this.howToHold)
 		{
 			animation.gameObject.SetActive(true);
@@ -211,7 +211,7 @@ public class IntermediateScreen : MonoBehaviour
 			animation.Play();
 		}
 		yield return new WaitForSeconds(0.2f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayNotification (555);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayNotification ();
 		foreach (var animation in this.howToHold2)
 		{
 			animation.gameObject.SetActive(true);

@@ -79,7 +79,7 @@ public class News : MonoBehaviour, IComparable<News>
 
             Debug.Log("Opening URL : " + hyperlink);
             
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
             Application.OpenURL(hyperlink);
         }
     }

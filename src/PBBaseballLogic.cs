@@ -272,8 +272,8 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 	public void Go() {
 		bbjAnimation.StartAction();
 		ldbAnimation.StartAction();
-		SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack, 555f);
-		SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack, 555f);
+		SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack);
+		SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack);
 	}
 	
 	public void StartGame() {
@@ -437,7 +437,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			winkAbove.GangRocket(upperBall.transform.position);
 		}
 
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlink(555f);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlink();
 		
 		goingToIndex = Random.Range(0, 3);
 		PlayBallAnimation(goingToIndex, isUpper, false);
@@ -460,7 +460,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		if(Mathf.Approximately(moveFrom.x, moveTo.x))
 			yield break;
 
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayDash(555f);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayDash();
 
 		FXAnimation [] shadows = isUpper ? shadowAbove : shadowBelow;
 
@@ -488,8 +488,8 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		if(isUpper) {
 			if(!upperDelay) {
 				bbjAnimation.SwingAndPrepare();
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing(555f);				
-				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort(true, 555f);
+				SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing();				
+				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort(true);
 				
 				StartCoroutine(PlayShadowEffectRoutine(isUpper, upperCharacterTransform.position, buttonTransform.position));
 
@@ -518,7 +518,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 					// Every successful return speeds up the next shot; for example, 0.3 rises to
 					// 0.42 after one hit with the starting increment 0.12.
 					animationSpeed += speedIncrementor;
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit1(555f);
+					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit1();
 				}
 				StartCoroutine(DelayingRoutine(true));
 			}
@@ -526,8 +526,8 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		else {
 			if(!lowerDelay) {
 				ldbAnimation.SwingAndPrepare();
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing(555f);
-				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort(false, 555f);
+				SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing();
+				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort(false);
 				
 				StartCoroutine(PlayShadowEffectRoutine(isUpper, lowerCharacterTransform.position, buttonTransform.position));
 
@@ -550,7 +550,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 					StartCoroutine(PlayEffectOneFrameLater(lowerBall.transform, false));
 
 					animationSpeed += speedIncrementor;
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit2(555f);
+					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit2();
 				}
 				StartCoroutine(DelayingRoutine(false));
 			}
@@ -732,11 +732,11 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		yield return new WaitForSeconds(delay);
 
 		if(!below) {
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore2(555f);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore2();
 			sunAbove.Scored(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2);
 		}
 		else {
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore1(555f);
+			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore1();
 			sunBelow.Scored(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1);
 		}
 	}
@@ -768,14 +768,14 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			StopCoroutine(ballTravelEnumerator);
 		}
 		ballTravelSound.Stop();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb(555f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers(555f);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
 
 		SingletonMonobehaviour<CameraControl>.Instance.Shake(0.2f, 0.3f);
 		SingletonMonobehaviour<CameraControl>.Instance.FlashBlink(0.06f, 1f);
 
 		if(!isUpper) {
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsLowerBomberjack, 555f);
+			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsLowerBomberjack);
 			PlaySmokes(smokesBelow);
 			
 			foreach(FXAnimation fx in buttonBlinkBelow) {
@@ -792,7 +792,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			starBurst.Play(lowerBall.transform.position, false);
 		}
 		else {
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsUpperBomberjack, 555f);
+			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsUpperBomberjack);
 			PlaySmokes(smokesAbove);
 			
 			foreach(FXAnimation fx in buttonBlinkAbove) {
@@ -815,7 +815,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		quakeSound.Play();
 
 		if(!isUpper) {
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAnnoyed(ActiveCharacters.IsUpperBomberjack, 555f);
+			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAnnoyed(ActiveCharacters.IsUpperBomberjack);
 			bbjAnimation.Win();
 			ldbAnimation.Lose();
 
@@ -830,7 +830,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			StartCoroutine("LoseEscapeRoutine", lowerCharacterTransform);
 		}
 		else {
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAnnoyed(ActiveCharacters.IsLowerBomberjack, 555f);
+			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAnnoyed(ActiveCharacters.IsLowerBomberjack);
 			ldbAnimation.Win();
 			bbjAnimation.Lose();
 

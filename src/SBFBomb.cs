@@ -21,6 +21,6 @@ public class SBFBomb : MonoBehaviour {
 	public void PlayGrow(){
 		bombSprite.enabled = true;
 		bombAnim.Play("BombGrow");
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit(555);
+		SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit();
 	}
 }

@@ -88,8 +88,8 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
         bomb.rotationTarget.rotation = Quaternion.identity;
         bomb.PlayGrow();
         
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsUpperBomberjack, 555f);
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsLowerBomberjack, 555f);
+        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsUpperBomberjack);
+        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsLowerBomberjack);
         
         lightSpinCW.gameObject.SetActive(true);
         lightSpinCCW.gameObject.SetActive(true);
@@ -116,11 +116,11 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
         int rand = Random.Range(0, 3);
 
         if (rand == 0)
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen1(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen1();
         if (rand == 1)
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen2(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen2();
         if (rand == 2)
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen3(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen3();
     }
 
     public void SetCoverBackToNormal()
@@ -204,15 +204,15 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
         if (direction == -1)
         {
             // Play Bomb Swipe Bottom
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb1(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb1();
         }
         else if (direction == 1)
         {
             // Play Bomb Swipe Top
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb2(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb2();
         }
 
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(direction == 1 ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack, 555f);
+        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(direction == 1 ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 
         isItemFlying = true; // from now it's flying
         int round = SingletonMonobehaviour<SBFLogic>.Instance.GetRound(); // get current round

@@ -69,10 +69,10 @@ public class SPPlayer : MonoBehaviour
 
 	public void ChangeHeight (float dy)
 	{      
-    SoundEffectSource<SoundEffectPlayer>.Instance.PlayCrumble(555f);
+    SoundEffectSource<SoundEffectPlayer>.Instance.PlayCrumble();
     SoundEffectSource<CharacterVoicePlayer>
       .Instance
-      .PlayEffort(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack, 555f);
+      .PlayEffort(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 		Transform characterTransform = character.transform;
 		Vector3 p = characterTransform.position;
 		if (isReverse) {
@@ -126,11 +126,11 @@ public class SPPlayer : MonoBehaviour
 		// Play a blink and a sound
 		GetComponent<Animation>().Play();
 		SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.4f);
-    SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlinkLost(555f);
-    SoundEffectSource<CharacterVoicePlayer>.Instance.PlaySad(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack, 555f);
+    SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlinkLost();
+    SoundEffectSource<CharacterVoicePlayer>.Instance.PlaySad(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 		yield return new WaitForSeconds(0.86f);
 		SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.4f);
-    SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlinkLost(555f);
-    SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack, 555f);
+    SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlinkLost();
+    SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 	}
 }

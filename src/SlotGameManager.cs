@@ -77,8 +77,8 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
 						skip = true;
 						Time.timeScale = kTimescale;
 
-						SoundEffectPlayer.Instance.PlayOrchestralHit(555f);
-						SoundEffectPlayer.Instance.PlayNoiseHit(555f);
+						SoundEffectPlayer.Instance.PlayOrchestralHit();
+						SoundEffectPlayer.Instance.PlayNoiseHit();
 					}
 				}
 			}

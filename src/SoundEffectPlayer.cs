@@ -111,14 +111,11 @@ public class SoundEffectPlayer : SoundEffectSource<SoundEffectPlayer>
             {
                 if (count == 0)
                 {
-                    // A volume of 555 is passed the same way as the default used by every Play
-                    // method below, so the footsteps use whatever that default means in
-                    // PlaySoundEffect.
-                    SoundEffectPlayer.Instance.PlayWalkLeft(555);
+                    SoundEffectPlayer.Instance.PlayWalkLeft();
                 }
                 else if (count == 1)
                 {
-                    SoundEffectPlayer.Instance.PlayWalkRight(555);
+                    SoundEffectPlayer.Instance.PlayWalkRight();
                 }
 
                 // Keeps count at 0 or 1, so the two branches above take turns and no others are
@@ -166,80 +163,80 @@ public class SoundEffectPlayer : SoundEffectSource<SoundEffectPlayer>
     }
     /// <summary>
     /// Every Play method below forwards one inspector-assigned clip to PlaySoundEffect. The default
-    /// of 555 is the same value passed for footsteps; any other value is passed through unchanged.
+    /// DefaultVolume plays the clip at its own volume; any other value is passed through unchanged.
     /// </summary>
-    public void PlayAchievement(float forceVolume = 555){ PlaySoundEffect(achievement, forceVolume); }
-    public void PlayBig(float forceVolume = 555){ PlaySoundEffect(big, forceVolume); }
-    public void PlayClick(float forceVolume = 555){ PlaySoundEffect(click, forceVolume); }
-    public void PlayClick2(float forceVolume = 555){ PlaySoundEffect(click2, forceVolume); }
-    public void PlayCorrect(float forceVolume = 555){ PlaySoundEffect(correct, forceVolume); }
-    public void PlayDialogClose(float forceVolume = 555){ PlaySoundEffect(dialogClose, forceVolume); }
-    public void PlayDialogOpen(float forceVolume = 555){ PlaySoundEffect(dialogOpen, forceVolume); }
-    public void PlayGameStart(float forceVolume = 555){ PlaySoundEffect(gameStart, forceVolume); }
-    public void PlayGetAP(float forceVolume = 555){ PlaySoundEffect(getAP, forceVolume); }
-    public void PlayLogoPopup(float forceVolume = 555){ PlaySoundEffect(logoPopup, forceVolume); }
-    public void PlayNext(float forceVolume = 555){ PlaySoundEffect(next, forceVolume); }
-    public void PlayNotification(float forceVolume = 555){ PlaySoundEffect(notification, forceVolume); }
-    public void PlayPause(float forceVolume = 555){ PlaySoundEffect(pause, forceVolume); }
-    public void PlayPhang(float forceVolume = 555){ PlaySoundEffect(phang, forceVolume); }
-    public void PlayPrev(float forceVolume = 555){ PlaySoundEffect(prev, forceVolume); }
-    public void PlayTutorial1(float forceVolume = 555){ PlaySoundEffect(tutorial1, forceVolume); }
-    public void PlayTutorial2(float forceVolume = 555){ PlaySoundEffect(tutorial2, forceVolume); }
-    public void PlayTutorial3(float forceVolume = 555){ PlaySoundEffect(tutorial3, forceVolume); }
-    public void PlayTutorial4(float forceVolume = 555){ PlaySoundEffect(tutorial4, forceVolume); }
-    public void PlayUIObjective(float forceVolume = 555){ PlaySoundEffect(uIObjective, forceVolume); }
-    public void PlayWrong(float forceVolume = 555){ PlaySoundEffect(wrong, forceVolume); }
+    public void PlayAchievement(float forceVolume = DefaultVolume){ PlaySoundEffect(achievement, forceVolume); }
+    public void PlayBig(float forceVolume = DefaultVolume){ PlaySoundEffect(big, forceVolume); }
+    public void PlayClick(float forceVolume = DefaultVolume){ PlaySoundEffect(click, forceVolume); }
+    public void PlayClick2(float forceVolume = DefaultVolume){ PlaySoundEffect(click2, forceVolume); }
+    public void PlayCorrect(float forceVolume = DefaultVolume){ PlaySoundEffect(correct, forceVolume); }
+    public void PlayDialogClose(float forceVolume = DefaultVolume){ PlaySoundEffect(dialogClose, forceVolume); }
+    public void PlayDialogOpen(float forceVolume = DefaultVolume){ PlaySoundEffect(dialogOpen, forceVolume); }
+    public void PlayGameStart(float forceVolume = DefaultVolume){ PlaySoundEffect(gameStart, forceVolume); }
+    public void PlayGetAP(float forceVolume = DefaultVolume){ PlaySoundEffect(getAP, forceVolume); }
+    public void PlayLogoPopup(float forceVolume = DefaultVolume){ PlaySoundEffect(logoPopup, forceVolume); }
+    public void PlayNext(float forceVolume = DefaultVolume){ PlaySoundEffect(next, forceVolume); }
+    public void PlayNotification(float forceVolume = DefaultVolume){ PlaySoundEffect(notification, forceVolume); }
+    public void PlayPause(float forceVolume = DefaultVolume){ PlaySoundEffect(pause, forceVolume); }
+    public void PlayPhang(float forceVolume = DefaultVolume){ PlaySoundEffect(phang, forceVolume); }
+    public void PlayPrev(float forceVolume = DefaultVolume){ PlaySoundEffect(prev, forceVolume); }
+    public void PlayTutorial1(float forceVolume = DefaultVolume){ PlaySoundEffect(tutorial1, forceVolume); }
+    public void PlayTutorial2(float forceVolume = DefaultVolume){ PlaySoundEffect(tutorial2, forceVolume); }
+    public void PlayTutorial3(float forceVolume = DefaultVolume){ PlaySoundEffect(tutorial3, forceVolume); }
+    public void PlayTutorial4(float forceVolume = DefaultVolume){ PlaySoundEffect(tutorial4, forceVolume); }
+    public void PlayUIObjective(float forceVolume = DefaultVolume){ PlaySoundEffect(uIObjective, forceVolume); }
+    public void PlayWrong(float forceVolume = DefaultVolume){ PlaySoundEffect(wrong, forceVolume); }
 
-    public void PlayBBJWin(float forceVolume = 555){ PlaySoundEffect(bBJWin, forceVolume); }
-    public void PlayBallTravel(float forceVolume = 555){ PlaySoundEffect(ballTravel, forceVolume); }
-    public void PlayBalloonPop(float forceVolume = 555){ PlaySoundEffect(balloonPop, forceVolume); }
-    public void PlayBaseballHit1(float forceVolume = 555){ PlaySoundEffect(baseballHit1, forceVolume); }
-    public void PlayBaseballHit2(float forceVolume = 555){ PlaySoundEffect(baseballHit2, forceVolume); }
-    public void PlayBlink(float forceVolume = 555){ PlaySoundEffect(blink, forceVolume); }
-    public void PlayBlinkLost(float forceVolume = 555){ PlaySoundEffect(blinkLost, forceVolume); }
-    public void PlayBlow(float forceVolume = 555){ PlaySoundEffect(blow, forceVolume); }
-    public void PlayBomb(float forceVolume = 555){ PlaySoundEffect(bomb, forceVolume); }
-    public void PlayCheers(float forceVolume = 555){ PlaySoundEffect(cheers, forceVolume); }
-    public void PlayCollect(float forceVolume = 555){ PlaySoundEffect(collect, forceVolume); }
-    public void PlayCrumble(float forceVolume = 555){ PlaySoundEffect(crumble, forceVolume); }
-    public void PlayCuteJump(float forceVolume = 555){ PlaySoundEffect(cuteJump, forceVolume); }
-    public void PlayDash(float forceVolume = 555){ PlaySoundEffect(dash, forceVolume); }
-    public void PlayEarthQuake(float forceVolume = 555){ PlaySoundEffect(earthQuake, forceVolume); }
-    public void PlayEggShatter(float forceVolume = 555){ PlaySoundEffect(eggShatter, forceVolume); }
-    public void PlayFever(float forceVolume = 555){ PlaySoundEffect(fever, forceVolume); }
-    public void PlayFlowerChime1(float forceVolume = 555){ PlaySoundEffect(flowerChime1, forceVolume); }
-    public void PlayFlowerChime2(float forceVolume = 555){ PlaySoundEffect(flowerChime2, forceVolume); }
-    public void PlayFlowerDrop(float forceVolume = 555){ PlaySoundEffect(flowerDrop, forceVolume); }
-    public void PlayFrogAppear(float forceVolume = 555){ PlaySoundEffect(frogAppear, forceVolume); }
-    public void PlayFrogButtonPress(float forceVolume = 555){ PlaySoundEffect(frogButtonPress, forceVolume); }
-    public void PlayFrogButtonRelease(float forceVolume = 555){ PlaySoundEffect(frogButtonRelease, forceVolume); }
-    public void PlayFrogEaten1(float forceVolume = 555){ PlaySoundEffect(frogEaten1, forceVolume); }
-    public void PlayFrogEaten2(float forceVolume = 555){ PlaySoundEffect(frogEaten2, forceVolume); }
-    public void PlayFrogEaten3(float forceVolume = 555){ PlaySoundEffect(frogEaten3, forceVolume); }
-    public void PlayFrogEaten4(float forceVolume = 555){ PlaySoundEffect(frogEaten4, forceVolume); }
-    public void PlayGlitter(float forceVolume = 555){ PlaySoundEffect(glitter, forceVolume); }
-    public void PlayIncoming(float forceVolume = 555){ PlaySoundEffect(incoming, forceVolume); }
-    public void PlayLDBWin(float forceVolume = 555){ PlaySoundEffect(lDBWin, forceVolume); }
-    public void PlayLidOpen1(float forceVolume = 555){ PlaySoundEffect(lidOpen1, forceVolume); }
-    public void PlayLidOpen2(float forceVolume = 555){ PlaySoundEffect(lidOpen2, forceVolume); }
-    public void PlayLidOpen3(float forceVolume = 555){ PlaySoundEffect(lidOpen3, forceVolume); }
-    public void PlayNo1(float forceVolume = 555){ PlaySoundEffect(no1, forceVolume); }
-    public void PlayNo2(float forceVolume = 555){ PlaySoundEffect(no2, forceVolume); }
-    public void PlayNo3(float forceVolume = 555){ PlaySoundEffect(no3, forceVolume); }
-    public void PlayNoiseHit(float forceVolume = 555){ PlaySoundEffect(noiseHit, forceVolume); }
-    public void PlayNoiseHitDamped(float forceVolume = 555){ PlaySoundEffect(noiseHitDamped, forceVolume); }
-    public void PlayOrchestralHit(float forceVolume = 555){ PlaySoundEffect(orchestralHit, forceVolume); }
-    public void PlaySoftBomb(float forceVolume = 555){ PlaySoundEffect(softBomb, forceVolume); }
-    public void PlayStep1(float forceVolume = 555){ PlaySoundEffect(step1, forceVolume); }
-    public void PlayStep2(float forceVolume = 555){ PlaySoundEffect(step2, forceVolume); }
-    public void PlaySunScore1(float forceVolume = 555){ PlaySoundEffect(sunScore1, forceVolume); }
-    public void PlaySunScore2(float forceVolume = 555){ PlaySoundEffect(sunScore2, forceVolume); }
-    public void PlaySwing(float forceVolume = 555){ PlaySoundEffect(swing, forceVolume); }
-    public void PlaySwipeBomb1(float forceVolume = 555){ PlaySoundEffect(swipeBomb1, forceVolume); }
-    public void PlaySwipeBomb2(float forceVolume = 555){ PlaySoundEffect(swipeBomb2, forceVolume); }
-    public void PlayTambourine(float forceVolume = 555){ PlaySoundEffect(tambourine, forceVolume); }
-    public void PlayWalkLeft(float forceVolume = 555){ PlaySoundEffect(walkLeft, forceVolume); }
-    public void PlayWalkRight(float forceVolume = 555){ PlaySoundEffect(walkRight, forceVolume); }
-    public void PlayWhistle(float forceVolume = 555){ PlaySoundEffect(whistle, forceVolume); }
-    public void PlayYeah(float forceVolume = 555){ PlaySoundEffect(yeah, forceVolume); }
+    public void PlayBBJWin(float forceVolume = DefaultVolume){ PlaySoundEffect(bBJWin, forceVolume); }
+    public void PlayBallTravel(float forceVolume = DefaultVolume){ PlaySoundEffect(ballTravel, forceVolume); }
+    public void PlayBalloonPop(float forceVolume = DefaultVolume){ PlaySoundEffect(balloonPop, forceVolume); }
+    public void PlayBaseballHit1(float forceVolume = DefaultVolume){ PlaySoundEffect(baseballHit1, forceVolume); }
+    public void PlayBaseballHit2(float forceVolume = DefaultVolume){ PlaySoundEffect(baseballHit2, forceVolume); }
+    public void PlayBlink(float forceVolume = DefaultVolume){ PlaySoundEffect(blink, forceVolume); }
+    public void PlayBlinkLost(float forceVolume = DefaultVolume){ PlaySoundEffect(blinkLost, forceVolume); }
+    public void PlayBlow(float forceVolume = DefaultVolume){ PlaySoundEffect(blow, forceVolume); }
+    public void PlayBomb(float forceVolume = DefaultVolume){ PlaySoundEffect(bomb, forceVolume); }
+    public void PlayCheers(float forceVolume = DefaultVolume){ PlaySoundEffect(cheers, forceVolume); }
+    public void PlayCollect(float forceVolume = DefaultVolume){ PlaySoundEffect(collect, forceVolume); }
+    public void PlayCrumble(float forceVolume = DefaultVolume){ PlaySoundEffect(crumble, forceVolume); }
+    public void PlayCuteJump(float forceVolume = DefaultVolume){ PlaySoundEffect(cuteJump, forceVolume); }
+    public void PlayDash(float forceVolume = DefaultVolume){ PlaySoundEffect(dash, forceVolume); }
+    public void PlayEarthQuake(float forceVolume = DefaultVolume){ PlaySoundEffect(earthQuake, forceVolume); }
+    public void PlayEggShatter(float forceVolume = DefaultVolume){ PlaySoundEffect(eggShatter, forceVolume); }
+    public void PlayFever(float forceVolume = DefaultVolume){ PlaySoundEffect(fever, forceVolume); }
+    public void PlayFlowerChime1(float forceVolume = DefaultVolume){ PlaySoundEffect(flowerChime1, forceVolume); }
+    public void PlayFlowerChime2(float forceVolume = DefaultVolume){ PlaySoundEffect(flowerChime2, forceVolume); }
+    public void PlayFlowerDrop(float forceVolume = DefaultVolume){ PlaySoundEffect(flowerDrop, forceVolume); }
+    public void PlayFrogAppear(float forceVolume = DefaultVolume){ PlaySoundEffect(frogAppear, forceVolume); }
+    public void PlayFrogButtonPress(float forceVolume = DefaultVolume){ PlaySoundEffect(frogButtonPress, forceVolume); }
+    public void PlayFrogButtonRelease(float forceVolume = DefaultVolume){ PlaySoundEffect(frogButtonRelease, forceVolume); }
+    public void PlayFrogEaten1(float forceVolume = DefaultVolume){ PlaySoundEffect(frogEaten1, forceVolume); }
+    public void PlayFrogEaten2(float forceVolume = DefaultVolume){ PlaySoundEffect(frogEaten2, forceVolume); }
+    public void PlayFrogEaten3(float forceVolume = DefaultVolume){ PlaySoundEffect(frogEaten3, forceVolume); }
+    public void PlayFrogEaten4(float forceVolume = DefaultVolume){ PlaySoundEffect(frogEaten4, forceVolume); }
+    public void PlayGlitter(float forceVolume = DefaultVolume){ PlaySoundEffect(glitter, forceVolume); }
+    public void PlayIncoming(float forceVolume = DefaultVolume){ PlaySoundEffect(incoming, forceVolume); }
+    public void PlayLDBWin(float forceVolume = DefaultVolume){ PlaySoundEffect(lDBWin, forceVolume); }
+    public void PlayLidOpen1(float forceVolume = DefaultVolume){ PlaySoundEffect(lidOpen1, forceVolume); }
+    public void PlayLidOpen2(float forceVolume = DefaultVolume){ PlaySoundEffect(lidOpen2, forceVolume); }
+    public void PlayLidOpen3(float forceVolume = DefaultVolume){ PlaySoundEffect(lidOpen3, forceVolume); }
+    public void PlayNo1(float forceVolume = DefaultVolume){ PlaySoundEffect(no1, forceVolume); }
+    public void PlayNo2(float forceVolume = DefaultVolume){ PlaySoundEffect(no2, forceVolume); }
+    public void PlayNo3(float forceVolume = DefaultVolume){ PlaySoundEffect(no3, forceVolume); }
+    public void PlayNoiseHit(float forceVolume = DefaultVolume){ PlaySoundEffect(noiseHit, forceVolume); }
+    public void PlayNoiseHitDamped(float forceVolume = DefaultVolume){ PlaySoundEffect(noiseHitDamped, forceVolume); }
+    public void PlayOrchestralHit(float forceVolume = DefaultVolume){ PlaySoundEffect(orchestralHit, forceVolume); }
+    public void PlaySoftBomb(float forceVolume = DefaultVolume){ PlaySoundEffect(softBomb, forceVolume); }
+    public void PlayStep1(float forceVolume = DefaultVolume){ PlaySoundEffect(step1, forceVolume); }
+    public void PlayStep2(float forceVolume = DefaultVolume){ PlaySoundEffect(step2, forceVolume); }
+    public void PlaySunScore1(float forceVolume = DefaultVolume){ PlaySoundEffect(sunScore1, forceVolume); }
+    public void PlaySunScore2(float forceVolume = DefaultVolume){ PlaySoundEffect(sunScore2, forceVolume); }
+    public void PlaySwing(float forceVolume = DefaultVolume){ PlaySoundEffect(swing, forceVolume); }
+    public void PlaySwipeBomb1(float forceVolume = DefaultVolume){ PlaySoundEffect(swipeBomb1, forceVolume); }
+    public void PlaySwipeBomb2(float forceVolume = DefaultVolume){ PlaySoundEffect(swipeBomb2, forceVolume); }
+    public void PlayTambourine(float forceVolume = DefaultVolume){ PlaySoundEffect(tambourine, forceVolume); }
+    public void PlayWalkLeft(float forceVolume = DefaultVolume){ PlaySoundEffect(walkLeft, forceVolume); }
+    public void PlayWalkRight(float forceVolume = DefaultVolume){ PlaySoundEffect(walkRight, forceVolume); }
+    public void PlayWhistle(float forceVolume = DefaultVolume){ PlaySoundEffect(whistle, forceVolume); }
+    public void PlayYeah(float forceVolume = DefaultVolume){ PlaySoundEffect(yeah, forceVolume); }
 }

@@ -11,10 +11,10 @@ public abstract class SoundEffectSource<T> : SingletonMonobehaviour<T> where T: 
 	/// The forceVolume that means "no override": the effect plays at its own volume. Every Play
 	/// method of the subclasses defaults to it (555).
 	/// </summary>
-	public static float DefaultDelay = 555;
+	public const float DefaultVolume = 555;
 
 	/// <summary>
-	/// Plays the effect's clip, at forceVolume unless that is DefaultDelay. An effect that is not
+	/// Plays the effect's clip, at forceVolume unless that is DefaultVolume. An effect that is not
 	/// set, or has no clip, plays nothing.
 	/// </summary>
 	protected void PlaySoundEffect(SoundEffect soundEffect, float forceVolume)
@@ -26,7 +26,7 @@ public abstract class SoundEffectSource<T> : SingletonMonobehaviour<T> where T: 
 		
 		AudioSource audioSource = GetComponent<AudioSource>();
 		audioSource.clip = soundEffect.clip;
-		audioSource.volume = forceVolume == DefaultDelay ? soundEffect.volume : forceVolume;
+		audioSource.volume = forceVolume == DefaultVolume ? soundEffect.volume : forceVolume;
 		audioSource.Play();
 	}
 
@@ -44,7 +44,7 @@ public abstract class SoundEffectSource<T> : SingletonMonobehaviour<T> where T: 
 		var method = GetType().GetMethod(soundName, new Type[] { typeof(float) }) ?? GetType().GetMethod("Play" + soundName, new Type[] { typeof(float) });
 		if( method != null )
 		{
-			method.Invoke(this, new object[] { DefaultDelay });
+			method.Invoke(this, new object[] { DefaultVolume });
 		}
 	}
 }

@@ -22,7 +22,7 @@ public class ToggleFrame : MonoBehaviour {
         if (toggle.isOn)
         {
             // Click sound plays only when switching on.
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
         }
 
         EnableImage();

@@ -291,7 +291,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             Vector3 touchPosition;
             if (InputUtility.GetTouchStateAnywhere(out touchPosition) == TouchState.Began
                 && teachPagesRoutine == null) {
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick(555f);
+                SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
                 // Stopping introRoutine also keeps it from starting TeachPagesRoutine itself. The
                 // steps below repeat its tail and must stay in step with it.
                 StopCoroutine(introRoutine);
@@ -407,14 +407,14 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             anim.gameObject.SetActive(true);
             anim.Play();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial3(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial3();
         }
         yield return new WaitForSeconds(0.24f);
         foreach(var anim in rims) {
             anim.gameObject.SetActive(true);
             anim.Play();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial4(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial4();
             // The wait sits inside the loop, staggering each rim by 0.07s.
             yield return new WaitForSeconds(0.07f);
         }
@@ -448,7 +448,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         else
             Ready(false);
 
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext(555f);
+        SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext();
         yield return new WaitForSeconds(0.3f);
         foreach (var hScroller in howToPlayScrollers) {
             hScroller.gameObject.SetActive(true);
@@ -501,8 +501,8 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             howToPlayScrollers[3].ChangeColor(currentTheme.highlightColor);
             bbj.Ready();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig(555f);
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsUpperBomberjack, 555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
+            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsUpperBomberjack);
 
             readyAbove.Play();
         }
@@ -517,8 +517,8 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             howToPlayScrollers[1].ChangeColor(currentTheme.highlightColor);
             ldb.Ready();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig(555f);
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsLowerBomberjack, 555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
+            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsLowerBomberjack);
 
             readyBelow.Play();
         }
@@ -581,7 +581,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
                 break;
         }
         SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb(555f);
+        SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
         foreach (var fxa in goForces) {
             fxa.Play();
             if (MatchManager.isAi)
@@ -680,12 +680,12 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         if (isUpper && aboveReady || !isUpper && belowReady)
             return;
 
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick(555f);
+        SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
 
         if (isUpper) {
             teachPagesUp[upIndex].SlideOut();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayPrev(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayPrev();
             // Plus 1 on the upper's index
             upIndex++;
             // If the index reached the end of the teach page arrays
@@ -707,7 +707,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         else {
             teachPagesDown[downIndex].SlideOut();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayPrev(555f);
+            SoundEffectSource<SoundEffectPlayer>.Instance.PlayPrev();
             downIndex++;
             if (downIndex >= teachPagesDown.Length) {
                 StartCoroutine(FlashBGColorRapid(bigColors[0], currentTheme.highlightColor, currentTheme.bgColor));
@@ -751,7 +751,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
     }
     IEnumerator DelaySlideInSoundRoutine() {
         yield return new WaitForSeconds(0.05f);
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext(555f);
+        SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext();
         yield break;
     }
 
