@@ -197,7 +197,7 @@ public class CharWalkingManager : MonoBehaviour
 					{
 						if (this.walkers[i] == null)
 						{
-							cw = Instantiate (this.prefab) as CharWalking;
+							cw = Instantiate (this.prefab);
 							cw.transform.parent = this.transform;
 							cw.SetCharacter(this.isLadyBomb);
 							cw.jumpAnim.Play();

@@ -537,7 +537,7 @@ public class GSLogic : MonoBehaviour
 
         Sprite randomSprite = randomBannerSprite;
 
-        GSGroupBanner groupBanner = Instantiate(groupBannerPrefab) as GSGroupBanner;
+        GSGroupBanner groupBanner = Instantiate(groupBannerPrefab);
         Animation bounceUpAnim = groupBanner.moveBounceUpAnim;
         bannerSets = new SetBanner[gameInfoList.totalSet];
 
@@ -568,7 +568,7 @@ public class GSLogic : MonoBehaviour
 
                 TrackBanner track = new TrackBanner();
                 track.rank = rank;
-                track.banner = Instantiate(prefab) as GSGameBanner;
+                track.banner = Instantiate(prefab);
                 track.banner.transform.parent = bounceUpAnim.transform;
                 Vector3 pos;
                 Vector3 scale;

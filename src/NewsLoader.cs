@@ -153,7 +153,7 @@ public class NewsLoader : MonoBehaviour
         if (newsDialog != null)
         {
             GameObject newsObj = bund.LoadAsset(gameObjectName) as GameObject;
-            newsObj = Instantiate(newsObj) as GameObject;
+            newsObj = Instantiate(newsObj);
 
             NewsBundle newsBundle = newsObj.GetComponent<NewsBundle>();
             News[] allNews = newsBundle.AllNews;
@@ -173,7 +173,7 @@ public class NewsLoader : MonoBehaviour
     // helper function to load embedded news
     void LoadNewsEmbedded()
     {
-        GameObject neweEmbeddedObj = Instantiate(newsEmbedded) as GameObject;
+        GameObject neweEmbeddedObj = Instantiate(newsEmbedded);
         
         NewsBundle newsBundle = neweEmbeddedObj.GetComponent<NewsBundle>();
         News[] allNews = newsBundle.AllNews;
