@@ -30,7 +30,7 @@ public class AHAIManager : SingletonMonobehaviour<AHAIManager>
 	/// </summary>
 	IEnumerator CRRunAI()
 	{
-		var player = SingletonMonobehaviour<AHLogic>.Instance.playerAbove;
+		var player = AHLogic.Instance.playerAbove;
 
 		kNoticeTimeFrom = new AiValue(0.1f, 0.05f, 0.0f).value;
 		kNoticeTimeTo = new AiValue(0.3f, 0.15f, 0.05f).value;
@@ -39,7 +39,7 @@ public class AHAIManager : SingletonMonobehaviour<AHAIManager>
 
 		// Rounds 2 to 6 map to 0 to 1 and values outside are clamped. For example, round 4 with
 		// speeds 3 to 5 gives a move speed of 4.
-		var roundRatio = Mathf.InverseLerp(kRoundFrom, kRoundTo, SingletonMonobehaviour<AHLogic>.Instance.GetRound());
+		var roundRatio = Mathf.InverseLerp(kRoundFrom, kRoundTo, AHLogic.Instance.GetRound());
 		var moveSpeed = Mathf.Lerp(kMoveSpeedFrom, kMoveSpeedTo, roundRatio);
 
 		var tNoticeTime = 0.0f;

@@ -109,19 +109,19 @@ public class AHBomb : MonoBehaviour
 
 				lastHitHead = head;
 
-				if (head.player == SingletonMonobehaviour<AHLogic>.Instance.playerBelow) {
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb1();
-					SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttack(ActiveCharacters.IsLowerBomberjack);
-				} else if (head.player == SingletonMonobehaviour<AHLogic>.Instance.playerAbove) {
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb2();
-					SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttack(ActiveCharacters.IsUpperBomberjack);
+				if (head.player == AHLogic.Instance.playerBelow) {
+					SoundEffectPlayer.Instance.PlaySwipeBomb1();
+					CharacterVoicePlayer.Instance.PlayAttack(ActiveCharacters.IsLowerBomberjack);
+				} else if (head.player == AHLogic.Instance.playerAbove) {
+					SoundEffectPlayer.Instance.PlaySwipeBomb2();
+					CharacterVoicePlayer.Instance.PlayAttack(ActiveCharacters.IsUpperBomberjack);
 				}
 			}
 		}
 
 		var wall = col.collider.GetComponent<AHWall>();
 		if (wall != null && bombSprite.enabled) {
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit1(0.5f);
+			SoundEffectPlayer.Instance.PlayBaseballHit1(0.5f);
 			if(showEffectOnReflect)
 				hitWallEffect.Play(col.contacts[0].point);
 		}
@@ -173,7 +173,7 @@ public class AHBomb : MonoBehaviour
 	IEnumerator MoveBomb()
 	{
 		// The spawn delay shrinks from 0.5 s to 0.3 s as the round ratio rises.
-		yield return new WaitForSeconds( Mathf.Lerp(delaySpawnFrom, delaySpawnTo, SingletonMonobehaviour<AHLogic>.Instance.GetRoundRatio()));
+		yield return new WaitForSeconds( Mathf.Lerp(delaySpawnFrom, delaySpawnTo, AHLogic.Instance.GetRoundRatio()));
 
 		bombTransform.position = Vector3.zero;
 		bombTransform.rotation = Quaternion.identity;
@@ -181,7 +181,7 @@ public class AHBomb : MonoBehaviour
 		bombSpawnAnim.Play();
 		snowflake.Play();
 		showEffectOnReflect = true;
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit();
+		SoundEffectPlayer.Instance.PlayOrchestralHit();
 
 		r2d.velocity = Vector2.zero;
 
@@ -196,7 +196,7 @@ public class AHBomb : MonoBehaviour
 
 		// The bomb starts moving toward the bottom player when the scores are tied or P1 is
 		// behind, and toward the top player otherwise.
-		if (SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 <= SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2)
+		if (ScoreManager.Instance.ScoreP1 <= ScoreManager.Instance.ScoreP2)
 		{
 			ySign = -1;
 		}
@@ -235,7 +235,7 @@ public class AHBomb : MonoBehaviour
 		if (deadZone != null) {
 			// Called for each dead zone the bomb enters, so the round ends with that zone's
 			// player.
-			SingletonMonobehaviour<AHLogic>.Instance.EndRound(deadZone.player);
+			AHLogic.Instance.EndRound(deadZone.player);
 		}
 	}
 	
@@ -243,6 +243,6 @@ public class AHBomb : MonoBehaviour
 	{
 		snowflake.Stop();
 		bombSprite.enabled = false;
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
+		SoundEffectPlayer.Instance.PlayBomb();
 	}
 }

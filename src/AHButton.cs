@@ -45,13 +45,13 @@ public class AHButton : MonoBehaviour
 	{
 		// While sliding is blocked, the button is drawn grey and any hold is kept as it is, not
 		// released.
-		if (!SingletonMonobehaviour<AHLogic>.Instance.CanSlideButton() || InputUtility.disabledInput) {
+		if (!AHLogic.Instance.CanSlideButton() || InputUtility.disabledInput) {
 			buttonSprite.color = new Color(100.0f / 255, 100.0f / 255, 100.0f / 255, 1.0f);
 			return;
 		}
 		buttonSprite.color = Color.white;
 
-		var inputMode = SingletonMonobehaviour<AHLogic>.Instance.GetInputMode();
+		var inputMode = AHLogic.Instance.GetInputMode();
 
 		if (inputMode == InputMode.Mouse) {
 			if (Input.GetMouseButtonDown(0)) {
@@ -73,7 +73,7 @@ public class AHButton : MonoBehaviour
 					if (moveToX < minX) moveToX = minX;
 					if (moveToX > maxX) moveToX = maxX;
 
-					SingletonMonobehaviour<AHLogic>.Instance.MoveSliderButton (this, player, moveToX);
+					AHLogic.Instance.MoveSliderButton (this, player, moveToX);
 				}
 
 			} else if (Input.GetMouseButtonUp(0)) {
@@ -107,7 +107,7 @@ public class AHButton : MonoBehaviour
 					if (toX < minX) toX = minX;
 					if (toX > maxX) toX = maxX;
 
-					SingletonMonobehaviour<AHLogic>.Instance.MoveSliderButton(this, player, toX);
+					AHLogic.Instance.MoveSliderButton(this, player, toX);
 				} else {
 					state = ButtonState.Free;
 				}

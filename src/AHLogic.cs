@@ -46,7 +46,7 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 		foreach (var item in animations) {
 			// Animations listed in CameraControl.gameSet keep playing so the game-set effect still
 			// shows after everything else freezes.
-			if(Array.IndexOf(SingletonMonobehaviour<CameraControl>.Instance.gameSet, item) == -1){
+			if(Array.IndexOf(CameraControl.Instance.gameSet, item) == -1){
 
 				item.Stop();
 			}
@@ -94,7 +94,7 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 		AHPlayer alivePlayer = null;
 		if(deadPlayer == playerBelow) {
 			alivePlayer = playerAbove;
-			SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 ++;
+			ScoreManager.Instance.ScoreP2 ++;
 
 			if(MatchManager.isAi) {
 				// Against the computer, streak counts consecutive rounds the lower player wins; a
@@ -102,11 +102,11 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 				streak = 0;
 			}
 
-			alivePlayer.scorePack.LightUpScore(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2);
+			alivePlayer.scorePack.LightUpScore(ScoreManager.Instance.ScoreP2);
 
 		}else if(deadPlayer == playerAbove) {
 			alivePlayer = playerBelow;
-			SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 ++;
+			ScoreManager.Instance.ScoreP1 ++;
 
 			if(MatchManager.isAi) {
 				streak ++;
@@ -117,14 +117,14 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 				}
 			}
 
-			alivePlayer.scorePack.LightUpScore(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1);
+			alivePlayer.scorePack.LightUpScore(ScoreManager.Instance.ScoreP1);
 
 		}
 
 		deadPlayer.BombPlayer();
 		bomb.BombBomb();
 
-		SingletonMonobehaviour<CameraControl>.Instance.Shake(0.5f, 0.2f);
+		CameraControl.Instance.Shake(0.5f, 0.2f);
 
 		// round is advanced before the next coroutine starts, so PrepareNextRound reads the delay
 		// for the round about to be played.
@@ -142,14 +142,14 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 		state = LogicState.Result;
 
 		yield return new WaitForSeconds(1.5f);
-		SingletonMonobehaviour<CameraControl>.Instance.GameSet();
-		SingletonMonobehaviour<AHPenguinManager>.Instance.Stop();
+		CameraControl.Instance.GameSet();
+		AHPenguinManager.Instance.Stop();
 		StopAllAnimations();
 		yield return new WaitForSeconds(2.0f);
 
-		SceneTransitionManager.GoToResultScreen(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1,
-			                                    SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2, 
-			                                    SingletonMonobehaviour<ScoreManager>.Instance.Judgment(),
+		SceneTransitionManager.GoToResultScreen(ScoreManager.Instance.ScoreP1,
+			                                    ScoreManager.Instance.ScoreP2, 
+			                                    ScoreManager.Instance.Judgment(),
 			                                    challengeCleared);
 	}
 	
@@ -160,13 +160,13 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 
 		// The first round skips the penguin reset and swipe because the intro has just run.
 		if(round > 1) {
-			SingletonMonobehaviour<AHPenguinManager>.Instance.Reset();
-			SingletonMonobehaviour<CameraControl>.Instance.WhiteSwipe(1f);
-			SingletonMonobehaviour<CameraControl>.Instance.LetterboxOff();
+			AHPenguinManager.Instance.Reset();
+			CameraControl.Instance.WhiteSwipe(1f);
+			CameraControl.Instance.LetterboxOff();
 		}
 
 		if(MatchManager.isAi) {
-			SingletonMonobehaviour<AHAIManager>.Instance.ResetAI();
+			AHAIManager.Instance.ResetAI();
 		}
 
 		playerAbove.ShowHead(true);
@@ -195,7 +195,7 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 	public void SetTutorialState () {
 		state = LogicState.Tutorial;
 
-		SingletonMonobehaviour<CameraControl>.Instance.LetterboxOn();
+		CameraControl.Instance.LetterboxOn();
 		// Both fall animations start from the same off-screen local position.
 		playerBelow.charFall.transform.parent.transform.localPosition = new Vector3(-0.065f,-5.0f);
 		playerAbove.charFall.transform.parent.transform.localPosition = new Vector3(-0.065f,-5.0f);
@@ -204,7 +204,7 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 		
 		if(MatchManager.isAi) {
 			playerAbove.isAI = true;
-			SingletonMonobehaviour<AHAIManager>.Instance.StartAI();
+			AHAIManager.Instance.StartAI();
 		}
 	}
 
@@ -218,8 +218,8 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 	}
 
 	public void SetPlayState () {
-		SingletonMonobehaviour<GameUICamera>.Instance.DisableCamera();
-		SingletonMonobehaviour<CameraControl>.Instance.BecomeMainCamera();
+		GameUICamera.Instance.DisableCamera();
+		CameraControl.Instance.BecomeMainCamera();
 		StartCoroutine("PrepareNextRound");
 	}
 }

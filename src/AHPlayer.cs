@@ -57,18 +57,18 @@ public class AHPlayer : MonoBehaviour {
 
 		
 		// Which player this is decides the effect orientation and which character voice plays.
-		if(this == SingletonMonobehaviour<AHLogic>.Instance.playerBelow)
+		if(this == AHLogic.Instance.playerBelow)
 		{
 			bombAnim.Play(characterHead.transform.position);
 			
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsLowerBomberjack,
-			                                                          SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
-		}else if(this == SingletonMonobehaviour<AHLogic>.Instance.playerAbove) 
+			CharacterVoicePlayer.Instance.PlayHurt(ActiveCharacters.IsLowerBomberjack,
+			                                                          CharacterVoicePlayer.DefaultVolume);
+		}else if(this == AHLogic.Instance.playerAbove) 
 		{
 			bombAnim.Play(characterHead.transform.position, true, true);
 			
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsUpperBomberjack,
-			                                                          SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
+			CharacterVoicePlayer.Instance.PlayHurt(ActiveCharacters.IsUpperBomberjack,
+			                                                          CharacterVoicePlayer.DefaultVolume);
 		}
 	}
 
@@ -79,7 +79,7 @@ public class AHPlayer : MonoBehaviour {
 
 	private IEnumerator CRPlaySoundTutorial () {
 		yield return new WaitForSeconds(0f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayIncoming(SoundEffectSource<SoundEffectPlayer>.DefaultVolume);
+		SoundEffectPlayer.Instance.PlayIncoming(SoundEffectPlayer.DefaultVolume);
 	}
 
 	/// <summary>
@@ -102,22 +102,22 @@ public class AHPlayer : MonoBehaviour {
 		spawnHead.gameObject.SetActive(true);
 		spawnHead.Play();
 		
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit(0.5f);
+		SoundEffectPlayer.Instance.PlayNoiseHit(0.5f);
 		
-		if( this == SingletonMonobehaviour<AHLogic>.Instance.playerBelow )
+		if( this == AHLogic.Instance.playerBelow )
 		{
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack,
-			                                                                   SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
-		}else if( this == SingletonMonobehaviour<AHLogic>.Instance.playerAbove )
+			CharacterVoicePlayer.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack,
+			                                                                   CharacterVoicePlayer.DefaultVolume);
+		}else if( this == AHLogic.Instance.playerAbove )
 		{
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack,
-			                                                                   SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
+			CharacterVoicePlayer.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack,
+			                                                                   CharacterVoicePlayer.DefaultVolume);
 		}
 		
 		if(delay3 > 0) {
 			yield return new WaitForSeconds(delay3);
 		}
-		SingletonMonobehaviour<CameraControl>.Instance.LetterboxOff();
+		CameraControl.Instance.LetterboxOff();
 		// The computer player gets no on-screen button intro.
 		if(!isAI) {
 			buttonIntroAnim.gameObject.SetActive(true);

@@ -31,7 +31,7 @@ public class AHScorePack : MonoBehaviour {
 		var transform = sprites[score-1].transform;
 		transform.GetComponent<Animation>().Play();
 
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoundByName(onSpawnSound);
+		SoundEffectPlayer.Instance.PlaySoundByName(onSpawnSound);
 		startBurstCute.Play(transform.position);
 
 		yield return new WaitForSeconds(0.25f);

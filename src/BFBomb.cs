@@ -75,22 +75,22 @@ public class BFBomb : MonoBehaviour {
 	{
 		critical = false;
 		shooted = false;
-		hitCounter = SingletonMonobehaviour<ScoreManager>.Instance.ScoreSum;
+		hitCounter = ScoreManager.Instance.ScoreSum;
 		SpeedUp();
 	
 		noCriticalCounter = noCriticalPeriod;
 		// Checked in ascending order so the highest threshold reached wins. Example: at total 6
 		// the chance is 0.7 and one safe hit comes before a critical can occur.
-		if (SingletonMonobehaviour<ScoreManager>.Instance.ScoreSum >= 4)
+		if (ScoreManager.Instance.ScoreSum >= 4)
 		{
 			noCriticalCounter = 2;
 		}
-		if (SingletonMonobehaviour<ScoreManager>.Instance.ScoreSum >= 5)
+		if (ScoreManager.Instance.ScoreSum >= 5)
 		{
 			criticalChance = 0.5f;
 			noCriticalCounter = 2;
 		}
-		if (SingletonMonobehaviour<ScoreManager>.Instance.ScoreSum >= 6)
+		if (ScoreManager.Instance.ScoreSum >= 6)
 		{
 			criticalChance = 0.700f;
 			noCriticalCounter = 1;
@@ -144,13 +144,13 @@ public class BFBomb : MonoBehaviour {
 		{
 			ani.Play("StraightToBBJ");
 			critical = true;
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit();
+			SoundEffectPlayer.Instance.PlayNoiseHit();
 			return;
 		}
 		else
 		{
 			critical = false;
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHitDamped();
+			SoundEffectPlayer.Instance.PlayNoiseHitDamped();
 			if (Random.value < 0.5f) ani.Play("HighToBBJ");
 			else ani.Play("LowToBBJ");
 		}
@@ -168,13 +168,13 @@ public class BFBomb : MonoBehaviour {
 		{
 			ani.Play("StraightToLDB");
 			critical = true;
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit();
+			SoundEffectPlayer.Instance.PlayNoiseHit();
 			return;
 		}
 		else
 		{
 			critical = false;
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHitDamped();
+			SoundEffectPlayer.Instance.PlayNoiseHitDamped();
 			if (Random.value < 0.5f) ani.Play("HighToLDB");
 			else ani.Play("LowToLDB");
 		}

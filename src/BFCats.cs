@@ -30,11 +30,11 @@ public class BFCats : MonoBehaviour {
 		yield return new WaitForSeconds(0.4f);
 		if (isUpper)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore2();
+			SoundEffectPlayer.Instance.PlaySunScore2();
 		}
 		else
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore1();
+			SoundEffectPlayer.Instance.PlaySunScore1();
 		}
 		cats[index].Play("CatAppear");
 		cats[index].PlayQueued("CatBounce");

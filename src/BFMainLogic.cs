@@ -239,7 +239,7 @@ public class BFMainLogic : MonoBehaviour {
 		if (belowCooldown > 0) return;
 
 		ldb.Repel();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing();
+		SoundEffectPlayer.Instance.PlaySwing();
 		belowCooldown = hitCooldown;
 		float dist = Vector3.Distance(hittingZoneBelow.position, bombTransform.position);
 		if (dist < hitableRadius)
@@ -255,17 +255,17 @@ public class BFMainLogic : MonoBehaviour {
 			{
 				critBelow.Play();
 				critLineBelow.Play();
-				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttackCritical(ActiveCharacters.IsLowerBomberjack);
+				CharacterVoicePlayer.Instance.PlayAttackCritical(ActiveCharacters.IsLowerBomberjack);
 			}
 			else
 			{
 				cuteStar.Play(ldb.transform.position, false, false, false);
-				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttack(ActiveCharacters.IsLowerBomberjack);
+				CharacterVoicePlayer.Instance.PlayAttack(ActiveCharacters.IsLowerBomberjack);
 			}
 		}
 		else
 		{
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttack(ActiveCharacters.IsLowerBomberjack);
+			CharacterVoicePlayer.Instance.PlayAttack(ActiveCharacters.IsLowerBomberjack);
 		}
 	}
 
@@ -278,7 +278,7 @@ public class BFMainLogic : MonoBehaviour {
 			return;
 		}
 		bbj.Repel();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing();
+		SoundEffectPlayer.Instance.PlaySwing();
 		aboveCooldown = hitCooldown;
 		float dist = Vector3.Distance(hittingZoneAbove.position, bombTransform.position);
 		if (dist < hitableRadius)
@@ -293,17 +293,17 @@ public class BFMainLogic : MonoBehaviour {
 			{
 				critAbove.Play();
 				critLineAbove.Play();
-				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttackCritical(ActiveCharacters.IsUpperBomberjack);
+				CharacterVoicePlayer.Instance.PlayAttackCritical(ActiveCharacters.IsUpperBomberjack);
 			}
 			else
 			{
 				cuteStar.Play(bbj.transform.position, true, false, false);
-				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttack(ActiveCharacters.IsUpperBomberjack);
+				CharacterVoicePlayer.Instance.PlayAttack(ActiveCharacters.IsUpperBomberjack);
 			}
 		}
 		else
 		{
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttack(ActiveCharacters.IsUpperBomberjack);
+			CharacterVoicePlayer.Instance.PlayAttack(ActiveCharacters.IsUpperBomberjack);
 		}
 	}
 
@@ -317,13 +317,13 @@ public class BFMainLogic : MonoBehaviour {
 		{
 			bbj.FallCritical();
 			fortressAbove.Critical();
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayVeryHurt(ActiveCharacters.IsUpperBomberjack);
+			CharacterVoicePlayer.Instance.PlayVeryHurt(ActiveCharacters.IsUpperBomberjack);
 		}
 		else
 		{
 			bbj.FallNormal();
 			fortressAbove.Normal();
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsUpperBomberjack);
+			CharacterVoicePlayer.Instance.PlayHurt(ActiveCharacters.IsUpperBomberjack);
 		}
 		// challengeCleared only needs three points in a row on Hard; once set, later losses do not
 		// reset it.
@@ -348,13 +348,13 @@ public class BFMainLogic : MonoBehaviour {
 		{
 			ldb.FallCritical();
 			fortressBelow.Critical();
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayVeryHurt(ActiveCharacters.IsLowerBomberjack);
+			CharacterVoicePlayer.Instance.PlayVeryHurt(ActiveCharacters.IsLowerBomberjack);
 		}
 		else
 		{
 			ldb.FallNormal();
 			fortressBelow.Normal();
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsLowerBomberjack);
+			CharacterVoicePlayer.Instance.PlayHurt(ActiveCharacters.IsLowerBomberjack);
 		}
 		consecutivePoints = 0;
 		ScoreManager.Instance.ScoreP2++;
@@ -373,10 +373,10 @@ public class BFMainLogic : MonoBehaviour {
 		exclaimation.Stop();
 
 		CameraControl.Instance.LetterboxOn();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
+		SoundEffectPlayer.Instance.PlayBomb();
 		if (bomb.critical)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+			SoundEffectPlayer.Instance.PlayCheers();
 		}
 		CameraControl.Instance.Shake(0.5f, 0.5f);
 		yield return new WaitForSeconds(1.45f);

@@ -27,7 +27,7 @@ public class BIUAIManager : SingletonMonobehaviour<BIUAIManager> {
 	/// 60 air), the shorter its pauses and the faster its clicks.
 	/// </summary>
 	private IEnumerator CRRunAI () {
-		var player = SingletonMonobehaviour<BIULogic>.Instance.playerAbove;
+		var player = BIULogic.Instance.playerAbove;
 		// These replace the field defaults each time the AI starts.
 		kBeginWeak = new AiValue(0.5f, 0.3f, 0.1f, 0.1f, 0.06f, 0.02f).value;
 		kBeginPerfect = new AiValue(0.1f, 0.06f, 0.02f, 0.02f, 0.012f, 0.004f).value;

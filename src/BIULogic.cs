@@ -243,23 +243,23 @@ public class BIULogic : SingletonMonobehaviour<BIULogic> {
 	
 	private IEnumerator Flash()
 	{
-		SingletonMonobehaviour<CameraControl>.Instance.Shake(1.2f, 0.7f);
-		SingletonMonobehaviour<CameraControl>.Instance.FlashBlink(0.6f, 1.0f);
+		CameraControl.Instance.Shake(1.2f, 0.7f);
+		CameraControl.Instance.FlashBlink(0.6f, 1.0f);
 		
 		bgm.GetComponent<AudioSource>().Stop();
 		// Six bursts of sound and hurt voice, 0.2 s apart; the voice is the losing character's.
 		for (int i = 0; i < 6; ++i)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb(SoundEffectSource<SoundEffectPlayer>.DefaultVolume);
+			SoundEffectPlayer.Instance.PlayBomb(SoundEffectPlayer.DefaultVolume);
 			
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayVeryHurt(playerWinner == playerBelow ?
+			CharacterVoicePlayer.Instance.PlayVeryHurt(playerWinner == playerBelow ?
 			                                                              ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack,
-			                                                              SoundEffectSource<CharacterVoicePlayer>.DefaultVolume);
+			                                                              CharacterVoicePlayer.DefaultVolume);
 			yield return new WaitForSeconds(0.2f);
 		}
 		
 		yield return new WaitForSeconds(0.8f);
-		SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+		CameraControl.Instance.GameSet();
 		yield return new WaitForSeconds(2.5f);
 		// Result code 1 means the lower player won and 2 the upper one.
 		SceneTransitionManager.GoToResultScreen(playerWinner == playerBelow ? 1 : 2, touchCount <= 1 && MatchManager.DifficultyLevel == DifficultyLevel.Hard && playerWinner == playerBelow);
@@ -269,7 +269,7 @@ public class BIULogic : SingletonMonobehaviour<BIULogic> {
 
 		if(MatchManager.isAi) {
 			playerAbove.isAI = true;
-			SingletonMonobehaviour<BIUAIManager>.Instance.StartAI();
+			BIUAIManager.Instance.StartAI();
 		}
 	}
 }

@@ -152,8 +152,8 @@ public class BIUPlayer : MonoBehaviour {
 	{
 		if (state == BIUPlayerState.Normal)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlow();
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort((isUpper) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+			SoundEffectPlayer.Instance.PlayBlow();
+			CharacterVoicePlayer.Instance.PlayEffort((isUpper) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 			air+=airBlow;
 			UpdateBalloon();
 		}
@@ -221,7 +221,7 @@ public class BIUPlayer : MonoBehaviour {
 	
 	public bool IsPlayable ()
 	{
-		if (state == BIUPlayerState.Normal && SingletonMonobehaviour<BIULogic>.Instance.state == BIULogicState.Playing)
+		if (state == BIUPlayerState.Normal && BIULogic.Instance.state == BIULogicState.Playing)
 		{
 			return true;
 		}

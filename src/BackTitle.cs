@@ -7,7 +7,7 @@ public class BackTitle : StateMachineBehaviour {
 	/// </summary>
 	public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 	{
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayPrev();
+		SoundEffectPlayer.Instance.PlayPrev();
 	}
 
 	public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)

@@ -66,12 +66,12 @@ public class CACardSlot : MonoBehaviour
     public void TouchCard()
     {
         // Send value to logic when successfully touch
-        if(SingletonMonobehaviour<CALogic>.Instance.state == CALogic.CALogicState.Playing)
+        if(CALogic.Instance.state == CALogic.CALogicState.Playing)
         {
             if (state == CACardSlotState.FaceUp)
             {
                 Debug.Log(cardType);
-                SingletonMonobehaviour<CALogic>.Instance.CardTouched(this);
+                CALogic.Instance.CardTouched(this);
             }
         }
     }

@@ -93,11 +93,11 @@ public class CALogic : SingletonMonobehaviour<CALogic>
             // Pink scores for P1 and green for P2.
             if(cardSlot.GetCardType() == CACardSlot.CACardType.Pink)
             {
-                SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 += 1;
+                ScoreManager.Instance.ScoreP1 += 1;
             }
             else
             {
-                SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 += 1;
+                ScoreManager.Instance.ScoreP2 += 1;
             }
             round++;
             // The game runs maxRound rounds, seven here, then goes to the results.
@@ -118,9 +118,9 @@ public class CALogic : SingletonMonobehaviour<CALogic>
         StopGameRoutine();
 
         yield return new WaitForSeconds(1.25f);
-        SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+        CameraControl.Instance.GameSet();
         yield return new WaitForSeconds(2.0f);
-        SceneTransitionManager.GoToResultScreen(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1, SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2, SingletonMonobehaviour<ScoreManager>.Instance.Judgment(),false);
+        SceneTransitionManager.GoToResultScreen(ScoreManager.Instance.ScoreP1, ScoreManager.Instance.ScoreP2, ScoreManager.Instance.Judgment(),false);
     }
 
 }

@@ -31,7 +31,7 @@ public class CFAIManager : SingletonMonobehaviour<CFAIManager>
     /// </summary>
     IEnumerator CRRunAI()
     {
-        CFPlayer player = SingletonMonobehaviour<CFLogic>.Instance.playerAbove;
+        CFPlayer player = CFLogic.Instance.playerAbove;
 
         kCountFew = new AiValue(1.2f, 0.8f, 0.6f, 0.2f, 0.15f, 0.1f).value;
         kCountMany = new AiValue(2.6f, 1.7f, 1.2f, 0.2f, 0.15f, 0.1f).value;
@@ -39,7 +39,7 @@ public class CFAIManager : SingletonMonobehaviour<CFAIManager>
         kWrongMax = new AiValue(0.45f, 0.25f, 0.1f).value;
         kIntervalClick = new AiValue(0.25f, 0.16f, 0.12f, 0.2f, 0.15f, 0.1f).value;
 
-        int frogs = SingletonMonobehaviour<CFLogic>.Instance.GetCurrentFrogs();
+        int frogs = CFLogic.Instance.GetCurrentFrogs();
 
         // InverseLerp clamps, so 3 frogs or fewer count fastest and 9 take longest.
         float frogRatio = Mathf.InverseLerp(kFrogFrom, kFrogTo, frogs);

@@ -31,13 +31,13 @@ public class CFEatZone : MonoBehaviour
         other.GetComponentInParent<CFLotusLeaf>().RemoveFrog(other.gameObject);
         player.scorePack.EnqueueFrogScore();
 
-        if (player == SingletonMonobehaviour<CFLogic>.Instance.playerBelow)
+        if (player == CFLogic.Instance.playerBelow)
         {
-            SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1++;
+            ScoreManager.Instance.ScoreP1++;
         }
         else
         {
-            SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2++;
+            ScoreManager.Instance.ScoreP2++;
         }
     }
 }

@@ -70,7 +70,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
         {
             // Animations listed in CameraControl.gameSet keep playing so the game-set banner still
             // animates while everything else freezes.
-            if (System.Array.IndexOf(SingletonMonobehaviour<CameraControl>.Instance.gameSet, anim) == -1)
+            if (System.Array.IndexOf(CameraControl.Instance.gameSet, anim) == -1)
             {
                 anim.Stop();
             }
@@ -89,18 +89,18 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
     private IEnumerator Finish()
     {
         yield return new WaitForSeconds(1f);
-        SingletonMonobehaviour<CameraControl>.Instance.GameSet();
-        SingletonMonobehaviour<CFBubbleManager>.Instance.StopAllBubbles();
+        CameraControl.Instance.GameSet();
+        CFBubbleManager.Instance.StopAllBubbles();
         StopAllAnimations();
 
         yield return new WaitForSeconds(2f);
 
         // The last flag is true only when player two scored nothing on Hard difficulty.
         SceneTransitionManager.GoToResultScreen(
-            SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1, 
-            SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2, 
-            SingletonMonobehaviour<ScoreManager>.Instance.Judgment(),
-            SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 == 0 && MatchManager.DifficultyLevel == DifficultyLevel.Hard);
+            ScoreManager.Instance.ScoreP1, 
+            ScoreManager.Instance.ScoreP2, 
+            ScoreManager.Instance.Judgment(),
+            ScoreManager.Instance.ScoreP2 == 0 && MatchManager.DifficultyLevel == DifficultyLevel.Hard);
     }
 
     /// <summary>
@@ -115,8 +115,8 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
         // This reset block is skipped when countGame is 0.
         if (countGame > 0)
         {
-            SingletonMonobehaviour<CameraControl>.Instance.WhiteSwipe(1f);
-            SingletonMonobehaviour<CameraControl>.Instance.LetterboxOff();
+            CameraControl.Instance.WhiteSwipe(1f);
+            CameraControl.Instance.LetterboxOff();
 
             playerAbove.ShowButtons(true);
             playerBelow.ShowButtons(true);
@@ -150,17 +150,17 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
         // The AI is reset only after currentTurtle is set, so a reset can rely on this round's
         // count.
         if (MatchManager.isAi) {
-            SingletonMonobehaviour<CFAIManager>.Instance.ResetAI();
+            CFAIManager.Instance.ResetAI();
         }
 
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogAppear();
+        SoundEffectPlayer.Instance.PlayFrogAppear();
 
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack);
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack);
+        CharacterVoicePlayer.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack);
+        CharacterVoicePlayer.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack);
 
         CreateFrogs(currentTurtle);
 
-        SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+        CameraControl.Instance.FlashOnce(1f);
         playerAbove.EnablePlayer();
         playerBelow.EnablePlayer();
 
@@ -234,7 +234,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
             state = CFLogicState.Confirm;
             playerAbove.ShowButtons(false);
             playerBelow.ShowButtons(false);
-            SingletonMonobehaviour<CameraControl>.Instance.LetterboxOn();
+            CameraControl.Instance.LetterboxOn();
             player.PlayNice();
             player.PlayStarBust();
             player.PlayCorrectSound();
@@ -244,14 +244,14 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
             player.character.PlayFirstFrameEatRecoil();
             other.character.PlayFirstFrameHeader();
 
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(player == playerAbove ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+            CharacterVoicePlayer.Instance.PlayYay(player == playerAbove ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 
             StartCoroutine(MovingFrogsToPlayer(player));
         }
         else
         {
             player.PlayWrongSound();
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlaySad(player == playerAbove ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+            CharacterVoicePlayer.Instance.PlaySad(player == playerAbove ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
             player.Stun();
         }
     }
@@ -294,7 +294,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
     public void SetTutorialState()
     {
         state = CFLogicState.Tutorial;
-        SingletonMonobehaviour<CameraControl>.Instance.LetterboxOn();
+        CameraControl.Instance.LetterboxOn();
         playerAbove.DisablePlayer();
         playerBelow.DisablePlayer();
 
@@ -305,7 +305,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
     private IEnumerator CRCharacterRunning(CFCharacter character, float toX, float duration)
     {
         character.PlayRunHurry();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayRunningSound(duration, 0.1f);
+		SoundEffectPlayer.Instance.PlayRunningSound(duration, 0.1f);
 
         float time = 0f;
 
@@ -342,7 +342,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
     private IEnumerator CRButtonShowing(CFPlayer player, float delay)
     {
         yield return new WaitForSeconds(delay);
-        SingletonMonobehaviour<CameraControl>.Instance.LetterboxOff();
+        CameraControl.Instance.LetterboxOff();
         player.ShowButtons(true);
 
         if (player == playerAbove)
@@ -368,14 +368,14 @@ public class CFLogic : SingletonMonobehaviour<CFLogic>
 
     public void SetPlayState()
     {
-        SingletonMonobehaviour<GameUICamera>.Instance.BecomeUntaggedCamera();
-        SingletonMonobehaviour<CameraControl>.Instance.BecomeMainCamera();
+        GameUICamera.Instance.BecomeUntaggedCamera();
+        CameraControl.Instance.BecomeMainCamera();
 
         if (MatchManager.isAi)
         {
             // Only the upper player is ever AI-controlled.
             playerAbove.isAI = true;
-            SingletonMonobehaviour<CFAIManager>.Instance.StartAI();
+            CFAIManager.Instance.StartAI();
         }
 
         StartCoroutine(WaitBeforeShow());

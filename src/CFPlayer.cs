@@ -100,7 +100,7 @@ public class CFPlayer : MonoBehaviour {
 
     public bool IsPlayable()
     {
-        if (state == CFPlayerState.Normal && stunTime <= 0 && SingletonMonobehaviour<CFLogic>.Instance.IsInPlay())
+        if (state == CFPlayerState.Normal && stunTime <= 0 && CFLogic.Instance.IsInPlay())
         {
             return true;
         }
@@ -223,7 +223,7 @@ public class CFPlayer : MonoBehaviour {
         {
             // ConfirmValue may disable this player, so the hint reset below runs after it either
             // way.
-            SingletonMonobehaviour<CFLogic>.Instance.ConfirmValue(this);
+            CFLogic.Instance.ConfirmValue(this);
             stillTime = 0f;
             appear = false;
             this.arrowDownAnim.transform.localScale = Vector3.zero;
@@ -237,16 +237,16 @@ public class CFPlayer : MonoBehaviour {
 
     public void PlayButtonSound()
     {
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoundByName(soundButton);
+        SoundEffectPlayer.Instance.PlaySoundByName(soundButton);
     }
 
     public void PlayCorrectSound()
     {
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoundByName(soundCorrect);
+        SoundEffectPlayer.Instance.PlaySoundByName(soundCorrect);
     }
 
     public void PlayWrongSound()
     {
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoundByName(soundWrong);
+        SoundEffectPlayer.Instance.PlaySoundByName(soundWrong);
     }
 }

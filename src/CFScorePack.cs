@@ -55,19 +55,19 @@ public class CFScorePack : MonoBehaviour {
 
                 if (sound == 1)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten1();
+                    SoundEffectPlayer.Instance.PlayFrogEaten1();
                 }
                 else if (sound == 2)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten2();
+                    SoundEffectPlayer.Instance.PlayFrogEaten2();
                 }
                 else if (sound == 3)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten3();
+                    SoundEffectPlayer.Instance.PlayFrogEaten3();
                 }
                 else if (sound == 4)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten4();
+                    SoundEffectPlayer.Instance.PlayFrogEaten4();
                 }
 
                 yield return new WaitForSeconds(delayEat);

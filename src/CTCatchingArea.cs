@@ -11,13 +11,13 @@ public class CTCatchingArea : MonoBehaviour {
             if(GetComponent<Collider>().bounds.Contains(c.gameObject.transform.position)){
                 //A side whose candles are all lit scores no more
                 if(upper){
-                    if(SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(true))
-                        SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2++;
+                    if(CTCandleCollection.Instance.Spawn(true))
+                        ScoreManager.Instance.ScoreP2++;
                 }else{
-                    if(SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(false))
-                        SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1++;
+                    if(CTCandleCollection.Instance.Spawn(false))
+                        ScoreManager.Instance.ScoreP1++;
                 }
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayCollect();
+                SoundEffectPlayer.Instance.PlayCollect();
                 c.Dest();
             }
         }

@@ -43,14 +43,14 @@ public class CTCookie : MonoBehaviour {
             gameObject.SetActive(false);
             // Plays the voice at most once per half second.
             if(Time.time > lastCry + 0.5f){
-                SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(special ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+                CharacterVoicePlayer.Instance.PlayLookForwardTo(special ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
                 lastCry = Time.time;
             }
             SplitInTwo();
             SpawnSmallCookies(cookieGiveOut);
             if(super){
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
+                SoundEffectPlayer.Instance.PlayCheers();
+                SoundEffectPlayer.Instance.PlayBomb();
             }
         }
     }    

@@ -39,9 +39,9 @@ public class CTMainLogic : MonoBehaviour {
         if (state != LogicState.Play)
             return;
         // Each point lights one candle of its side: P1's the lower row, P2's the upper one.
-        CTCandleCollection candles = SingletonMonobehaviour<CTCandleCollection>.Instance;
-        if (SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 >= candles.belows.Length
-            || SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 >= candles.aboves.Length) {
+        CTCandleCollection candles = CTCandleCollection.Instance;
+        if (ScoreManager.Instance.ScoreP1 >= candles.belows.Length
+            || ScoreManager.Instance.ScoreP2 >= candles.aboves.Length) {
             StartCoroutine(Finish());
             return;
         }
@@ -89,15 +89,15 @@ public class CTMainLogic : MonoBehaviour {
         }
 
         yield return new WaitForSeconds(1.25f);
-        SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+        CameraControl.Instance.GameSet();
         // A catcher left running would switch its pose back every frame.
         foreach (CTCatcher catcher in catchers) {
             catcher.enabled = false;
             catcher.EndPose();
         }
-        SingletonMonobehaviour<CTCandleCollection>.Instance.GoHome();
+        CTCandleCollection.Instance.GoHome();
         yield return new WaitForSeconds(2.0f);
-        SceneTransitionManager.GoToResultScreen(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1, SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2, SingletonMonobehaviour<ScoreManager>.Instance.Judgment(), false);
+        SceneTransitionManager.GoToResultScreen(ScoreManager.Instance.ScoreP1, ScoreManager.Instance.ScoreP2, ScoreManager.Instance.Judgment(), false);
     }
 
     /// <summary>

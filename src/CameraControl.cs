@@ -74,7 +74,7 @@ public class CameraControl : SingletonMonobehaviour<CameraControl> {
 	public void GameSet()
 	{
 		// Pausing is blocked from game set onward; nothing shown here turns it back on.
-		SingletonMonobehaviour<PauseScreen>.Instance.CanPause = false;
+		PauseScreen.Instance.CanPause = false;
 
 		Darken();
 		foreach (Animation animation in gameSet)
@@ -84,7 +84,7 @@ public class CameraControl : SingletonMonobehaviour<CameraControl> {
 			if(MatchManager.isAi) break;
 		}
 
-		SingletonMonobehaviour<MusicPlayer>.Instance.WhistleStop();
+		MusicPlayer.Instance.WhistleStop();
 
 		StartCoroutine(GameSetBlinkRoutine());
 	}

@@ -20,7 +20,7 @@ public class DisabledButton : MonoBehaviour {
 		{
 			if (InputUtility.GetTouchStateInSprite(sr) == TouchState.ClickedDown)
 			{
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen1(0.5f);
+				SoundEffectPlayer.Instance.PlayLidOpen1(0.5f);
 				pressAnimation.Play (animationName);
 			}
 			yield return null;

@@ -41,7 +41,7 @@ public class EasterEgg : MonoBehaviour {
 			if (InputUtility.GetTouchStateInSprite(sr) == TouchState.Press) {
 				eggAnimation.Stop();
 				eggAnimation.Play("EasterEgg");
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFlowerDrop();
+				SoundEffectPlayer.Instance.PlayFlowerDrop();
 				RegisterSequence();
 			}
 			yield return null;
@@ -54,8 +54,8 @@ public class EasterEgg : MonoBehaviour {
 		sequence += upper ? "U" : "D";
 		if (sequence.Length >= 21 && sequence.Substring(sequence.Length - 21, 21) == "DDDDDDDUUUUUUUDDDDDDD") {
 			Debug.Log("Correct");
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayGameStart();
-			SingletonMonobehaviour<CameraControl>.Instance.FlashOnce();
+			SoundEffectPlayer.Instance.PlayGameStart();
+			CameraControl.Instance.FlashOnce();
 			codePanel.ShowPanel();
 			return;
 		}

@@ -29,7 +29,7 @@ public class FacebookButton : MonoBehaviour
     IEnumerator CRClick()
     {
         InputUtility.DisableInput();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+        SoundEffectPlayer.Instance.PlayClick();
         touchAnimation.Stop();
         touchAnimation.Play();
         yield return new WaitForSeconds(0.5f);

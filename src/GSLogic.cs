@@ -169,7 +169,7 @@ public class GSLogic : MonoBehaviour
 
     void ClickLeft()
     {
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+        SoundEffectPlayer.Instance.PlayClick();
         // Input stays blocked until CRTrackChange finishes its slide and sets the state back to
         // Available.
         state = LogicState.NotAvailable;
@@ -197,7 +197,7 @@ public class GSLogic : MonoBehaviour
 
     void ClickRight()
     {
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+        SoundEffectPlayer.Instance.PlayClick();
         state = LogicState.NotAvailable;
         SetBanner set = bannerSets[currentSet];
         // Wraps to the first banner after the last: with 6 banners, stepping right from 5 gives 0.
@@ -237,17 +237,17 @@ public class GSLogic : MonoBehaviour
     {
         // The objective screen is shortened and moved toward the camera on Z so it sits in front
         // of this screen while it plays.
-        if (SingletonMonobehaviour<ObjectiveScreen>.Instance != null)
+        if (ObjectiveScreen.Instance != null)
         {
-            SingletonMonobehaviour<ObjectiveScreen>.Instance.startDelay = 1;
-            SingletonMonobehaviour<ObjectiveScreen>.Instance.lastWait = 4f;
-            SingletonMonobehaviour<ObjectiveScreen>.Instance.transform.position += new Vector3(0, 0, -2000f);
+            ObjectiveScreen.Instance.startDelay = 1;
+            ObjectiveScreen.Instance.lastWait = 4f;
+            ObjectiveScreen.Instance.transform.position += new Vector3(0, 0, -2000f);
         }
 
         // On the first round the objective screen reports back to this object when it finishes,
         // which calls the empty Done method.
-        if (MatchManager.RoundsPlayed == 0 && SingletonMonobehaviour<ObjectiveScreen>.Instance != null)
-            SingletonMonobehaviour<ObjectiveScreen>.Instance.sendMessageDone = gameObject;
+        if (MatchManager.RoundsPlayed == 0 && ObjectiveScreen.Instance != null)
+            ObjectiveScreen.Instance.sendMessageDone = gameObject;
 
         StartCoroutine(CRTouchChecking());
         StartCoroutine(CRStart());
@@ -298,11 +298,11 @@ public class GSLogic : MonoBehaviour
         {
             Vector3 pos;
             // While the objective screen can be skipped, any new touch ends it.
-            if (SingletonMonobehaviour<ObjectiveScreen>.Instance != null && SingletonMonobehaviour<ObjectiveScreen>.Instance.CanSkip && !SingletonMonobehaviour<ObjectiveScreen>.Instance.IsEnd)
+            if (ObjectiveScreen.Instance != null && ObjectiveScreen.Instance.CanSkip && !ObjectiveScreen.Instance.IsEnd)
             {
                 if (InputUtility.GetTouchStateAnywhere(out pos) == TouchState.Begin)
                 {
-                    SingletonMonobehaviour<ObjectiveScreen>.Instance.IsEnd = true;
+                    ObjectiveScreen.Instance.IsEnd = true;
                 }
             }
 
@@ -335,7 +335,7 @@ public class GSLogic : MonoBehaviour
                                  banner.gameInfo.systemGameName.ToLower() == "pulley"))
                             {
                                 InputUtility.DisableInput();
-                                SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
+                                SoundEffectPlayer.Instance.PlayBig();
                                 SettingsManager.Instance.SetLikeFacebook(true);
                                 // Darkens the screen to half black behind the page being opened
                                 // and blocks input until it closes.
@@ -367,14 +367,14 @@ public class GSLogic : MonoBehaviour
                                     sumDistance = 0f;
                                     oldX = InputUtility.ConvertScreenToWorldPoint(Input.mousePosition).x;
                                     banner.anim.Play("BannerShrink");
-                                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogButtonPress();
+                                    SoundEffectPlayer.Instance.PlayFrogButtonPress();
                                 }
                                 else
                                 {
                                     centerState = TouchState.Begin;
                                     sumDistance = 0f;
                                     oldX = InputUtility.ConvertScreenToWorldPoint(Input.mousePosition).x;
-                                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen1();
+                                    SoundEffectPlayer.Instance.PlayLidOpen1();
                                 }
                             }
                         }
@@ -425,13 +425,13 @@ public class GSLogic : MonoBehaviour
                                 // the game intro.
                                 state = LogicState.NotAvailable;
 
-                                SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
+                                SoundEffectPlayer.Instance.PlayBomb();
                                 gameNameLabel.Disappear();
                                 backButton.SetActive(false);
                                 bannerDiamondAnim.Play();
-                                SingletonMonobehaviour<MusicPlayer>.Instance.FadeOut();
-                                SingletonMonobehaviour<CameraControl>.Instance.Shake(0.3f, 0.5f);
-                                SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1);
+                                MusicPlayer.Instance.FadeOut();
+                                CameraControl.Instance.Shake(0.3f, 0.5f);
+                                CameraControl.Instance.FlashOnce(1);
                                 yield return new WaitForSeconds(gameNameWaitTimeGroup);
                                 // The position is saved before the game is registered, so the next
                                 // visit opens on this banner.
@@ -440,12 +440,12 @@ public class GSLogic : MonoBehaviour
                                 if (banner.gameInfo.isRandomBanner)
                                 {
                                     MatchManager.RegisterRandomGame();
-                                    SingletonMonobehaviour<GameIntro>.Instance.PlayRandomGameIntro();
+                                    GameIntro.Instance.PlayRandomGameIntro();
                                 }
                                 else
                                 {
                                     MatchManager.RegisterCustomGame(banner.gameInfo.systemGameName);
-                                    SingletonMonobehaviour<GameIntro>.Instance.PlayCustomGameIntro(banner.gameInfo.systemGameName);
+                                    GameIntro.Instance.PlayCustomGameIntro(banner.gameInfo.systemGameName);
                                 }
                             }
                         }
@@ -473,13 +473,13 @@ public class GSLogic : MonoBehaviour
         gameNameLabel.Disappear();
         // The camera and the NGUI props are frozen on their first frame while the intro masks
         // play, and released a little later.
-        FreezeFirstFrame(SingletonMonobehaviour<CameraControl>.Instance.cam.GetComponent<Animation>());
+        FreezeFirstFrame(CameraControl.Instance.cam.GetComponent<Animation>());
         FreezeFirstFrameAllAnimationInPropNgui();
 
         ChangeLabelRoundAndScorePack();
         panelButton.SetActive(false);
 
-        ObjectiveScreen oScreen = SingletonMonobehaviour<ObjectiveScreen>.Instance;
+        ObjectiveScreen oScreen = ObjectiveScreen.Instance;
         if (oScreen != null)
         {
             Color blackColor = blackMaskAnim.GetComponent<UISprite>().color;
@@ -489,7 +489,7 @@ public class GSLogic : MonoBehaviour
             // Waits out the rest of the objective screen minus the 0.37 s already spent, unless a
             // touch skips it.
             float time = oScreen.startDelay + oScreen.delayAfterOnStart + oScreen.delayAfterOnImpact + oScreen.lastWait - 0.37f;
-            yield return StartCoroutine(SingletonMonobehaviour<ObjectiveScreen>.Instance.WaitOrSkip(time));
+            yield return StartCoroutine(ObjectiveScreen.Instance.WaitOrSkip(time));
         }
         else
         {
@@ -497,7 +497,7 @@ public class GSLogic : MonoBehaviour
             Color yellowColor = yellowMaskAnim.GetComponent<UISprite>().color;
             yellowMaskAnim.GetComponent<UISprite>().color = new Color(yellowColor.r, yellowColor.g, yellowColor.b, 1);
         }
-        SingletonMonobehaviour<MusicPlayer>.Instance.PlayGameSelector();
+        MusicPlayer.Instance.PlayGameSelector();
         if (!MatchManager.isAi)
         {
             introWordAbove.gameObject.SetActive(true);
@@ -515,7 +515,7 @@ public class GSLogic : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         yellowMaskAnim.Play("FadeAlpha");
         yield return new WaitForSeconds(0.25f);
-        SetSpeedToNormal(SingletonMonobehaviour<CameraControl>.Instance.cam.GetComponent<Animation>());
+        SetSpeedToNormal(CameraControl.Instance.cam.GetComponent<Animation>());
         yield return new WaitForSeconds(gameNameWaitTime);
         SetSpeedToNormalAllAnimationInPropNgui();
         yield return new WaitForSeconds(0.3f);

@@ -18,7 +18,7 @@ public class GetAPPanel : MonoBehaviour
         this.amount.text = "+" + amount.ToString();
         this.reason.text = reason;
         this.totalText.text = this.total.Text + " :         " + PlayerData.Local.TotalAP;
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayGetAP();
+        SoundEffectPlayer.Instance.PlayGetAP();
         this.panel.ShowPanel();
     }
 }

@@ -12,22 +12,22 @@ public class GhostHandTester : MonoBehaviour {
 	void Update () {
 		if (Input.GetKeyDown(KeyCode.Z))
 		{
-            SingletonMonobehaviour<GhostHand>.Instance.Touch();
+            GhostHand.Instance.Touch();
 		}
 
 		if (Input.GetKeyDown(KeyCode.X))
 		{
-            SingletonMonobehaviour<GhostHand>.Instance.MoveTo(target.position, 0.3f);
+            GhostHand.Instance.MoveTo(target.position, 0.3f);
 		}
 
 		if (Input.GetKeyDown(KeyCode.C))
 		{
-            SingletonMonobehaviour<GhostHand>.Instance.WarpTo(target.position);
+            GhostHand.Instance.WarpTo(target.position);
 		}
 
 		if (Input.GetKeyDown(KeyCode.V))
 		{
-            SingletonMonobehaviour<GhostHand>.Instance.SwipeTo(target2.position, 0.2f, Callback, Callback2);
+            GhostHand.Instance.SwipeTo(target2.position, 0.2f, Callback, Callback2);
 		}
 	}
 

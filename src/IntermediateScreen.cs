@@ -27,7 +27,7 @@ public class IntermediateScreen : MonoBehaviour
 
 	void Start()
 	{
-		SingletonMonobehaviour<CameraControl>.Instance.CompletelyDark();
+		CameraControl.Instance.CompletelyDark();
 		this.mainRoutine = MainRoutine();
 		this.StartCoroutine(mainRoutine);
 		this.StartCoroutine(CheckSkipRoutine());
@@ -51,11 +51,11 @@ public class IntermediateScreen : MonoBehaviour
 				if (inMainRoutine && !finishMainRoutine)
 				{
 					if (phoneSoundRoutine != null) StopCoroutine (phoneSoundRoutine);
-					SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.4f);
+					CameraControl.Instance.FlashOnce(0.4f);
 					// This must be stopped before the fast-forward, or the routine could restart
 					// animations after the jump.
 					StopCoroutine(mainRoutine);
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick ();
+					SoundEffectPlayer.Instance.PlayClick ();
 					Debug.Log("FW to end of mainRoutine");
 					finishMainRoutine = true;
 
@@ -81,8 +81,8 @@ public class IntermediateScreen : MonoBehaviour
 				}
 				else if (finishMainRoutine)
 				{
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick ();
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial2 ();
+					SoundEffectPlayer.Instance.PlayClick ();
+					SoundEffectPlayer.Instance.PlayTutorial2 ();
 					this.phoneSpinIn.Play("FadeOut");
 					this.phoneBurst.Play("FadeOut");
 					foreach (var animation in this.handsUp)
@@ -98,7 +98,7 @@ public class IntermediateScreen : MonoBehaviour
 				}
 				else if (this.inPauseRoutine)
 				{
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig ();
+					SoundEffectPlayer.Instance.PlayBig ();
 					StartCoroutine(NextSceneRoutine());
 					yield break;
 				}
@@ -120,12 +120,12 @@ public class IntermediateScreen : MonoBehaviour
 		float timeWait = 0.105f;
 		for (int i = 0; i < 4; i++) 
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext ();
+			SoundEffectPlayer.Instance.PlayNext ();
 			yield return new WaitForSeconds (timeWait);
 		}
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoftBomb ();
+		SoundEffectPlayer.Instance.PlaySoftBomb ();
 		yield return new WaitForSeconds (0.4f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial1 ();
+		SoundEffectPlayer.Instance.PlayTutorial1 ();
 	}
 
 	/// <summary>
@@ -135,7 +135,7 @@ public class IntermediateScreen : MonoBehaviour
 	{
 		while (true)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayGlitter();
+			SoundEffectPlayer.Instance.PlayGlitter();
 			yield return new WaitForSeconds (0.8833f);
 		}
 	}
@@ -148,11 +148,11 @@ public class IntermediateScreen : MonoBehaviour
 		if (MatchManager.isAi)
 		{
 			yield return new WaitForSeconds(1f);
-			SingletonMonobehaviour<MusicPlayer>.Instance.PlayIntermediateScreen();
-			SingletonMonobehaviour<CameraControl>.Instance.DarkToClear(0.2f);	
+			MusicPlayer.Instance.PlayIntermediateScreen();
+			CameraControl.Instance.DarkToClear(0.2f);	
 		}
 		yield return new WaitForSeconds(0.5f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayNotification ();
+		SoundEffectPlayer.Instance.PlayNotification ();
 		this.pauseTeach.SetActive(true);
 		foreach (var anim in this.howToPauses)
 		{
@@ -180,12 +180,12 @@ public class IntermediateScreen : MonoBehaviour
 	private IEnumerator MainRoutine()
 	{
 		yield return new WaitForSeconds(1.0f);
-		SingletonMonobehaviour<MusicPlayer>.Instance.PlayIntermediateScreen();
-		SingletonMonobehaviour<CameraControl>.Instance.DarkToClear(0.2f);	
+		MusicPlayer.Instance.PlayIntermediateScreen();
+		CameraControl.Instance.DarkToClear(0.2f);	
 		yield return new WaitForSeconds(0.5f);
 		// Set only after the 1.5s fade-in, so earlier taps do nothing.
 		this.inMainRoutine = true;
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayPhang ();
+		SoundEffectPlayer.Instance.PlayPhang ();
 		foreach (var animation in this.howToHold)
 		{
 			animation.gameObject.SetActive(true);
@@ -211,7 +211,7 @@ public class IntermediateScreen : MonoBehaviour
 			animation.Play();
 		}
 		yield return new WaitForSeconds(0.2f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayNotification ();
+		SoundEffectPlayer.Instance.PlayNotification ();
 		foreach (var animation in this.howToHold2)
 		{
 			animation.gameObject.SetActive(true);
@@ -229,7 +229,7 @@ public class IntermediateScreen : MonoBehaviour
 			this.StopCoroutine(pulseSoundRoutine);
 		}
 
-		SingletonMonobehaviour<MusicPlayer>.Instance.FadeOut();
+		MusicPlayer.Instance.FadeOut();
 		yield return new WaitForSeconds(1.0f);
 		foreach (var animation in this.howToPauses)
 		{
@@ -239,7 +239,7 @@ public class IntermediateScreen : MonoBehaviour
 		{
 			animation.gameObject.SetActive(false);
 		}
-		SingletonMonobehaviour<CameraControl>.Instance.CompletelyDark();
+		CameraControl.Instance.CompletelyDark();
 		yield return new WaitForSeconds(1.0f);
 		SceneTransitionManager.ToGameSelector();
 	}

@@ -24,31 +24,31 @@ public class JoinTwoPlayerButton : MonoBehaviour {
 	/// </summary>
 	IEnumerator ImmediatelyHatch () {
 		yield return new WaitForSeconds(0.92f);
-		SingletonMonobehaviour<ModeSelect>.Instance.eggAbove.Play("EggSpawn");
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit2(0.2f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayEggShatter(0.5f);
+		ModeSelect.Instance.eggAbove.Play("EggSpawn");
+		SoundEffectPlayer.Instance.PlayBaseballHit2(0.2f);
+		SoundEffectPlayer.Instance.PlayEggShatter(0.5f);
 		yield return new WaitForSeconds(0.4f);
-		SingletonMonobehaviour<ModeSelect>.Instance.easterAbove.BeginEasterEgg();
+		ModeSelect.Instance.easterAbove.BeginEasterEgg();
 	}
 	
 	IEnumerator UpdateRoutine () {
 		while (true) {
 			if (InputUtility.GetTouchStateInSprite(sr) == TouchState.Press) {
 				playing2p = true;
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayPhang();
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayGlitter();
-				SingletonMonobehaviour<CameraControl>.Instance.FlashOnce();
+				SoundEffectPlayer.Instance.PlayBig();
+				SoundEffectPlayer.Instance.PlayPhang();
+				SoundEffectPlayer.Instance.PlayGlitter();
+				CameraControl.Instance.FlashOnce();
 				goAway.Play();
 				yield return new WaitForSeconds(0.3f);
 				grabAppear.Play();
 				stripAppear.Play();
 				yield return new WaitForSeconds(0.3f);
-				SingletonMonobehaviour<ModeSelect>.Instance.eggAbove.Play("EggSpawn");
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit2(0.5f);
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayEggShatter();
+				ModeSelect.Instance.eggAbove.Play("EggSpawn");
+				SoundEffectPlayer.Instance.PlayBaseballHit2(0.5f);
+				SoundEffectPlayer.Instance.PlayEggShatter();
 				yield return new WaitForSeconds(0.4f);
-				SingletonMonobehaviour<ModeSelect>.Instance.easterAbove.BeginEasterEgg();
+				ModeSelect.Instance.easterAbove.BeginEasterEgg();
 				pulse.SetActive(true);
 				yield break;
 			}

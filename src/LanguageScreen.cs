@@ -63,7 +63,7 @@ public class LanguageScreen : MonoBehaviour
 
 	private IEnumerator ContinueRoutine()
 	{
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+		SoundEffectPlayer.Instance.PlayClick();
 		SettingsManager.Instance.SetLanguageSet(true);
 		// Stops polling so no further tap can pick another language during the 0.7s wait.
 		this.StopCoroutine(this.updateRoutine);

@@ -22,7 +22,7 @@ public class LinkButton : MonoBehaviour {
         {
             if (InputUtility.GetTouchStateInSprite(sr) == TouchState.ClickedDown)
             {
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+                SoundEffectPlayer.Instance.PlayClick();
                 pressAnimation.Play(animationName);
                 InputUtility.DisableInput();
                 yield return new WaitForSeconds(0.4f);

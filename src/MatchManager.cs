@@ -110,9 +110,9 @@ public class MatchManager {
 		gamesPlayed = new List<GameInfo>();
 		ResetMatch();
 		
-		if (SingletonMonobehaviour<MusicPlayer>.Instance != null)
+		if (MusicPlayer.Instance != null)
 		{
-			Object.Destroy(SingletonMonobehaviour<MusicPlayer>.Instance.gameObject);
+			Object.Destroy(MusicPlayer.Instance.gameObject);
 		}
 		
 		// Only a first duel goes through the intermediate screen; AI matches and rematches go

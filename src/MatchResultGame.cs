@@ -21,11 +21,11 @@ public class MatchResultGame : MonoBehaviour
 		// dir 1 plays the second chime and any other value plays the first.
 		if (dir == 1)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayFlowerChime2();
+			SoundEffectPlayer.Instance.PlayFlowerChime2();
 		}
 		else
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayFlowerChime1();
+			SoundEffectPlayer.Instance.PlayFlowerChime1();
 		}
 		this.starburst.Play(this.transform.position, false, false);
 	}

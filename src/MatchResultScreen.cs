@@ -97,7 +97,7 @@ public class MatchResultScreen : MonoBehaviour {
 					// Set before the first yield so a second tap during the fade cannot start
 					// another transition.
 					state = 3;
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+					SoundEffectPlayer.Instance.PlayClick();
 					yield return new WaitForSeconds(0.35f);
 					yield return StartCoroutine(CRBlackFadeOut(0.8f));
 					if(SettingsManager.alreadyShowAds){
@@ -108,7 +108,7 @@ public class MatchResultScreen : MonoBehaviour {
 				} else if (InputUtility.GetTouchStateInSprite(toTitle2PArea) == TouchState.Press && !MatchManager.isAi) {
 					toTitle2PAnim.Play("ButtonPress");
 					state = 3;
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+					SoundEffectPlayer.Instance.PlayClick();
 					yield return new WaitForSeconds(0.35f);
 					yield return StartCoroutine(CRBlackFadeOut(0.8f));
 					if(SettingsManager.alreadyShowAds){
@@ -121,20 +121,20 @@ public class MatchResultScreen : MonoBehaviour {
 					state = 3;
 					// Both rematch branches run the same sequence; a timing change in one needs
 					// the same change in the other.
-					SingletonMonobehaviour<MusicPlayer>.Instance.Stop();
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
+					MusicPlayer.Instance.Stop();
+					SoundEffectPlayer.Instance.PlayBig();
 					rematch1PAnim.Play ("ButtonPress");
 					toTitle1PAnim.gameObject.SetActive(false);
 					toTitle2PAnim.gameObject.SetActive(false);
-					SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+					CameraControl.Instance.FlashOnce(1f);
 					yield return new WaitForSeconds(0.1f);
-					SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+					CameraControl.Instance.FlashOnce(1f);
 					yield return new WaitForSeconds(0.2f);
 					rematch1PAnimExpand.Play();
 					rematch1PAnim.Play("ButtonShake");
 					rematch2PAnimExpand.Play();
 					rematch2PAnim.Play("ButtonShake");
-					SingletonMonobehaviour<MusicPlayer>.Instance.PlayRematch();
+					MusicPlayer.Instance.PlayRematch();
 					yield return new WaitForSeconds(0.1f);
 					anchorLeftButton.Play("AnchorLeftToCenter");
 					anchorRightButton.Play("AnchorRightToCenter");
@@ -163,20 +163,20 @@ public class MatchResultScreen : MonoBehaviour {
 				} else if (InputUtility.GetTouchStateInSprite(rematch2PArea) == TouchState.Press && !MatchManager.isAi) {
 					MobileAnalytics.Rematch();
 					state = 3;
-					SingletonMonobehaviour<MusicPlayer>.Instance.Stop();
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
+					MusicPlayer.Instance.Stop();
+					SoundEffectPlayer.Instance.PlayBig();
 					rematch2PAnim.Play ("ButtonPress");
 					toTitle1PAnim.gameObject.SetActive(false);
 					toTitle2PAnim.gameObject.SetActive(false);
-					SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+					CameraControl.Instance.FlashOnce(1f);
 					yield return new WaitForSeconds(0.1f);
-					SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+					CameraControl.Instance.FlashOnce(1f);
 					yield return new WaitForSeconds(0.2f);
 					rematch1PAnimExpand.Play();
 					rematch1PAnim.Play("ButtonShake");
 					rematch2PAnimExpand.Play();
 					rematch2PAnim.Play("ButtonShake");
-					SingletonMonobehaviour<MusicPlayer>.Instance.PlayRematch();
+					MusicPlayer.Instance.PlayRematch();
 					yield return new WaitForSeconds(0.1f);
 					anchorLeftButton.Play("AnchorLeftToCenter");
 					anchorRightButton.Play("AnchorRightToCenter");
@@ -216,7 +216,7 @@ public class MatchResultScreen : MonoBehaviour {
 	/// </summary>
 	IEnumerator CRCharacterRunning (MatchResultChar character, float toX, float duration) {
 		character.PlayRunHurry();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayRunningSound(duration, 0.1f);
+		SoundEffectPlayer.Instance.PlayRunningSound(duration, 0.1f);
 		float time = 0;
 		float fromX = character.transform.localPosition.x;
 		float y = character.transform.localPosition.y;
@@ -310,7 +310,7 @@ public class MatchResultScreen : MonoBehaviour {
 					runtime = 0f;
 					fromPos = targetPos;
 					targetPos = banner.transform.position;
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayCollect();
+					SoundEffectPlayer.Instance.PlayCollect();
 					// Pause at the center before flying to the banner.
 					yield return new WaitForSeconds(delayShow);
 				}
@@ -364,7 +364,7 @@ public class MatchResultScreen : MonoBehaviour {
 		float runtime = 0;
 		Color oldColor = blackFade.color;
 		blackFade.enabled = true;
-		SingletonMonobehaviour<MusicPlayer>.Instance.FadeOut();
+		MusicPlayer.Instance.FadeOut();
 		while (true) {
 			// Alpha goes from 0 to 1 over the given seconds, while the music fades alongside.
 			blackFade.color = new Color(oldColor.r, oldColor.g, oldColor.b, runtime/second);
@@ -383,7 +383,7 @@ public class MatchResultScreen : MonoBehaviour {
 		SetInitialCharacterPos(bomberjack, 100f);
 		blackTop.enabled = true; blackBottom.enabled = true;
 		yield return new WaitForSeconds(0.5f);
-		SingletonMonobehaviour<MusicPlayer>.Instance.PlayMatchResult();
+		MusicPlayer.Instance.PlayMatchResult();
 		yield return StartCoroutine(CRBlackGoOut(0.3f));
 		StartCoroutine(CRCharacterRunning(ladybomb, 98f, 0.3f));
 		StartCoroutine(CRCharacterRunning(bomberjack, -98f, 0.3f));
@@ -395,24 +395,24 @@ public class MatchResultScreen : MonoBehaviour {
 		for(int i = 0;i < 5;i ++){
 			icons[i].gameObject.SetActive(false);
 		}
-		SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.5f);
-		SingletonMonobehaviour<CameraControl>.Instance.Shake(0.4f, 0.5f);
+		CameraControl.Instance.FlashOnce(0.5f);
+		CameraControl.Instance.Shake(0.4f, 0.5f);
 		state = 1;
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit();
-		SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.8f);
-		SingletonMonobehaviour<DiscoBall>.Instance.GetComponent<SpriteRenderer>().color = Color.white;
+		SoundEffectPlayer.Instance.PlayCheers();
+		SoundEffectPlayer.Instance.PlayNoiseHit();
+		CameraControl.Instance.FlashOnce(0.8f);
+		DiscoBall.Instance.GetComponent<SpriteRenderer>().color = Color.white;
 		cameraAnim.Play();
 		
-		SingletonMonobehaviour<DiscoBall>.Instance.Spin();
+		DiscoBall.Instance.Spin();
 
 		if (whoWin == 1) {
 			// The win voice follows which character is on the winning side, not the lower/upper
 			// position itself.
 			if(ActiveCharacters.IsLowerBomberjack){
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayBBJWin();
+				SoundEffectPlayer.Instance.PlayBBJWin();
 			}else{
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayLDBWin();	
+				SoundEffectPlayer.Instance.PlayLDBWin();	
 			}
 			
 			foreach (SpriteRenderer sr in normalShadowBelow) {
@@ -436,9 +436,9 @@ public class MatchResultScreen : MonoBehaviour {
 			bomberjackWM.OriginalDown(7f);
 		}else {
 			if(ActiveCharacters.IsUpperBomberjack){
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayBBJWin();
+				SoundEffectPlayer.Instance.PlayBBJWin();
 			}else{
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayLDBWin();	
+				SoundEffectPlayer.Instance.PlayLDBWin();	
 			}
 			
 			foreach (SpriteRenderer sr in normalShadowAbove) {

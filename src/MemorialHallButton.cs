@@ -28,7 +28,7 @@ public class MemorialHallButton : MonoBehaviour
     /// </summary>
     void CRClick()
     {
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+        SoundEffectPlayer.Instance.PlayClick();
         touchAnimation.Stop();
         touchAnimation.Play();
 

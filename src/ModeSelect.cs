@@ -14,8 +14,8 @@ public class ModeSelect : SingletonMonobehaviour<ModeSelect> {
 		// Cleared right after use so music starts only on the entry that asked for it.
 		if (SceneTransitionManager.modeSelectWithMusic) {
 			SceneTransitionManager.modeSelectWithMusic = false;
-			SingletonMonobehaviour<MusicPlayer>.Instance.PlayTitleScreen();
-			SingletonMonobehaviour<MusicPlayer>.Instance.DontDestroy();
+			MusicPlayer.Instance.PlayTitleScreen();
+			MusicPlayer.Instance.DontDestroy();
 		}
 		GameCenter.ReportAP();
 		GameCenter.ReportAllTrainingChallenges();
@@ -27,7 +27,7 @@ public class ModeSelect : SingletonMonobehaviour<ModeSelect> {
 		while (true) {
 			// Stops after one press so the swipe is triggered only once.
 			if (Input.GetKey(KeyCode.Escape) && !InputUtility.disabledInput) {
-				SingletonMonobehaviour<BackToTitle>.Instance.GoBackToTitle();
+				BackToTitle.Instance.GoBackToTitle();
 				break;
 			}
 			yield return null;
@@ -37,8 +37,8 @@ public class ModeSelect : SingletonMonobehaviour<ModeSelect> {
 	IEnumerator ModeSelectRoutine () {
 		yield return new WaitForSeconds(0.7f);
 		eggBelow.Play("EggSpawn");
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit1(0.5f);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayEggShatter();
+		SoundEffectPlayer.Instance.PlayBaseballHit1(0.5f);
+		SoundEffectPlayer.Instance.PlayEggShatter();
 		// Input opens only after the lower egg has hatched.
 		InputUtility.EnableInput();
 		yield return new WaitForSeconds(0.4f);

@@ -69,7 +69,7 @@ public class MusicPlayer : SingletonMonobehaviour<MusicPlayer> {
 
 	public void WhistleStop(){
 		// The whistle starts first, then GameSet switches to the mood's game-set track.
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayWhistle ();
+		SoundEffectPlayer.Instance.PlayWhistle ();
 		GameSet ();
 	}
 

@@ -79,7 +79,7 @@ public class News : MonoBehaviour, IComparable<News>
 
             Debug.Log("Opening URL : " + hyperlink);
             
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+            SoundEffectPlayer.Instance.PlayClick();
             Application.OpenURL(hyperlink);
         }
     }

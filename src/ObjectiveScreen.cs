@@ -70,9 +70,9 @@ public class ObjectiveScreen : SingletonMonobehaviour<ObjectiveScreen>
 			a.Play();
 		}
 
-		SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(false);
-		SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(true);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayUIObjective();
+		CharacterVoicePlayer.Instance.PlayLookForwardTo(false);
+		CharacterVoicePlayer.Instance.PlayLookForwardTo(true);
+		SoundEffectPlayer.Instance.PlayUIObjective();
 		yield return new WaitForSeconds(delayAfterOnImpact);
 
 		foreach (Animation a in playAfterImpact)

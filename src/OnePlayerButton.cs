@@ -28,10 +28,10 @@ public class OnePlayerButton : MonoBehaviour {
 				foreach (AnimationState ast in this.a) {
 					ast.time = 0f;
 				}
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayGameStart();
+				SoundEffectPlayer.Instance.PlayGameStart();
 				// Null check allows starting 1P when no music player exists.
-				if(SingletonMonobehaviour<MusicPlayer>.Instance != null) {
-					SingletonMonobehaviour<MusicPlayer>.Instance.FadeOut();
+				if(MusicPlayer.Instance != null) {
+					MusicPlayer.Instance.FadeOut();
 				}
 				stop.Stop();
 				stop.transform.localScale = Vector3.zero;
@@ -44,7 +44,7 @@ public class OnePlayerButton : MonoBehaviour {
 				// Blocks all input during the one-second transition; it is re-enabled just before
 				// the match begins.
 				InputUtility.DisableInput();
-				SingletonMonobehaviour<CameraControl>.Instance.FlashOnce();
+				CameraControl.Instance.FlashOnce();
 				yield return new WaitForSeconds(1f);
 				InputUtility.EnableInput();
 				MatchManager.BeginMatch(true);

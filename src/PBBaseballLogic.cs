@@ -116,7 +116,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 	}
 
 	public void BeforeWhistle() {
-		SingletonMonobehaviour<CameraControl>.Instance.LetterboxOn();
+		CameraControl.Instance.LetterboxOn();
 		upperSpine.StartWait();
 		lowerSpine.StartWait();
 		upperBall.SetActive(false);
@@ -246,7 +246,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 
 	private System.Collections.IEnumerator IntroductionRoutine() {
 
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayRunningSound(0.9f, delay);
+		SoundEffectPlayer.Instance.PlayRunningSound(0.9f, delay);
 		StartCoroutine(MoveToZeroRoutine(ldbAnimation));
 		StartCoroutine(MoveToZeroRoutine(bbjAnimation));
 		// The letterbox lifts only after both characters have reached their start spot.
@@ -254,7 +254,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			yield return null;
 		}
 		yield return new WaitForSeconds(0.1f);
-		SingletonMonobehaviour<CameraControl>.Instance.LetterboxOff();
+		CameraControl.Instance.LetterboxOff();
 		yield return new WaitForSeconds(0.2f);
 
 		if(!MatchManager.isAi) {
@@ -272,8 +272,8 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 	public void Go() {
 		bbjAnimation.StartAction();
 		ldbAnimation.StartAction();
-		SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack);
-		SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack);
+		CharacterVoicePlayer.Instance.PlayLookForwardTo(ActiveCharacters.IsLowerBomberjack);
+		CharacterVoicePlayer.Instance.PlayLookForwardTo(ActiveCharacters.IsUpperBomberjack);
 	}
 	
 	public void StartGame() {
@@ -296,10 +296,10 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 
 		// A tied score picks the serving side at random; otherwise the side whose score is checked
 		// here as leading serves toward the other.
-		if(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 == SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2) {
+		if(ScoreManager.Instance.ScoreP1 == ScoreManager.Instance.ScoreP2) {
 			isUpper = Random.value > 0.5f ? true : false;
 		}
-		else if(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 > SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2) {
+		else if(ScoreManager.Instance.ScoreP1 > ScoreManager.Instance.ScoreP2) {
 			isUpper = true;
 		}
 		else {
@@ -437,7 +437,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			winkAbove.GangRocket(upperBall.transform.position);
 		}
 
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlink();
+		SoundEffectPlayer.Instance.PlayBlink();
 		
 		goingToIndex = Random.Range(0, 3);
 		PlayBallAnimation(goingToIndex, isUpper, false);
@@ -460,7 +460,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		if(Mathf.Approximately(moveFrom.x, moveTo.x))
 			yield break;
 
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayDash();
+		SoundEffectPlayer.Instance.PlayDash();
 
 		FXAnimation [] shadows = isUpper ? shadowAbove : shadowBelow;
 
@@ -488,8 +488,8 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		if(isUpper) {
 			if(!upperDelay) {
 				bbjAnimation.SwingAndPrepare();
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing();				
-				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort(true);
+				SoundEffectPlayer.Instance.PlaySwing();				
+				CharacterVoicePlayer.Instance.PlayEffort(true);
 				
 				StartCoroutine(PlayShadowEffectRoutine(isUpper, upperCharacterTransform.position, buttonTransform.position));
 
@@ -518,7 +518,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 					// Every successful return speeds up the next shot; for example, 0.3 rises to
 					// 0.42 after one hit with the starting increment 0.12.
 					animationSpeed += speedIncrementor;
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit1();
+					SoundEffectPlayer.Instance.PlayBaseballHit1();
 				}
 				StartCoroutine(DelayingRoutine(true));
 			}
@@ -526,8 +526,8 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		else {
 			if(!lowerDelay) {
 				ldbAnimation.SwingAndPrepare();
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing();
-				SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort(false);
+				SoundEffectPlayer.Instance.PlaySwing();
+				CharacterVoicePlayer.Instance.PlayEffort(false);
 				
 				StartCoroutine(PlayShadowEffectRoutine(isUpper, lowerCharacterTransform.position, buttonTransform.position));
 
@@ -550,7 +550,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 					StartCoroutine(PlayEffectOneFrameLater(lowerBall.transform, false));
 
 					animationSpeed += speedIncrementor;
-					SoundEffectSource<SoundEffectPlayer>.Instance.PlayBaseballHit2();
+					SoundEffectPlayer.Instance.PlayBaseballHit2();
 				}
 				StartCoroutine(DelayingRoutine(false));
 			}
@@ -732,12 +732,12 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		yield return new WaitForSeconds(delay);
 
 		if(!below) {
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore2();
-			sunAbove.Scored(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2);
+			SoundEffectPlayer.Instance.PlaySunScore2();
+			sunAbove.Scored(ScoreManager.Instance.ScoreP2);
 		}
 		else {
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore1();
-			sunBelow.Scored(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1);
+			SoundEffectPlayer.Instance.PlaySunScore1();
+			sunBelow.Scored(ScoreManager.Instance.ScoreP1);
 		}
 	}
 
@@ -758,7 +758,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 	/// runs during the sequence.
 	/// </summary>
 	private System.Collections.IEnumerator Die() {
-		SingletonMonobehaviour<CameraControl>.Instance.LetterboxOn();
+		CameraControl.Instance.LetterboxOn();
 
 		foreach(SpriteRenderer sr in buttonRenderersAbove) sr.enabled = false;
 		foreach(SpriteRenderer sr in buttonRenderersBelow) sr.enabled = false;
@@ -768,14 +768,14 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			StopCoroutine(ballTravelEnumerator);
 		}
 		ballTravelSound.Stop();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+		SoundEffectPlayer.Instance.PlayBomb();
+		SoundEffectPlayer.Instance.PlayCheers();
 
-		SingletonMonobehaviour<CameraControl>.Instance.Shake(0.2f, 0.3f);
-		SingletonMonobehaviour<CameraControl>.Instance.FlashBlink(0.06f, 1f);
+		CameraControl.Instance.Shake(0.2f, 0.3f);
+		CameraControl.Instance.FlashBlink(0.06f, 1f);
 
 		if(!isUpper) {
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsLowerBomberjack);
+			CharacterVoicePlayer.Instance.PlayHurt(ActiveCharacters.IsLowerBomberjack);
 			PlaySmokes(smokesBelow);
 			
 			foreach(FXAnimation fx in buttonBlinkBelow) {
@@ -792,7 +792,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			starBurst.Play(lowerBall.transform.position, false);
 		}
 		else {
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(ActiveCharacters.IsUpperBomberjack);
+			CharacterVoicePlayer.Instance.PlayHurt(ActiveCharacters.IsUpperBomberjack);
 			PlaySmokes(smokesAbove);
 			
 			foreach(FXAnimation fx in buttonBlinkAbove) {
@@ -815,7 +815,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 		quakeSound.Play();
 
 		if(!isUpper) {
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAnnoyed(ActiveCharacters.IsUpperBomberjack);
+			CharacterVoicePlayer.Instance.PlayAnnoyed(ActiveCharacters.IsUpperBomberjack);
 			bbjAnimation.Win();
 			ldbAnimation.Lose();
 
@@ -824,26 +824,26 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			}
 			// The ball exploding on the lower side scores for player 2, on the upper side for
 			// player 1.
-			SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2++;
+			ScoreManager.Instance.ScoreP2++;
 			StartCoroutine(ScoredAnimation(false));
 
 			StartCoroutine("LoseEscapeRoutine", lowerCharacterTransform);
 		}
 		else {
-			SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAnnoyed(ActiveCharacters.IsLowerBomberjack);
+			CharacterVoicePlayer.Instance.PlayAnnoyed(ActiveCharacters.IsLowerBomberjack);
 			ldbAnimation.Win();
 			bbjAnimation.Lose();
 
 			foreach(PBMountain pbm in mountainsAbove) {
 				pbm.Collapse();
 			}
-			SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1++;
+			ScoreManager.Instance.ScoreP1++;
 			StartCoroutine(ScoredAnimation(true));
 
 			StartCoroutine("LoseEscapeRoutine", upperCharacterTransform);
 		}
 
-		SingletonMonobehaviour<CameraControl>.Instance.Shake(1.6f, 0.06f);
+		CameraControl.Instance.Shake(1.6f, 0.06f);
 
 		yield return new WaitForSeconds(1.6f);
 
@@ -851,7 +851,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 
 		// The match ends when the two scores together reach 5; otherwise the scene is reset and
 		// the next serve begins.
-		if(SingletonMonobehaviour<ScoreManager>.Instance.IsSumEqualToOrOver(5)) {
+		if(ScoreManager.Instance.IsSumEqualToOrOver(5)) {
 			StopSmokes(smokesAbove);
 			StopSmokes(smokesBelow);
 			StopCoroutine("LoseEscapeRoutine");
@@ -868,22 +868,22 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
 			ldbAnimation.Freeze();
 			bbjAnimation.Freeze();
 
-			SingletonMonobehaviour<CameraControl>.Instance.GameSet();		
+			CameraControl.Instance.GameSet();		
 
 			yield return new WaitForSeconds(2f);
-			SceneTransitionManager.GoToResultScreen(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1,
-				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2,
-				SingletonMonobehaviour<ScoreManager>.Instance.Judgment(),
-				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 == 5
+			SceneTransitionManager.GoToResultScreen(ScoreManager.Instance.ScoreP1,
+				ScoreManager.Instance.ScoreP2,
+				ScoreManager.Instance.Judgment(),
+				ScoreManager.Instance.ScoreP1 == 5
 					&& MatchManager.DifficultyLevel == DifficultyLevel.Hard);
 		}
 		else {
 			this.gameObject.transform.position = rememStartPos;
-			SingletonMonobehaviour<CameraControl>.Instance.WhiteSwipe(1.0f);
+			CameraControl.Instance.WhiteSwipe(1.0f);
 			StopSmokes(smokesAbove);		
 			StopSmokes(smokesBelow);
 
-			SingletonMonobehaviour<CameraControl>.Instance.LetterboxOff();
+			CameraControl.Instance.LetterboxOff();
 			StopCoroutine("LoseEscapeRoutine");
 	
 			upperSpine.ResetScale();

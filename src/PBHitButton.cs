@@ -30,7 +30,7 @@ public class PBHitButton : MonoBehaviour
 		}
 		// The logic is told whether the hit came from the top side, which is the inverse of
 		// bottom.
-		SingletonMonobehaviour<PBBaseballLogic>.Instance.HitTheBallFromButton(ind, !bottom, t);
+		PBBaseballLogic.Instance.HitTheBallFromButton(ind, !bottom, t);
 	}
 
 	/// <summary>

@@ -30,7 +30,7 @@ public class PILogic : SingletonMonobehaviour<PILogic>
 		if (state == PILogicState.Start) {
 			state = PILogicState.Playing;
 		} else if (state == PILogicState.Playing) {
-			if (SingletonMonobehaviour<ScoreManager>.Instance.IsEitherPlayerEqualToOrOver(40)) {
+			if (ScoreManager.Instance.IsEitherPlayerEqualToOrOver(40)) {
 				// Flash sets state to Prepare straight away, so this branch starts the coroutine
 				// only once per match.
 				StartCoroutine(Flash());
@@ -119,8 +119,8 @@ public class PILogic : SingletonMonobehaviour<PILogic>
 		// A 1.25 s pause before the game-set camera, then 2 s more before moving to the result
 		// screen with both scores and the judgment.
 		yield return new WaitForSeconds(1.25f);
-		SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+		CameraControl.Instance.GameSet();
 		yield return new WaitForSeconds(2.0f);
-		SceneTransitionManager.GoToResultScreen(SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1, SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2, SingletonMonobehaviour<ScoreManager>.Instance.Judgment(), false);
+		SceneTransitionManager.GoToResultScreen(ScoreManager.Instance.ScoreP1, ScoreManager.Instance.ScoreP2, ScoreManager.Instance.Judgment(), false);
 	}
 }

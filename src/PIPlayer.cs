@@ -115,7 +115,7 @@ public class PIPlayer : MonoBehaviour
 
 	public bool IsPlayable ()
 	{
-		if (state == PIPlayerState.Normal && SingletonMonobehaviour<PILogic>.Instance.state == PILogicState.Playing) {
+		if (state == PIPlayerState.Normal && PILogic.Instance.state == PILogicState.Playing) {
 			return true;
 		} else {
 			return false;

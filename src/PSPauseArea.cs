@@ -27,22 +27,22 @@ public class PSPauseArea : MonoBehaviour
 			return;
 		}
 		
-		if (SingletonMonobehaviour<PauseScreen>.Instance.CanPause 
-		    && !SingletonMonobehaviour<PauseScreen>.Instance.IsPause)
+		if (PauseScreen.Instance.CanPause 
+		    && !PauseScreen.Instance.IsPause)
 		{
 			foreach (Touch touch in Input.touches)
 			{
 				if (InputUtility.IsScreenPositionInSprite(touch.position, touchArea, pauseCamera)
 				    && touch.phase == TouchPhase.Began)
 				{
-					if (SingletonMonobehaviour<TutorialModule>.Instance != null)
+					if (TutorialModule.Instance != null)
 					{
-						SingletonMonobehaviour<TutorialModule>.Instance.FlagClickPauseButton(isReverse);	
+						TutorialModule.Instance.FlagClickPauseButton(isReverse);	
 					}
 					
 					if (pauseButton.Click())
 					{
-						SingletonMonobehaviour<PauseScreen>.Instance.Pause(isReverse);
+						PauseScreen.Instance.Pause(isReverse);
 					}
 					
 					// Only one touch per frame is handled.

@@ -29,7 +29,7 @@ public class PauseButton : MonoBehaviour
 		again.alpha=0;
 		
 		if (MatchManager.CurrentGame==null
-		    && SingletonMonobehaviour<PauseScreen>.Instance.useGameTheme)
+		    && PauseScreen.Instance.useGameTheme)
 		{
 			// Without a current game, colors come from the info matching the loaded scene's name.
 			infoFromSceneName=GameInfoList.Instance.GetInfoWithName(Application.loadedLevelName);
@@ -39,19 +39,19 @@ public class PauseButton : MonoBehaviour
 	void Update()
 	{
 		// Colors and sprite are reapplied every frame, so PauseScreen settings take effect live.
-		if (!SingletonMonobehaviour<PauseScreen>.Instance.useGameTheme)
+		if (!PauseScreen.Instance.useGameTheme)
 		{
 			if (outer!=null)
 			{
-				outer.color=SingletonMonobehaviour<PauseScreen>.Instance.pauseOuterColor;
+				outer.color=PauseScreen.Instance.pauseOuterColor;
 			}
 			if (inner!=null)
 			{
-				inner.color=SingletonMonobehaviour<PauseScreen>.Instance.pauseInnerColor;
+				inner.color=PauseScreen.Instance.pauseInnerColor;
 			}
 			if (sign!=null)
 			{
-				sign.color=SingletonMonobehaviour<PauseScreen>.Instance.pauseSignColor;
+				sign.color=PauseScreen.Instance.pauseSignColor;
 			}
 		}
 		else if (MatchManager.CurrentGame!=null)
@@ -95,7 +95,7 @@ public class PauseButton : MonoBehaviour
 		
 		if (sign != null)
 		{
-			sign.spriteName = SingletonMonobehaviour<PauseScreen>.Instance.pauseSignSpriteName;
+			sign.spriteName = PauseScreen.Instance.pauseSignSpriteName;
 			sign.MakePixelPerfect();
 		}
 		
@@ -116,10 +116,10 @@ public class PauseButton : MonoBehaviour
 	public bool Click()
 	{
 		pauseAnim.Play();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+		SoundEffectPlayer.Instance.PlayClick();
 		
 		// A true result tells the caller to pause.
-		if (status == 1 || SingletonMonobehaviour<PauseScreen>.Instance.isPauseOneClick)
+		if (status == 1 || PauseScreen.Instance.isPauseOneClick)
 		{
 			return true;
 		}

@@ -113,7 +113,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 	IEnumerator CRGoToTitle()
 	{
 		isCountdown=true;
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+		SoundEffectPlayer.Instance.PlayClick();
 
 		if (SceneTransitionManager.isSelectingGames)
 		{
@@ -223,7 +223,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 		pauseAbove.Display(false);
 		pauseBelow.Display(false);
 		
-		SingletonMonobehaviour<MusicPlayer>.Instance.PauseBGM();
+		MusicPlayer.Instance.PauseBGM();
 		AudioSourceAdapter.StopAllInstances();
 
 		yield return new WaitForSeconds(0.06f);
@@ -236,7 +236,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 
 		floatingCircle=CRPlayFloatingCircle();
 		StartCoroutine(floatingCircle);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayPause();
+		SoundEffectPlayer.Instance.PlayPause();
 
 		if (isReverse)
 		{
@@ -279,7 +279,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 	{
 		// Set first so Update ignores further taps during the countdown.
 		isCountdown=true;
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+		SoundEffectPlayer.Instance.PlayClick();
 
 		var ie=CRPlayPushCircle(circleResumeAnim);
 		StartCoroutine(ie);
@@ -292,18 +292,18 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 
 		if (UseCountdown)
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten1();
+			SoundEffectPlayer.Instance.PlayFrogEaten1();
 
 			ShowNumber("3");
 			
 			yield return StartCoroutine(WaitForRealSecond(1));
 			
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten2();
+			SoundEffectPlayer.Instance.PlayFrogEaten2();
 			
 			ShowNumber("2");
 			yield return StartCoroutine(WaitForRealSecond(1));
 			
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten3();
+			SoundEffectPlayer.Instance.PlayFrogEaten3();
 			
 			ShowNumber("1");
 			yield return StartCoroutine(WaitForRealSecond(1));
@@ -320,6 +320,6 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 		Time.timeScale = 1;
 		InputUtility.EnableInput();
 
-		SingletonMonobehaviour<MusicPlayer>.Instance.ResumeBGM();
+		MusicPlayer.Instance.ResumeBGM();
 	}
 }

@@ -133,7 +133,7 @@ public class RKPlayer : MonoBehaviour
     public void AnswerCorrect()
     {
         if (stopped) return;
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen3();
+        SoundEffectPlayer.Instance.PlayLidOpen3();
         if (templateRocket.CompareRocket(shootingRocket))
         {
             if (!MatchManager.isAi)
@@ -141,11 +141,11 @@ public class RKPlayer : MonoBehaviour
                 correctLight.Play();
                 nice.Play();
             }
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb2();
+            SoundEffectPlayer.Instance.PlaySwipeBomb2();
             if (playerId == 1)
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore1();
+                SoundEffectPlayer.Instance.PlaySunScore1();
             else
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore2();
+                SoundEffectPlayer.Instance.PlaySunScore2();
             StartCoroutine(ShootingRoutine());
         }
         else
@@ -165,8 +165,8 @@ public class RKPlayer : MonoBehaviour
         // Checked after each wait, because the match can end while this is waiting.
         if (stopped) yield break;
         shootingRocket.Shoot();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoftBomb();
+        SoundEffectPlayer.Instance.PlayNoiseHit();
+        SoundEffectPlayer.Instance.PlaySoftBomb();
         yield return new WaitForSeconds(shootingDelay);
         if (stopped) yield break;
         EnableAllButtons();
@@ -179,8 +179,8 @@ public class RKPlayer : MonoBehaviour
     public void AnswerWrong()
     {
         if (stopped) return;
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen3();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayFlowerDrop();
+        SoundEffectPlayer.Instance.PlayLidOpen3();
+        SoundEffectPlayer.Instance.PlayFlowerDrop();
         SpawnTemplate();
     }
 
@@ -195,7 +195,7 @@ public class RKPlayer : MonoBehaviour
         DisableAllButtons();
         wrongMark.gameObject.SetActive(true);
         wrongMark.Play();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayWrong();
+        SoundEffectPlayer.Instance.PlayWrong();
         yield return new WaitForSeconds(wrongStunDelay);
         Normal();
         wrongMark.gameObject.SetActive(false);
@@ -266,7 +266,7 @@ public class RKPlayer : MonoBehaviour
             if (!ks.isDroppedDown)
             {
                 ks.DropDown();
-                SoundEffectSource<CharacterVoicePlayer>.Instance.PlayHurt(playerId == 1 ? ActiveCharacters.IsLowerBomberjack : ActiveCharacters.IsUpperBomberjack);
+                CharacterVoicePlayer.Instance.PlayHurt(playerId == 1 ? ActiveCharacters.IsLowerBomberjack : ActiveCharacters.IsUpperBomberjack);
                 break;
             }
         }
@@ -295,7 +295,7 @@ public class RKPlayer : MonoBehaviour
     {
         if (gpr != null) StopCoroutine(gpr);
         gpr = GradualPlayRoutine(2);
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttackCritical(playerId == 1 ? ActiveCharacters.IsLowerBomberjack : ActiveCharacters.IsUpperBomberjack);
+        CharacterVoicePlayer.Instance.PlayAttackCritical(playerId == 1 ? ActiveCharacters.IsLowerBomberjack : ActiveCharacters.IsUpperBomberjack);
         StartCoroutine(gpr);
     }
 
@@ -312,7 +312,7 @@ public class RKPlayer : MonoBehaviour
         gpr = GradualPlayRoutine(4);
         // The first Wrong call comes from PrepareGame, so its sad voice is skipped.
         if (firstWrong)
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlaySad(playerId == 1 ? ActiveCharacters.IsLowerBomberjack : ActiveCharacters.IsUpperBomberjack);
+            CharacterVoicePlayer.Instance.PlaySad(playerId == 1 ? ActiveCharacters.IsLowerBomberjack : ActiveCharacters.IsUpperBomberjack);
         else firstWrong = true;
         StartCoroutine(gpr);
     }

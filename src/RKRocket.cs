@@ -201,14 +201,14 @@ public class RKRocket : MonoBehaviour
         // Assumes anything this rocket collides with has an RKRocket component.
         coll.gameObject.GetComponent<RKRocket>().Deflect();
         deflectEffect.Play(coll.contacts[0].point);
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb1();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit();
+        SoundEffectPlayer.Instance.PlaySwipeBomb1();
+        SoundEffectPlayer.Instance.PlayOrchestralHit();
     }
 
     private void OnTriggerEnter2D(Collider2D coll)
     {
         if (deflected) return;
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
+        SoundEffectPlayer.Instance.PlayBomb();
         CameraControl.Instance.FlashOnce(0.8f);
         CameraControl.Instance.Shake(0.2f, 0.5f);
         Hide();

@@ -137,7 +137,7 @@ public class ResultScreen : MonoBehaviour
             {
                 if (resultRoutineTextSlide != null)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+                    SoundEffectPlayer.Instance.PlayClick();
 
                     // Stopping the stage skips its own hand-off, so the next stage has to be
                     // started here.
@@ -161,7 +161,7 @@ public class ResultScreen : MonoBehaviour
                 else if (resultRoutineNumberCount != null)
                 {
 
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+                    SoundEffectPlayer.Instance.PlayClick();
 
                     StopCoroutine(resultRoutineNumberCount);
                     resultRoutineNumberCount = null;
@@ -194,7 +194,7 @@ public class ResultScreen : MonoBehaviour
                         p1Scores[1].text = p2Score.ToString();
                         p2Scores[0].text = p2Score.ToString();
 
-                        SoundEffectSource<SoundEffectPlayer>.Instance.PlayCollect();
+                        SoundEffectPlayer.Instance.PlayCollect();
                     }
 
                     resultRoutineNumberStop = ResultRoutineNumberStop();
@@ -203,7 +203,7 @@ public class ResultScreen : MonoBehaviour
                 else if (resultRoutineNumberStop != null)
                 {
 
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+                    SoundEffectPlayer.Instance.PlayClick();
 
                     StopCoroutine(resultRoutineNumberStop);
                     resultRoutineNumberStop = null;
@@ -212,7 +212,7 @@ public class ResultScreen : MonoBehaviour
                 }
                 else if (resultRoutineWinner != null && canSkipWinner)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+                    SoundEffectPlayer.Instance.PlayClick();
 
                     StopCoroutine(resultRoutineWinner);
                     resultRoutineWinner = null;
@@ -222,7 +222,7 @@ public class ResultScreen : MonoBehaviour
                 }
                 else if (resultRoutineMatchScore != null && canSkipMatchScore)
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+                    SoundEffectPlayer.Instance.PlayClick();
 
                     StopCoroutine(resultRoutineMatchScore);
                     resultRoutineMatchScore = null;
@@ -242,7 +242,7 @@ public class ResultScreen : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        SingletonMonobehaviour<MusicPlayer>.Instance.PlayGameResult1();
+        MusicPlayer.Instance.PlayGameResult1();
 
         Color c = black.color;
         c.a = 0;
@@ -316,7 +316,7 @@ public class ResultScreen : MonoBehaviour
                 p1Scores[1].text = countingP2Score.ToString();
                 p2Scores[0].text = countingP2Score.ToString();
 
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayCollect();
+                SoundEffectPlayer.Instance.PlayCollect();
 
                 yield return new WaitForSeconds(0.1f);
             }
@@ -367,7 +367,7 @@ public class ResultScreen : MonoBehaviour
 
             yield return new WaitForSeconds(0.5f);
 
-            SingletonMonobehaviour<MusicPlayer>.Instance.Stop();
+            MusicPlayer.Instance.Stop();
 
             yield return new WaitForSeconds(0.5f);
 
@@ -394,16 +394,16 @@ public class ResultScreen : MonoBehaviour
     private IEnumerator resultRoutineWinner;
     IEnumerator ResultRoutineWinner()
     {
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHit();
-        SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.8f);
+        SoundEffectPlayer.Instance.PlayCheers();
+        SoundEffectPlayer.Instance.PlayNoiseHit();
+        CameraControl.Instance.FlashOnce(0.8f);
 
-        SingletonMonobehaviour<DiscoBall>.Instance.GetComponent<SpriteRenderer>().color = Color.white;
+        DiscoBall.Instance.GetComponent<SpriteRenderer>().color = Color.white;
         Camera.main.GetComponent<Animation>().Play();
 
-        SingletonMonobehaviour<MusicPlayer>.Instance.PlayGameResult2();
+        MusicPlayer.Instance.PlayGameResult2();
 
-        SingletonMonobehaviour<DiscoBall>.Instance.Spin();
+        DiscoBall.Instance.Spin();
 
         // Any judgment other than 1 is treated as an upper-player win.
         if (judgment == 1)
@@ -411,11 +411,11 @@ public class ResultScreen : MonoBehaviour
 
             if (ActiveCharacters.IsLowerBomberjack)
             {
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayBBJWin();
+                SoundEffectPlayer.Instance.PlayBBJWin();
             }
             else
             {
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayLDBWin();
+                SoundEffectPlayer.Instance.PlayLDBWin();
             }
 
             StartCoroutine(ColorBlinkRoutine(p1Scores[0]));
@@ -460,11 +460,11 @@ public class ResultScreen : MonoBehaviour
 
             if (ActiveCharacters.IsUpperBomberjack)
             {
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayBBJWin();
+                SoundEffectPlayer.Instance.PlayBBJWin();
             }
             else
             {
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayLDBWin();
+                SoundEffectPlayer.Instance.PlayLDBWin();
             }
 
             StartCoroutine(ColorBlinkRoutine(p1Scores[1]));
@@ -524,9 +524,9 @@ public class ResultScreen : MonoBehaviour
             if (judgment == 1 && MatchManager.CurrentGame != null && challengeCleared)
             {
                 challengeClearedIndicator.SetActive(true);
-                SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayAchievement();
+                CameraControl.Instance.FlashOnce(1f);
+                SoundEffectPlayer.Instance.PlayCheers();
+                SoundEffectPlayer.Instance.PlayAchievement();
 
                 // The reward path inside runs only when this call returns true.
                 if (PlayerData.Local.TrainingChallengeClear(MatchManager.CurrentGame.systemGameName))
@@ -693,7 +693,7 @@ public class ResultScreen : MonoBehaviour
     IEnumerator TheEnd()
     {
         black.color = Color.black;
-        SingletonMonobehaviour<MusicPlayer>.Instance.Stop();
+        MusicPlayer.Instance.Stop();
 
 
         challengeClearedIndicator.SetActive(false);

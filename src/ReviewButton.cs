@@ -27,7 +27,7 @@ public class ReviewButton : MonoBehaviour
     IEnumerator CRClick()
     {
         InputUtility.DisableInput();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+        SoundEffectPlayer.Instance.PlayClick();
         touchAnimation.Stop();
         touchAnimation.Play("PleaseReviewTouched");
         yield return new WaitForSeconds(0.5f);

@@ -21,6 +21,6 @@ public class SBFBomb : MonoBehaviour {
 	public void PlayGrow(){
 		bombSprite.enabled = true;
 		bombAnim.Play("BombGrow");
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit();
+		SoundEffectPlayer.Instance.PlayOrchestralHit();
 	}
 }

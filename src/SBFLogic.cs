@@ -170,7 +170,7 @@ public class SBFLogic : SingletonMonobehaviour<SBFLogic> {
 	}
 	IEnumerator CRCharacterRunning(SBFCharacter character,float toX,float duration){
 		character.PlayRunHurry();
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayRunningSound(duration,0.1f);
+		SoundEffectPlayer.Instance.PlayRunningSound(duration,0.1f);
 		float time = 0;
 		float fromX = character.transform.position.x;
 		float y = character.transform.position.y;

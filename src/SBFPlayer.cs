@@ -51,14 +51,14 @@ public class SBFPlayer : MonoBehaviour {
 			SBFLogic.Instance.explode2.Play(pos2,true,true);
 			SBFLogic.Instance.explode3.Play(pos3,true,true);
 		}
-		SoundEffectSource<CharacterVoicePlayer>.Instance.PlayVeryHurt((this == SBFLogic.Instance.playerAbove) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
+		CharacterVoicePlayer.Instance.PlayVeryHurt((this == SBFLogic.Instance.playerAbove) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+		SoundEffectPlayer.Instance.PlayBomb();
 		CameraControl.Instance.Shake(shakeDurations[round], 0.2f);
 	}
 	public void StarPlayer(int round){
 		starEffectAnimator.SetTrigger("Star");
 		starEffectAnimator.speed = animSpeeds[round];
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayCollect();
+		SoundEffectPlayer.Instance.PlayCollect();
 	}
 	public void PlayFlowerSwing(){
 		flowerPotLarge.Play("FlowerSwing");
@@ -85,9 +85,9 @@ public class SBFPlayer : MonoBehaviour {
 		if (animationName == "FlowerGrow") {
 			flowerGrowAnim.Play();
 			if (this == SBFLogic.Instance.playerAbove) {
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFlowerChime1();
+				SoundEffectPlayer.Instance.PlayFlowerChime1();
 			} else if (this == SBFLogic.Instance.playerBelow) {
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFlowerChime2();
+				SoundEffectPlayer.Instance.PlayFlowerChime2();
 			}
 		}
 	}

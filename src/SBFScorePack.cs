@@ -26,7 +26,7 @@ public class SBFScorePack : MonoBehaviour {
 		flowers[current].GetComponent<Animation>()["FlowerDrop"].speed=speed;
 		flowers[current].Play("FlowerDrop");
 		current++;
-		SoundEffectSource<SoundEffectPlayer>.Instance.PlayFlowerDrop();
+		SoundEffectPlayer.Instance.PlayFlowerDrop();
 	}
 
 }

@@ -78,7 +78,7 @@ public class SBFSwipeSlot : MonoBehaviour
     void Update()
     {
         // zone disabled
-        if (!SingletonMonobehaviour<SBFSwipeZone>.Instance.IsSwipeAble())
+        if (!SBFSwipeZone.Instance.IsSwipeAble())
             return;
 
         // disable input
@@ -86,7 +86,7 @@ public class SBFSwipeSlot : MonoBehaviour
             return;
 
         // get mode
-        InputMode mode = SingletonMonobehaviour<SBFLogic>.Instance.GetInputMode();
+        InputMode mode = SBFLogic.Instance.GetInputMode();
 
         // execute polling for inputs
         if (mode == InputMode.Mouse)
@@ -113,7 +113,7 @@ public class SBFSwipeSlot : MonoBehaviour
                     
                     if (diff < -swipeThreshold) // swipe down!
                     {
-                        SingletonMonobehaviour<SBFSwipeZone>.Instance.SlotGetSwipeTo(this, -1);
+                        SBFSwipeZone.Instance.SlotGetSwipeTo(this, -1);
                         // Back to Free so one press fires at most one swipe; a new press is needed
                         // for the next.
                         state = State.Free;
@@ -121,7 +121,7 @@ public class SBFSwipeSlot : MonoBehaviour
                     }
                     else if (diff > swipeThreshold) // swipe up!
                     {
-                        SingletonMonobehaviour<SBFSwipeZone>.Instance.SlotGetSwipeTo(this, 1);
+                        SBFSwipeZone.Instance.SlotGetSwipeTo(this, 1);
                         state = State.Free;
                         return;
                     }
@@ -188,7 +188,7 @@ public class SBFSwipeSlot : MonoBehaviour
 
                         if (diff < -swipeThreshold) // swipe down!
                         {
-                            SingletonMonobehaviour<SBFSwipeZone>.Instance.SlotGetSwipeTo(this, -1);
+                            SBFSwipeZone.Instance.SlotGetSwipeTo(this, -1);
                             // remove this touch
                             touchStates.Remove(touch.fingerId);
                             touchFirstHeights.Remove(touch.fingerId);
@@ -198,7 +198,7 @@ public class SBFSwipeSlot : MonoBehaviour
                         }
                         else if (diff > swipeThreshold) // swipe up!
                         {
-                            SingletonMonobehaviour<SBFSwipeZone>.Instance.SlotGetSwipeTo(this, 1);
+                            SBFSwipeZone.Instance.SlotGetSwipeTo(this, 1);
                             // remove this touch
                             touchStates.Remove(touch.fingerId);
                             touchFirstHeights.Remove(touch.fingerId);

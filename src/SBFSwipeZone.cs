@@ -64,18 +64,18 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
 
         // Both round values are cast to float so the ratio is not cut to 0 by integer division.
         StartCoroutine(GenerateBombThenSpinLight(Mathf.Lerp(bombAppearFromDelay, bombAppearToDelay, 
-            (float) SingletonMonobehaviour<SBFLogic>.Instance.GetRound() / 
-            (float) SingletonMonobehaviour<SBFLogic>.Instance.GetMaxRound())));
+            (float) SBFLogic.Instance.GetRound() / 
+            (float) SBFLogic.Instance.GetMaxRound())));
     }
 
     private IEnumerator GenerateBombThenSpinLight(float delay)
     {
         yield return new WaitForSeconds(delay);
-        SingletonMonobehaviour<SBFLogic>.Instance.playerBelow.exclaim.Play();
-        SingletonMonobehaviour<SBFLogic>.Instance.playerAbove.exclaim.Play();
+        SBFLogic.Instance.playerBelow.exclaim.Play();
+        SBFLogic.Instance.playerAbove.exclaim.Play();
 
-        SingletonMonobehaviour<SBFLogic>.Instance.playerBelow.character.PlayWaitForAbove();
-        SingletonMonobehaviour<SBFLogic>.Instance.playerAbove.character.PlayWaitForAbove();
+        SBFLogic.Instance.playerBelow.character.PlayWaitForAbove();
+        SBFLogic.Instance.playerAbove.character.PlayWaitForAbove();
 
         // Random.Range with int arguments excludes the maximum, so every slot index can be chosen.
         int rand = Random.Range(0, swipeSlots.Length);
@@ -88,8 +88,8 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
         bomb.rotationTarget.rotation = Quaternion.identity;
         bomb.PlayGrow();
         
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsUpperBomberjack);
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsLowerBomberjack);
+        CharacterVoicePlayer.Instance.PlayYay(ActiveCharacters.IsUpperBomberjack);
+        CharacterVoicePlayer.Instance.PlayYay(ActiveCharacters.IsLowerBomberjack);
         
         lightSpinCW.gameObject.SetActive(true);
         lightSpinCCW.gameObject.SetActive(true);
@@ -116,11 +116,11 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
         int rand = Random.Range(0, 3);
 
         if (rand == 0)
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen1();
+            SoundEffectPlayer.Instance.PlayLidOpen1();
         if (rand == 1)
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen2();
+            SoundEffectPlayer.Instance.PlayLidOpen2();
         if (rand == 2)
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen3();
+            SoundEffectPlayer.Instance.PlayLidOpen3();
     }
 
     public void SetCoverBackToNormal()
@@ -204,18 +204,18 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
         if (direction == -1)
         {
             // Play Bomb Swipe Bottom
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb1();
+            SoundEffectPlayer.Instance.PlaySwipeBomb1();
         }
         else if (direction == 1)
         {
             // Play Bomb Swipe Top
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwipeBomb2();
+            SoundEffectPlayer.Instance.PlaySwipeBomb2();
         }
 
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(direction == 1 ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+        CharacterVoicePlayer.Instance.PlayLookForwardTo(direction == 1 ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 
         isItemFlying = true; // from now it's flying
-        int round = SingletonMonobehaviour<SBFLogic>.Instance.GetRound(); // get current round
+        int round = SBFLogic.Instance.GetRound(); // get current round
 
         float flyDuration = flyDurations[round]; // fly duration of this round
         // Example: a flyDistance of 4 over 0.4 s gives a speed of 10 units per second.
@@ -238,7 +238,7 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
             anim.Play(new Vector3(initX, (direction * flyDistance *((float)i / (float)(smokeAnims.Length - 1)))), direction == -1 ? false : true);
         }
         // move animation
-        SingletonMonobehaviour<SBFLogic>.Instance.MovePlayerToGetBomb(direction, slot.GetSpawnPosition().x, flyDuration * 0.5f);
+        SBFLogic.Instance.MovePlayerToGetBomb(direction, slot.GetSpawnPosition().x, flyDuration * 0.5f);
 
         // spin bomb until reaching end
         StartCoroutine(ItemFlyTo(bomb, targetSpeed, rotateSpeed, direction, slot.GetSpawnPosition().y));
@@ -277,16 +277,16 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
 
         flySound.Stop(); // stop sound
 
-        SingletonMonobehaviour<CameraControl>.Instance.LetterboxOn();
+        CameraControl.Instance.LetterboxOn();
         // call transfer callback
 
         if (direction == -1)
         {
-            SingletonMonobehaviour<SBFLogic>.Instance.ItemToBelow();
+            SBFLogic.Instance.ItemToBelow();
         }
         else if (direction == 1)
         {
-            SingletonMonobehaviour<SBFLogic>.Instance.ItemToAbove();
+            SBFLogic.Instance.ItemToAbove();
         }
 
         // Reset comes after the round callbacks so isItemFlying stays true while they run.
@@ -306,7 +306,7 @@ public class SBFSwipeZone : SingletonMonobehaviour<SBFSwipeZone>
     /// <returns></returns>
     public bool IsSwipeAble()
     {
-        if (!SingletonMonobehaviour<SBFLogic>.Instance.IsInPlay())
+        if (!SBFLogic.Instance.IsInPlay())
             return false;
 
         // Swipes are allowed only after a bomb was placed and shown, and only while it is not yet

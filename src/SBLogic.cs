@@ -415,10 +415,10 @@ public class SBLogic : SingletonMonobehaviour<SBLogic>
 
     IEnumerator PlayBurgerSound(bool isAbove)
     {
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayNoiseHitDamped();
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayEffort((isAbove) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+        SoundEffectPlayer.Instance.PlayNoiseHitDamped();
+        CharacterVoicePlayer.Instance.PlayEffort((isAbove) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
         yield return new WaitForSeconds(0.05f);
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlaySwing();
+        SoundEffectPlayer.Instance.PlaySwing();
     }
 
     /// <summary>
@@ -456,8 +456,8 @@ public class SBLogic : SingletonMonobehaviour<SBLogic>
         // a miss.
         if (player.IsPlayerLose())
         {
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayWrong();
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlaySad((player == playerAbove) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+            SoundEffectPlayer.Instance.PlayWrong();
+            CharacterVoicePlayer.Instance.PlaySad((player == playerAbove) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
             // Only the first overfilled column, checked left to right, shows a cross.
             if (player.leftAmount > player.reqLeft)
             {
@@ -523,8 +523,8 @@ public class SBLogic : SingletonMonobehaviour<SBLogic>
     IEnumerator PlaySoundDelay(bool isAbove)
     {
         yield return new WaitForSeconds(0.2f);
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayCorrect();
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay((isAbove) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+        SoundEffectPlayer.Instance.PlayCorrect();
+        CharacterVoicePlayer.Instance.PlayYay((isAbove) ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
     }
 
     /// <summary>
@@ -580,7 +580,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic>
                 // scale with the served customer.
                 child.parent = player.currentCustomer.transform.GetChild(0).transform;
             }
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext();
+            SoundEffectPlayer.Instance.PlayNext();
             var moveRoutine = MoveToTarget(player.currentCustomer.transform, new Vector3(0, 1.55f, 0), Vector3.Distance(player.currentCustomer.transform.position, new Vector3(0, 1.55f, 0)) / walkTime * Time.deltaTime);
             StartCoroutine(moveRoutine);
             StartCoroutine(ScaleTo(player.currentCustomer.transform, new Vector3(0.2f, 0.2f, 1), Vector3.Distance(player.currentCustomer.transform.localScale, new Vector3(0.2f, 0.2f, 1)) / walkTime * Time.deltaTime));
@@ -588,7 +588,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic>
             // it would keep pulling the customer toward the walk target.
             yield return new WaitForSeconds(walkTime + 0.02f);
             StopCoroutine(moveRoutine);
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore2();
+            SoundEffectPlayer.Instance.PlaySunScore2();
             float[] posX = { 2.25f, 1.5f, 0.75f, 0f, -0.75f, -1.5f, -2.25f };
             float[] posY = { 1.52f, 1.47f, 1.43f, 1.4f, 1.43f, 1.47f, 1.52f };
             // Served customers line up along a curve, one slot per point. The index is the score
@@ -649,13 +649,13 @@ public class SBLogic : SingletonMonobehaviour<SBLogic>
             {
                 child.parent = player.currentCustomer.transform.GetChild(0).transform;
             }
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext();
+            SoundEffectPlayer.Instance.PlayNext();
             var moveRoutine = MoveToTarget(player.currentCustomer.transform, new Vector3(0, -1.55f, 0), Vector3.Distance(player.currentCustomer.transform.position, new Vector3(0, -1.55f, 0)) / walkTime * Time.deltaTime);
             StartCoroutine(moveRoutine);
             StartCoroutine(ScaleTo(player.currentCustomer.transform, new Vector3(0.2f, 0.2f, 1), Vector3.Distance(player.currentCustomer.transform.localScale, new Vector3(0.2f, 0.2f, 1)) / walkTime * Time.deltaTime));
             yield return new WaitForSeconds(walkTime + 0.02f);
             StopCoroutine(moveRoutine);
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore1();
+            SoundEffectPlayer.Instance.PlaySunScore1();
             float[] posX = { -2.25f, -1.5f, -0.75f, 0f, 0.75f, 1.5f, 2.25f };
             // This table is the same curve as the upper player's, with the Y signs flipped.
             float[] posY = { -1.52f, -1.47f, -1.43f, -1.4f, -1.43f, -1.47f, -1.52f };
@@ -711,7 +711,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic>
     IEnumerator PlayAnimationWithDelay(Transform customer)
     {
         yield return new WaitForSeconds(0.1f);
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit();
+        SoundEffectPlayer.Instance.PlayOrchestralHit();
         customer.transform.GetChild(0).GetComponent<Animation>().Play("CustomerShow");
         customer.transform.GetChild(0).GetComponent<Animation>().PlayQueued("CustomerBounce");
     }

@@ -74,15 +74,15 @@ public class SPLogic : SingletonMonobehaviour<SPLogic>
 		// The winner and loser sounds and voices differ by side; after 3 s comes game set, then
 		// every Animator is frozen, and the result screen follows 2.3 s later.
 		if (playerWinner == playerBelow) {
-      SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore1();
-      SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttackCritical(ActiveCharacters.IsLowerBomberjack);
+      SoundEffectPlayer.Instance.PlaySunScore1();
+      CharacterVoicePlayer.Instance.PlayAttackCritical(ActiveCharacters.IsLowerBomberjack);
     } else {
-      SoundEffectSource<SoundEffectPlayer>.Instance.PlaySunScore2();
-      SoundEffectSource<CharacterVoicePlayer>.Instance.PlayAttackCritical(ActiveCharacters.IsUpperBomberjack);
+      SoundEffectPlayer.Instance.PlaySunScore2();
+      CharacterVoicePlayer.Instance.PlayAttackCritical(ActiveCharacters.IsUpperBomberjack);
     }
     yield return new WaitForSeconds(3.0f);
 
-    SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+    CameraControl.Instance.GameSet();
 
     Animator[] anims = FindObjectsOfType<Animator>();
     foreach (Animator iAnim in anims) {

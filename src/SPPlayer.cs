@@ -36,7 +36,7 @@ public class SPPlayer : MonoBehaviour
 	{		
 		reelRise.Play();
 		yield return new WaitForSeconds(0.6f);
-    SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit(0.1f);
+    SoundEffectPlayer.Instance.PlayOrchestralHit(0.1f);
 		chiliAppear.Play();
 
 		star.gameObject.SetActive(true);
@@ -69,7 +69,7 @@ public class SPPlayer : MonoBehaviour
 
 	public void ChangeHeight (float dy)
 	{      
-    SoundEffectSource<SoundEffectPlayer>.Instance.PlayCrumble();
+    SoundEffectPlayer.Instance.PlayCrumble();
     SoundEffectSource<CharacterVoicePlayer>
       .Instance
       .PlayEffort(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
@@ -125,12 +125,12 @@ public class SPPlayer : MonoBehaviour
         
 		// Play a blink and a sound
 		GetComponent<Animation>().Play();
-		SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.4f);
-    SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlinkLost();
-    SoundEffectSource<CharacterVoicePlayer>.Instance.PlaySad(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+		CameraControl.Instance.FlashOnce(0.4f);
+    SoundEffectPlayer.Instance.PlayBlinkLost();
+    CharacterVoicePlayer.Instance.PlaySad(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 		yield return new WaitForSeconds(0.86f);
-		SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.4f);
-    SoundEffectSource<SoundEffectPlayer>.Instance.PlayBlinkLost();
-    SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+		CameraControl.Instance.FlashOnce(0.4f);
+    SoundEffectPlayer.Instance.PlayBlinkLost();
+    CharacterVoicePlayer.Instance.PlayLookForwardTo(isReverse ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
 	}
 }

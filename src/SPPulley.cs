@@ -108,7 +108,7 @@ public class SPPulley : MonoBehaviour
         accuSound.value -= degree;
         if (accuSound.value < 0.0f)
         {
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen3(0.25f);
+            SoundEffectPlayer.Instance.PlayLidOpen3(0.25f);
             accuSound.Reset();
         }
 
@@ -120,7 +120,7 @@ public class SPPulley : MonoBehaviour
             if (level == 2)
             {
                 foreach (GameObject f in flames) f.SetActive(true);
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayFever();
+                SoundEffectPlayer.Instance.PlayFever();
                 spine.AboutToWin();
                 stand.Fever();
                 player.Fever();
@@ -295,11 +295,11 @@ public class SPPulley : MonoBehaviour
         if (glowing == b) return;
         if (b)
         {
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoftBomb();
+            SoundEffectPlayer.Instance.PlaySoftBomb();
         }
         else
         {
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayDash();
+            SoundEffectPlayer.Instance.PlayDash();
         }
 
         foreach (GameObject g in glows)

@@ -65,7 +65,7 @@ public class SPSpine : DuelOttersSpine
         // Throttles the voice cry to at most one every 0.5 to 0.7 s.
         if (Time.time > lastCry + 0.4f + Random.Range(0.1f, 0.3f))
         {
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(isUpper ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+            CharacterVoicePlayer.Instance.PlayLookForwardTo(isUpper ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
             lastCry = Time.time;
         }
     }
@@ -83,6 +83,6 @@ public class SPSpine : DuelOttersSpine
     {
         this.timeScale = 1.0f;
         PlaySpine("EatRecoil", false);
-        SoundEffectSource<CharacterVoicePlayer>.Instance.PlayLookForwardTo(isUpper ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
+        CharacterVoicePlayer.Instance.PlayLookForwardTo(isUpper ? ActiveCharacters.IsUpperBomberjack : ActiveCharacters.IsLowerBomberjack);
     }
 }

@@ -22,8 +22,8 @@ public class SRCenterButtonPush : MonoBehaviour
                 ani.Play();
                 // Each new touch calls RunEvent, which ignores repeats until RunOffEvent resets
                 // eventRunning.
-                SingletonMonobehaviour<SRCenterButton>.Instance.RunEvent();
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+                SRCenterButton.Instance.RunEvent();
+                SoundEffectPlayer.Instance.PlayClick();
             }
 
             yield return null;

@@ -20,7 +20,7 @@ public class SRExitTrigger : MonoBehaviour
         // Input is blocked for the 3 s intro until the dark overlay animation has started.
         InputUtility.DisableInput();
         yield return new WaitForSeconds(1);
-        SingletonMonobehaviour<MusicPlayer>.Instance.PlaySecretRoom();
+        MusicPlayer.Instance.PlaySecretRoom();
         yield return new WaitForSeconds(1.4f);
         darkAni.Play();
         yield return new WaitForSeconds(0.6f);
@@ -39,7 +39,7 @@ public class SRExitTrigger : MonoBehaviour
 
         darkAni.Play();
 
-        SingletonMonobehaviour<MusicPlayer>.Instance.FadeOut();
+        MusicPlayer.Instance.FadeOut();
         yield return new WaitForSeconds(1.6f);
         SceneTransitionManager.ToTitleScreen();
     }

@@ -44,13 +44,13 @@ public class SRFrameTrigger : SRTrigger
                     break;
             }
 
-            SingletonMonobehaviour<SRMessageLabel>.Instance.ShowMessage(hint);
+            SRMessageLabel.Instance.ShowMessage(hint);
 
             return;
         }
 
-        SingletonMonobehaviour<SRTitleLabel>.Instance.ForceOff();
-        SingletonMonobehaviour<SRMessageLabel>.Instance.ForceOff();
+        SRTitleLabel.Instance.ForceOff();
+        SRMessageLabel.Instance.ForceOff();
 
         image.enabled = true;
 
@@ -63,7 +63,7 @@ public class SRFrameTrigger : SRTrigger
         }
         image.GetComponent<Animation>().Play();
 
-        SingletonMonobehaviour<CameraControl>.Instance.Darken();
+        CameraControl.Instance.Darken();
     }
 
     void HideImage()
@@ -74,6 +74,6 @@ public class SRFrameTrigger : SRTrigger
             state.normalizedTime = 1;
         }
         image.GetComponent<Animation>().Play();
-        SingletonMonobehaviour<CameraControl>.Instance.RestoreScreenEffect();
+        CameraControl.Instance.RestoreScreenEffect();
     }
 }

@@ -10,8 +10,8 @@ public abstract class SRTrigger : MonoBehaviour
     /// </summary>
     protected virtual void OnTriggerEnter2D(Collider2D coll)
     {
-        SingletonMonobehaviour<SRCenterButton>.Instance.Available();
-        SingletonMonobehaviour<SRCenterButton>.Instance.RegisterEvent(Event, OffEvent);
+        SRCenterButton.Instance.Available();
+        SRCenterButton.Instance.RegisterEvent(Event, OffEvent);
     }
 
     /// <summary>
@@ -19,7 +19,7 @@ public abstract class SRTrigger : MonoBehaviour
     /// </summary>
     void OnTriggerExit2D(Collider2D coll)
     {
-        SingletonMonobehaviour<SRCenterButton>.Instance.NotAvailable();
-        SingletonMonobehaviour<SRCenterButton>.Instance.UnregisterEvent();
+        SRCenterButton.Instance.NotAvailable();
+        SRCenterButton.Instance.UnregisterEvent();
     }
 }

@@ -24,8 +24,8 @@ public class SRWalkButton : MonoBehaviour
             {
                 ani.Stop();
                 ani.Play();
-                SingletonMonobehaviour<SRCenterButton>.Instance.RunOffEvent();
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayFlowerDrop();
+                SRCenterButton.Instance.RunOffEvent();
+                SoundEffectPlayer.Instance.PlayFlowerDrop();
             }
 
             // The walk call repeats once per frame while the finger stays down.
@@ -33,11 +33,11 @@ public class SRWalkButton : MonoBehaviour
             {
                 if (right)
                 {
-                    SingletonMonobehaviour<SRCharacterControl>.Instance.WalkRight();
+                    SRCharacterControl.Instance.WalkRight();
                 }
                 else
                 {
-                    SingletonMonobehaviour<SRCharacterControl>.Instance.WalkLeft();
+                    SRCharacterControl.Instance.WalkLeft();
                 }
             }
 

@@ -20,8 +20,8 @@ public class SecretsDialog : MonoBehaviour
             ECPData<DebugControl>.Get.forceAiDifficulty = true;
             ECPData<DebugControl>.Get.forceHard = true;
             ECPData<DebugControl>.Get.forcePro = false;
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
             Debug.Log("Force hard enabled.");
         }
         if (this.textField.text == "proherehere")
@@ -29,15 +29,15 @@ public class SecretsDialog : MonoBehaviour
             ECPData<DebugControl>.Get.forceAiDifficulty = true;
             ECPData<DebugControl>.Get.forceHard = false;
             ECPData<DebugControl>.Get.forcePro = true;
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
             Debug.Log("Force pro enabled.");
         }
         if (this.textField.text == "iwantnews")
         {
             ECPData<DebugControl>.Get.forceNewsFetch = true;
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
             Debug.Log("Force news fetch enabled.");
         }
         if (this.textField.text == "pokkati")
@@ -47,22 +47,22 @@ public class SecretsDialog : MonoBehaviour
             ECPData<DebugControl>.Get.forceHard = false;
             ECPData<DebugControl>.Get.forcePro = false;
             ECPData<DebugControl>.Get.forceNewsFetch = false;
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
             Debug.Log("Force everything disabled.");
         }
         if (this.textField.text == "retrain")
         {
             PlayerData.Local.DebugDeleteTrainingData();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
         }
         if (this.textField.text == "loveads")
         {
             SettingsManager.willShowAds = true;
             SettingsManager.alreadyShowAds = false;
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
         }
         if (this.textField.text == "adsnow")
         {
@@ -70,33 +70,33 @@ public class SecretsDialog : MonoBehaviour
             SettingsManager.alreadyShowAds = false;
             // Changes scene first, then plays the sounds.
             SceneTransitionManager.ToAdsAndTitle();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
         }
 
         if (this.textField.text == "pumpcha")
         {
             PlayerData.Local.TrainingChallengeClear("BlowItUp");
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
         }
         if (this.textField.text == "hoccha")
         {
             PlayerData.Local.TrainingChallengeClear("AirHockey");
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
         }
         if (this.textField.text == "trainreport")
         {
             GameCenter.ReportAllTrainingChallenges();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
         }
         if (this.textField.text == "apreport")
         {
             GameCenter.ReportAP();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayCheers();
+            SoundEffectPlayer.Instance.PlayBig();
+            SoundEffectPlayer.Instance.PlayCheers();
         }
 
         // Reports the entered text whether or not it matched a code.

@@ -84,7 +84,7 @@ public class SendMessageWhenPressed : MonoBehaviour {
 	{
 		if (!string.IsNullOrEmpty(onPressSound))
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoundByName(onPressSound);
+			SoundEffectPlayer.Instance.PlaySoundByName(onPressSound);
 		}
 
 		if (pressedSprite != null)
@@ -121,7 +121,7 @@ public class SendMessageWhenPressed : MonoBehaviour {
 	{
 		if (!string.IsNullOrEmpty(onReleaseSound))
 		{
-			SoundEffectSource<SoundEffectPlayer>.Instance.PlaySoundByName(onReleaseSound);
+			SoundEffectPlayer.Instance.PlaySoundByName(onReleaseSound);
 		}
 		
 		if (unpressedSprite != null)

@@ -52,19 +52,19 @@ public class SoundSettings : MonoBehaviour
 			int randFrog = Random.Range (1, 5);
 			switch (randFrog) {
 			case 1:
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten1 ();
+				SoundEffectPlayer.Instance.PlayFrogEaten1 ();
 				break;
 			case 2:
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten2 ();
+				SoundEffectPlayer.Instance.PlayFrogEaten2 ();
 				break;
 			case 3:
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten3 ();
+				SoundEffectPlayer.Instance.PlayFrogEaten3 ();
 				break;
 			case 4:
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten4 ();
+				SoundEffectPlayer.Instance.PlayFrogEaten4 ();
 				break;
 			default:
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayFrogEaten1 ();
+				SoundEffectPlayer.Instance.PlayFrogEaten1 ();
 				break;
 			}
 		}

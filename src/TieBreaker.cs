@@ -28,7 +28,7 @@ public class TieBreaker : MonoBehaviour
     {
         while (true)
         {
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayLidOpen3(0.25f);
+            SoundEffectPlayer.Instance.PlayLidOpen3(0.25f);
             yield return new WaitForSeconds(0.1f);
         }
     }
@@ -64,7 +64,7 @@ public class TieBreaker : MonoBehaviour
             yield return null;
         }
 
-        SingletonMonobehaviour<CameraControl>.Instance.Shake(0.5f, 0.5f);
+        CameraControl.Instance.Shake(0.5f, 0.5f);
 
         foreach (var g in gradients)
         {
@@ -80,8 +80,8 @@ public class TieBreaker : MonoBehaviour
 
         a.transform.localPosition = Vector3.zero;
         a.Stop();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
+        SoundEffectPlayer.Instance.PlayOrchestralHit();
+        SoundEffectPlayer.Instance.PlayBomb();
         effect.Play();
 
         yield return new WaitForSeconds(1.0f);

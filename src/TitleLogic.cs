@@ -116,7 +116,7 @@ public class TitleLogic : SingletonMonobehaviour<TitleLogic>
         otterShooter.Play();
         StartCoroutine(CloudTreeRoutine());
         yield return new WaitForSeconds(0.2f);
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayLogoPopup();
+        SoundEffectPlayer.Instance.PlayLogoPopup();
         foreach (GameObject sud in suddenEnable)
         {
             sud.SetActive(true);
@@ -130,7 +130,7 @@ public class TitleLogic : SingletonMonobehaviour<TitleLogic>
         if (SettingsManager.pleaseReview)
         {
             pleaseReview.SetActive(true);
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit();
+            SoundEffectPlayer.Instance.PlayOrchestralHit();
         }
 
         InputUtility.EnableInput();
@@ -204,7 +204,7 @@ public class TitleLogic : SingletonMonobehaviour<TitleLogic>
     {
         yield return new WaitForSeconds(0.7f);
 
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayLogoPopup();
+        SoundEffectPlayer.Instance.PlayLogoPopup();
         foreach (GameObject sud in suddenEnable)
         {
             sud.SetActive(true);
@@ -223,7 +223,7 @@ public class TitleLogic : SingletonMonobehaviour<TitleLogic>
             // together.
             yield return new WaitForSeconds(0.55f);
             pleaseReview.SetActive(true);
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayOrchestralHit();
+            SoundEffectPlayer.Instance.PlayOrchestralHit();
         }
     }
 }

@@ -22,7 +22,7 @@ public class ToggleFrame : MonoBehaviour {
         if (toggle.isOn)
         {
             // Click sound plays only when switching on.
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+            SoundEffectPlayer.Instance.PlayClick();
         }
 
         EnableImage();

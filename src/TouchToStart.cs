@@ -37,7 +37,7 @@ public class TouchToStart : MonoBehaviour
                 }
                 else
                 {
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
+                    SoundEffectPlayer.Instance.PlayBig();
                     // The music is kept alive across the scene load.
                     MusicPlayer.Instance.DontDestroy();
                     Debug.Log("Go to next screen!");
@@ -48,7 +48,7 @@ public class TouchToStart : MonoBehaviour
                     // s later. yield break ends the loop, so only one load is started.
                     yield return new WaitForSeconds(0.25f);
                     transition.SetTrigger("transitionOut");
-                    SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext();
+                    SoundEffectPlayer.Instance.PlayNext();
                     yield return new WaitForSeconds(0.6f);
                     SceneTransitionManager.ToModeSelect();
 

@@ -180,20 +180,20 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
     /// pages are shown.
     /// </summary>
     void OnApplicationPause(bool pauseStatus) {
-        if (pauseStatus && !SingletonMonobehaviour<PauseScreen>.Instance.IsPause && SingletonMonobehaviour<PauseScreen>.Instance.CanPause && SingletonMonobehaviour<PauseScreen>.Instance.UseCountdown)
-            SingletonMonobehaviour<PauseScreen>.Instance.Pause(false);
+        if (pauseStatus && !PauseScreen.Instance.IsPause && PauseScreen.Instance.CanPause && PauseScreen.Instance.UseCountdown)
+            PauseScreen.Instance.Pause(false);
     }
 
     void Update() {
         // Both subtitles follow the lower one's visibility: hidden while the pause screen is up,
         // shown again once it closes.
         if (!subtitleBelow.invisible) {
-            if (SingletonMonobehaviour<PauseScreen>.Instance != null && SingletonMonobehaviour<PauseScreen>.Instance.IsPause) {
+            if (PauseScreen.Instance != null && PauseScreen.Instance.IsPause) {
                 subtitleAbove.TempInvisible();
                 subtitleBelow.TempInvisible();
             }
         } else {
-            if (SingletonMonobehaviour<PauseScreen>.Instance != null && !SingletonMonobehaviour<PauseScreen>.Instance.IsPause) {
+            if (PauseScreen.Instance != null && !PauseScreen.Instance.IsPause) {
                 subtitleAbove.Visible();
                 subtitleBelow.Visible();
             }
@@ -218,7 +218,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         foreach (var doos in spineUpper)
             doos.ApplyConfiguration(ActiveCharacters.UpperCharacter);
         // Pausing stays off until the instruction pages appear.
-        SingletonMonobehaviour<PauseScreen>.Instance.CanPause = false;
+        PauseScreen.Instance.CanPause = false;
 
         if (ECPData<DebugControl>.Get.forceAi) {
             Debug.Log("FORCED AI");
@@ -239,10 +239,10 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         }
         tutorialCamera.enabled = true;
 
-        SingletonMonobehaviour<MusicPlayer>.Instance.Stop();
+        MusicPlayer.Instance.Stop();
 
-        if (SingletonMonobehaviour<ScoreManager>.Instance != null)
-            SingletonMonobehaviour<ScoreManager>.Instance.Hide();
+        if (ScoreManager.Instance != null)
+            ScoreManager.Instance.Hide();
         tutorialBG.SetActive(false);
         letterBoxLeft.gameObject.SetActive(false);
         letterBoxRight.gameObject.SetActive(false);
@@ -291,7 +291,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             Vector3 touchPosition;
             if (InputUtility.GetTouchStateAnywhere(out touchPosition) == TouchState.Began
                 && teachPagesRoutine == null) {
-                SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+                SoundEffectPlayer.Instance.PlayClick();
                 // Stopping introRoutine also keeps it from starting TeachPagesRoutine itself. The
                 // steps below repeat its tail and must stay in step with it.
                 StopCoroutine(introRoutine);
@@ -339,7 +339,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         yield return new WaitForSeconds(1f);
         StartCoroutine(BGToStripeColorRoutine());
 
-        SingletonMonobehaviour<MusicPlayer>.Instance.PlayTutorial();
+        MusicPlayer.Instance.PlayTutorial();
         foreach(var anim in hows) {
             anim.GetComponent<SpriteRenderer>().enabled = true;
             anim.Play();
@@ -407,14 +407,14 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             anim.gameObject.SetActive(true);
             anim.Play();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial3();
+            SoundEffectPlayer.Instance.PlayTutorial3();
         }
         yield return new WaitForSeconds(0.24f);
         foreach(var anim in rims) {
             anim.gameObject.SetActive(true);
             anim.Play();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayTutorial4();
+            SoundEffectPlayer.Instance.PlayTutorial4();
             // The wait sits inside the loop, staggering each rim by 0.07s.
             yield return new WaitForSeconds(0.07f);
         }
@@ -448,7 +448,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         else
             Ready(false);
 
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext();
+        SoundEffectPlayer.Instance.PlayNext();
         yield return new WaitForSeconds(0.3f);
         foreach (var hScroller in howToPlayScrollers) {
             hScroller.gameObject.SetActive(true);
@@ -461,11 +461,11 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             triangleAbove.SetActive(true);
         // While the pages are shown, pause works with one tap, skips its countdown and uses the
         // tutorial look. WaitForGameBeginRoutine restores the match settings.
-        SingletonMonobehaviour<PauseScreen>.Instance.CanPause = true;
-        SingletonMonobehaviour<PauseScreen>.Instance.pauseSignSpriteName = "MenuIcon";
-        SingletonMonobehaviour<PauseScreen>.Instance.isPauseOneClick = true;
-        SingletonMonobehaviour<PauseScreen>.Instance.useTutorialTheme = true;
-        SingletonMonobehaviour<PauseScreen>.Instance.UseCountdown = false;
+        PauseScreen.Instance.CanPause = true;
+        PauseScreen.Instance.pauseSignSpriteName = "MenuIcon";
+        PauseScreen.Instance.isPauseOneClick = true;
+        PauseScreen.Instance.useTutorialTheme = true;
+        PauseScreen.Instance.UseCountdown = false;
         CanSkipNow();
         yield break;
     }
@@ -501,8 +501,8 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             howToPlayScrollers[3].ChangeColor(currentTheme.highlightColor);
             bbj.Ready();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsUpperBomberjack);
+            SoundEffectPlayer.Instance.PlayBig();
+            CharacterVoicePlayer.Instance.PlayYay(ActiveCharacters.IsUpperBomberjack);
 
             readyAbove.Play();
         }
@@ -517,8 +517,8 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             howToPlayScrollers[1].ChangeColor(currentTheme.highlightColor);
             ldb.Ready();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayBig();
-            SoundEffectSource<CharacterVoicePlayer>.Instance.PlayYay(ActiveCharacters.IsLowerBomberjack);
+            SoundEffectPlayer.Instance.PlayBig();
+            CharacterVoicePlayer.Instance.PlayYay(ActiveCharacters.IsLowerBomberjack);
 
             readyBelow.Play();
         }
@@ -535,8 +535,8 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
     /// </summary>
     IEnumerator WaitForGameBeginRoutine() {
         yield return new WaitForSeconds(0.8f);
-        SingletonMonobehaviour<MusicPlayer>.Instance.Stop();
-        SingletonMonobehaviour<PauseScreen>.Instance.CanPause = false;
+        MusicPlayer.Instance.Stop();
+        PauseScreen.Instance.CanPause = false;
 
         // Entries may be null and are skipped.
         foreach (var g in disableWhenReady) {
@@ -557,8 +557,8 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         Debug.Log("Introduction time...");
         blackBG.SetActive(false);
 
-        if (SingletonMonobehaviour<ScoreManager>.Instance != null)
-            SingletonMonobehaviour<ScoreManager>.Instance.Show();
+        if (ScoreManager.Instance != null)
+            ScoreManager.Instance.Show();
 
         yield return new WaitForSeconds(timeBeforeReadyGo);
 
@@ -580,8 +580,8 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
             if (MatchManager.isAi)
                 break;
         }
-        SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayBomb();
+        CameraControl.Instance.FlashOnce(1f);
+        SoundEffectPlayer.Instance.PlayBomb();
         foreach (var fxa in goForces) {
             fxa.Play();
             if (MatchManager.isAi)
@@ -589,7 +589,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         }
 
         // Start the game.
-        SingletonMonobehaviour<MusicPlayer>.Instance.Play();
+        MusicPlayer.Instance.Play();
 
         Debug.Log("Go!");
         events.Event3();
@@ -600,11 +600,11 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
 
         tutorialCamera.tag = "Untagged";
         events.Event4();
-        SingletonMonobehaviour<PauseScreen>.Instance.CanPause = true;
-        SingletonMonobehaviour<PauseScreen>.Instance.pauseSignSpriteName = "PauseIcon";
-        SingletonMonobehaviour<PauseScreen>.Instance.useTutorialTheme = false;
-        SingletonMonobehaviour<PauseScreen>.Instance.isPauseOneClick = false;
-        SingletonMonobehaviour<PauseScreen>.Instance.UseCountdown = true;
+        PauseScreen.Instance.CanPause = true;
+        PauseScreen.Instance.pauseSignSpriteName = "PauseIcon";
+        PauseScreen.Instance.useTutorialTheme = false;
+        PauseScreen.Instance.isPauseOneClick = false;
+        PauseScreen.Instance.UseCountdown = true;
         Debug.Log("Game start!");
         yield return new WaitForSeconds(0.5f);
         yield break;
@@ -680,12 +680,12 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         if (isUpper && aboveReady || !isUpper && belowReady)
             return;
 
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+        SoundEffectPlayer.Instance.PlayClick();
 
         if (isUpper) {
             teachPagesUp[upIndex].SlideOut();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayPrev();
+            SoundEffectPlayer.Instance.PlayPrev();
             // Plus 1 on the upper's index
             upIndex++;
             // If the index reached the end of the teach page arrays
@@ -707,7 +707,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
         else {
             teachPagesDown[downIndex].SlideOut();
 
-            SoundEffectSource<SoundEffectPlayer>.Instance.PlayPrev();
+            SoundEffectPlayer.Instance.PlayPrev();
             downIndex++;
             if (downIndex >= teachPagesDown.Length) {
                 StartCoroutine(FlashBGColorRapid(bigColors[0], currentTheme.highlightColor, currentTheme.bgColor));
@@ -751,7 +751,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule>
     }
     IEnumerator DelaySlideInSoundRoutine() {
         yield return new WaitForSeconds(0.05f);
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayNext();
+        SoundEffectPlayer.Instance.PlayNext();
         yield break;
     }
 

@@ -43,11 +43,11 @@ public class TwoPlayerButton : MonoBehaviour
 					s.time = 0;
 				}
 			
-				SoundEffectSource<SoundEffectPlayer>.Instance.PlayGameStart();
+				SoundEffectPlayer.Instance.PlayGameStart();
             
-				if (SingletonMonobehaviour<MusicPlayer>.Instance != null)
+				if (MusicPlayer.Instance != null)
 				{
-					SingletonMonobehaviour<MusicPlayer>.Instance.FadeOut();
+					MusicPlayer.Instance.FadeOut();
 				}
 
 				stop.Stop();
@@ -65,7 +65,7 @@ public class TwoPlayerButton : MonoBehaviour
 				// Input stays off for the one-second flash and is restored before the match
 				// begins.
 				InputUtility.DisableInput();
-				SingletonMonobehaviour<CameraControl>.Instance.FlashOnce();
+				CameraControl.Instance.FlashOnce();
 				yield return new WaitForSeconds(1);
 				InputUtility.EnableInput();
 

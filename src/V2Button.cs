@@ -12,7 +12,7 @@ public class V2Button : MonoBehaviour,IPointerDownHandler
 
     void PressSound()
     {
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayClick();
+        SoundEffectPlayer.Instance.PlayClick();
     }
 
     /// <summary>

@@ -45,7 +45,7 @@ public class V2Panel : MonoBehaviour
         // never closes leaves input off.
         this.GetComponent<InteractableGroup>().SetInteractable(false);
         InputUtility.DisableInput();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayDialogOpen();
+        SoundEffectPlayer.Instance.PlayDialogOpen();
         this.gameObject.SetActive(true);
         this.animator.SetFloat("panelHeight", this.rememberHeight);
         this.animator.SetBool("show", true);
@@ -82,7 +82,7 @@ public class V2Panel : MonoBehaviour
         this.onPanelHide.Invoke();
         this.GetComponent<InteractableGroup>().SetInteractable(true);
         InputUtility.EnableInput();
-        SoundEffectSource<SoundEffectPlayer>.Instance.PlayDialogClose();
+        SoundEffectPlayer.Instance.PlayDialogClose();
         this.animator.SetBool("show", false);
         // The blackout goes back under the panel so that deactivating the panel hides it too.
         this.blackOut.transform.SetParent(this.gameObject.transform);
